@@ -1,0 +1,18 @@
+using Welririx.Applet;
+
+namespace Welririx.Billing
+    {
+    public class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApplet
+        {
+        enum LinksClicked
+            {
+            StayingInArea,
+            CreateAccount,
+            CopyContacts,
+            AccountPreferences,
+            OccupantType,
+            ForwardingAddress,
+            NewAccountNoServices
+            };
+        }
+	}

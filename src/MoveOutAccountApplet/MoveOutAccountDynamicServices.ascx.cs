@@ -1,0 +1,19 @@
+namespace Welririx.Billing
+	{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		Summary description for MoveOutAccountDynamicServices.
+	/// </summary>
+	public class MoveOutAccountDynamicServices : System.Web.UI.UserControl
+		{
+		protected Welririx.UI.Web.Controls.GroupArea gaServices;
+
+		protected void Page_Load(object sender, System.EventArgs e)
+			{
+			}
+		}
+	}

@@ -1,0 +1,67 @@
+using System.Text;
+using System.Web.UI.WebControls;
+using Welririx.Common.Utilities;
+using Welririx.Core;
+using Welririx.Core.BatchProcessing;
+using Welririx.Core.Context;
+using Welririx.Core.Utilities;
+using Welririx.Entity;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.Data;
+using Welririx.User.Services;
+using Welririx.Core.Services;
+
+namespace Welririx.Billing
+{
+	public class FinalizeMoveOutTaskManagerApplet : Welririx.UI.Web.ContainedVisualApplet, Welririx.Core.BatchProcessing.ITaskApplet
+	{
+		private string m_FINALIZEMOVEOUTTASKCONDITIONAscx = "FinalizeMoveOutTaskManager.ascx";
+
+		protected override string PageUrl
+		{
+			get
+			{
+				return base.PagePath + "/" + m_FINALIZEMOVEOUTTASKCONDITIONAscx;
+			}
+		}
+
+		#region ITaskApplet Members
+		public string TaskConfig
+		{
+			get
+			{
+				StringBuilder returnConfig = new StringBuilder();
+
+				return returnConfig.ToString();
+			}
+			set
+			{
+			}
+		}
+
+		public string TaskConfigPageName
+		{
+			get
+			{
+				return m_FINALIZEMOVEOUTTASKCONDITIONAscx;
+			}
+		}
+		#endregion ITaskApplet Members
+
+		public Result InitViewEx(object p_Key, string p_Id, string p_sConfig)
+		{
+			Result m_Result = Result.Success;
+
+			m_Result += base.InitViewEx(p_Key, p_Id);
+
+			return m_Result;
+		}
+
+		protected override Result InitialLoad()
+		{
+			Result m_Result = Result.Success;
+			return m_Result;
+		}
+	}
+}
