@@ -3,8 +3,6 @@ using System.Data.OleDb;
 using System.Linq.Expressions;
 using System.Web.UI.WebControls;
 using Welririx.Core;
-using Welririx.User.Common;
-using Welririx.Common;
 using Welririx.UI.Web.Controls;
 
 namespace Welririx.Billing {

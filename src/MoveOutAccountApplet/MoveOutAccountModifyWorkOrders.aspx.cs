@@ -2,7 +2,6 @@ namespace Welririx.Billing
 	{
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Controls;
-	using Welririx.Applet;
 	using Welririx;
 
 	using System.Web.UI.HtmlControls;

@@ -1,16 +1,9 @@
 using System.Text;
 using System.Web.UI.WebControls;
-using Welririx.Common.Utilities;
 using Welririx.Core;
 using Welririx.Core.BatchProcessing;
-using Welririx.Core.Context;
-using Welririx.Core.Utilities;
-using Welririx.Entity;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.Data;
-using Welririx.User.Services;
-using Welririx.Core.Services;
 
 namespace Welririx.Billing
 {

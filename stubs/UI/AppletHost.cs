@@ -1,0 +1,105 @@
+// Stand-in for the Welririx web framework (not to be had): keeps the applets of a browser session,
+// the stack of pages each one has open, and what each page showed, so that a page comes back as it was.
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Welririx.UI.Web
+{
+	// What an applet rendered into one page beyond its markup: swapped views, dynamic controls and control values.
+	public class PageStore
+	{
+		public readonly string Url;
+		public string Title;
+		public bool Loaded;
+		public readonly List<KeyValuePair<string, string>> Swaps = new List<KeyValuePair<string, string>>();
+		public readonly Dictionary<string, List<Controls.ControlSpec>> Dynamic = new Dictionary<string, List<Controls.ControlSpec>>();
+		public readonly Dictionary<string, Controls.ControlState> States = new Dictionary<string, Controls.ControlState>();
+		public readonly List<KeyValuePair<string, object[]>> Callbacks = new List<KeyValuePair<string, object[]>>();
+
+		public PageStore(string p_Url) { Url = p_Url; }
+
+		public void SetSwap(string p_Container, string p_Url)
+		{
+			Swaps.RemoveAll(s => s.Key == p_Container);
+			Swaps.Add(new KeyValuePair<string, string>(p_Container, p_Url));
+		}
+	}
+
+	public static class AppletHost
+	{
+		public const string m_APPLETParameter = "applet";
+		public const string m_STARTPage = "Default.aspx";
+
+		private static HttpSessionState Session { get { return HttpContext.Current.Session; } }
+
+		// Creates an applet for this browser session and gives it its default values, as the shell does.
+		public static T Create<T>() where T : VisualApplet, new()
+		{
+			T l_Applet = new T();
+			Register(l_Applet);
+			l_Applet.Start().Assert();
+			return l_Applet;
+		}
+
+		public static void Register(VisualApplet p_Applet)
+		{
+			Session["applet:" + p_Applet.InstanceId] = p_Applet;
+		}
+
+		public static VisualApplet Find(string p_InstanceId)
+		{
+			if (string.IsNullOrEmpty(p_InstanceId) || HttpContext.Current == null || Session == null) return null;
+			return Session["applet:" + p_InstanceId] as VisualApplet;
+		}
+
+		public static void Remove(VisualApplet p_Applet)
+		{
+			Session.Remove("applet:" + p_Applet.InstanceId);
+		}
+
+		public static string StartPageUrl
+		{
+			get { return VirtualRoot + "/" + m_STARTPage; }
+		}
+
+		// The application's virtual folder without its closing slash ("" at the root).
+		public static string VirtualRoot
+		{
+			get { return (HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/'); }
+		}
+
+		// Sends the browser to the address once this request is done; the last call wins.
+		public static void Navigate(string p_Url)
+		{
+			HttpContext l_Context = HttpContext.Current;
+			if (l_Context == null) return;
+			l_Context.Items["Welririx.Navigate"] = p_Url;
+			l_Context.Response.StatusCode = 302;
+			l_Context.Response.RedirectLocation = p_Url;
+		}
+
+		public static string PendingNavigation
+		{
+			get { return HttpContext.Current == null ? null : HttpContext.Current.Items["Welririx.Navigate"] as string; }
+		}
+
+		public static string UrlFor(string p_Url, VisualApplet p_Applet)
+		{
+			return p_Url + (p_Url.IndexOf('?') < 0 ? "?" : "&") + m_APPLETParameter + "=" + HttpUtility.UrlEncode(p_Applet.InstanceId);
+		}
+
+		// Messages for the page that the browser sees next (message boxes, text windows).
+		public static List<string> Messages
+		{
+			get
+			{
+				List<string> l_Messages = Session["Welririx.Messages"] as List<string>;
+				if (l_Messages == null)
+					Session["Welririx.Messages"] = l_Messages = new List<string>();
+				return l_Messages;
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Welririx.Billing.MoveOutAccountSearchByAddress" %>
+<%@ Register TagPrefix="wx" Namespace="Welririx.UI.Web.Controls" Assembly="Welririx" %>
+<%@ Register TagPrefix="wp" Namespace="Welririx.Property" Assembly="Welririx" %>
+	<wx:GroupArea id="gaMoveToAddressPromptSpacing" runat="server"></wx:GroupArea>
+	<wx:GroupArea id="gaMoveToAddressPromptHeading" runat="server"></wx:GroupArea>
+	<wx:GroupArea id="gaSearchByAddress" runat="server"></wx:GroupArea>
+	<wp:AddressControl id="ctlSearchMoveInAddress" runat="server" />
+	<wx:Label id="lblLoad" runat="server" Text="Load" />
