@@ -11,6 +11,8 @@ namespace Welririx.Core
 	{
 		private static readonly Dictionary<string, Func<IAccessUser, object>> m_Components = new Dictionary<string, Func<IAccessUser, object>>();
 
+		static ServerApplication() { Welririx.Business.Registry.RegisterAll(); }
+
 		// The business stand-ins register their classes here under the monikers the applets ask for.
 		public static void Register(string p_Moniker, Func<IAccessUser, object> p_Create)
 		{
