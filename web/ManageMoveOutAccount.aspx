@@ -3,20 +3,36 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-	<title>Manage Move Out Account</title>
+	<title>Move Out Account</title>
 	<link rel="stylesheet" href="moveout.css" />
 </head>
 <body>
 	<form id="form1" runat="server">
-		<wx:NavigationBar id="NavigationBar1" runat="server" />
-		<wx:Button id="Button2" runat="server" Text="Button2" />
-		<wx:Button id="Button3" runat="server" Text="Button3" />
+		<div class="wx-toolbar">
+			<wx:NavigationBar id="NavigationBar1" runat="server" />
+			<wx:Button id="Button2" runat="server" Text="" Visible="false" />
+			<wx:Button id="Button3" runat="server" Text="Cancel" ClickRuleId="OnClickCloseWindow" />
+		</div>
 		<wx:GroupArea id="gaMoveOutAddress" runat="server"></wx:GroupArea>
 		<wx:GroupArea id="gaMoveOutDate" runat="server"></wx:GroupArea>
 		<wx:GroupArea id="gaStayingInAreaPrompt" runat="server"></wx:GroupArea>
-		<wx:GroupArea id="gaUCCContainer" runat="server"></wx:GroupArea>
+		<wx:GroupArea id="gaUCCContainer" runat="server">
+			<wx:UserControlContainer id="UCC1" runat="server" />
+			<wx:UserControlContainer id="UCC2" runat="server" />
+			<wx:UserControlContainer id="UCC3" runat="server" />
+			<wx:UserControlContainer id="UCC4" runat="server" />
+			<wx:UserControlContainer id="UCC5" runat="server" />
+			<wx:UserControlContainer id="UCC6" runat="server" />
+			<wx:UserControlContainer id="UCC7" runat="server" />
+			<wx:UserControlContainer id="UCC8" runat="server" />
+			<wx:UserControlContainer id="UCC9" runat="server" />
+			<wx:UserControlContainer id="UCC10" runat="server" />
+			<wx:UserControlContainer id="UCC11" runat="server" />
+		</wx:GroupArea>
 		<wx:GroupArea id="gaMoveInOwner" runat="server"></wx:GroupArea>
-		<wx:Button id="btDone" runat="server" Text="Done" />
+		<div class="wx-buttons">
+			<wx:Button id="btDone" runat="server" Text="Done" ClickRuleId="OnClickDoneMoveOutAccount" />
+		</div>
 	</form>
 </body>
 </html>

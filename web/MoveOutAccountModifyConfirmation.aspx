@@ -3,15 +3,17 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-	<title>Move Out Account Modify Confirmation</title>
+	<title>Modify Move Out Confirmation</title>
 	<link rel="stylesheet" href="moveout.css" />
 </head>
 <body>
 	<form id="form1" runat="server">
-		<wx:NavigationBar id="NavigationBar1" runat="server" />
-		<wx:Button id="btnSpacer" runat="server" Text="Spacer" />
-		<wx:Button id="btnClose" runat="server" Text="Close" />
-		<wx:Button id="btnSave" runat="server" Text="Save" />
+		<div class="wx-toolbar">
+			<wx:NavigationBar id="NavigationBar1" runat="server" />
+			<wx:Button id="btnSpacer" runat="server" Text="" Visible="false" />
+			<wx:Button id="btnClose" runat="server" Text="Close" ClickRuleId="OnClickCancelConfirmation" />
+			<wx:Button id="btnSave" runat="server" Text="Save" ClickRuleId="OnClickContinueConfirmation" />
+		</div>
 		<wx:GroupArea id="gaModifyConfirmationMessage" runat="server"></wx:GroupArea>
 	</form>
 </body>

@@ -3,17 +3,21 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-	<title>Move Out Account Modify Move In Date</title>
+	<title>Change Move In Date</title>
 	<link rel="stylesheet" href="moveout.css" />
 </head>
 <body>
 	<form id="form1" runat="server">
-		<wx:GroupArea id="gaChangeMoveInDate" runat="server"></wx:GroupArea>
-		<wx:EditBox id="ebChangeMoveInDate" runat="server" />
-		<wx:NavigationBar id="NavigationBar1" runat="server" />
-		<wx:Button id="Button1" runat="server" Text="Button1" />
-		<wx:Button id="Button2" runat="server" Text="Button2" />
-		<wx:Button id="Button3" runat="server" Text="Button3" />
+		<wx:GroupArea id="gaChangeMoveInDate" runat="server">
+			<label for="ebChangeMoveInDate">New move-in date</label>
+			<wx:EditBox id="ebChangeMoveInDate" runat="server" TextFormat="Date" ComponentPath="MoveToAccount.MoveInDate" />
+		</wx:GroupArea>
+		<div class="wx-toolbar">
+			<wx:NavigationBar id="NavigationBar1" runat="server" />
+			<wx:Button id="Button1" runat="server" Text="" Visible="false" />
+			<wx:Button id="Button2" runat="server" Text="Cancel" ClickRuleId="OnClickCancelConfirmation" />
+			<wx:Button id="Button3" runat="server" Text="Save" ClickRuleId="OnClickSaveChangeMoveInDate" />
+		</div>
 	</form>
 </body>
 </html>

@@ -3,17 +3,21 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-	<title>Move Out Account Modify Move Out Date</title>
+	<title>Change Move Out Date</title>
 	<link rel="stylesheet" href="moveout.css" />
 </head>
 <body>
 	<form id="form1" runat="server">
-		<wx:GroupArea id="gaChangeMoveOutDate" runat="server"></wx:GroupArea>
-		<wx:EditBox id="ebChangeMoveOutDate" runat="server" />
-		<wx:NavigationBar id="NavigationBar1" runat="server" />
-		<wx:Button id="Button1" runat="server" Text="Button1" />
-		<wx:Button id="Button2" runat="server" Text="Button2" />
-		<wx:Button id="Button3" runat="server" Text="Button3" />
+		<wx:GroupArea id="gaChangeMoveOutDate" runat="server">
+			<label for="ebChangeMoveOutDate">New move-out date</label>
+			<wx:EditBox id="ebChangeMoveOutDate" runat="server" TextFormat="Date" ComponentPath="AccountContact.Account.MoveOutDate" />
+		</wx:GroupArea>
+		<div class="wx-toolbar">
+			<wx:NavigationBar id="NavigationBar1" runat="server" />
+			<wx:Button id="Button1" runat="server" Text="" Visible="false" />
+			<wx:Button id="Button2" runat="server" Text="Cancel" ClickRuleId="OnClickCancelConfirmation" />
+			<wx:Button id="Button3" runat="server" Text="Save" ClickRuleId="OnClickSaveChangeMoveOutDate" />
+		</div>
 	</form>
 </body>
 </html>

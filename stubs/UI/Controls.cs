@@ -113,6 +113,7 @@ namespace Welririx.UI.Web.Controls
 		public enum TextFormats { Normal, Date, Numeric, NonNegative, Integer, Currency, Phone, Zip, Time, UpperCase }
 
 		public TextFormats TextFormat { get; set; }
+		public string ComponentPath { get; set; }
 
 		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible }; }
 		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; }
@@ -154,6 +155,7 @@ namespace Welririx.UI.Web.Controls
 		private readonly List<GridColumn> m_Columns = new List<GridColumn>();
 
 		public List<GridColumn> Columns { get { return m_Columns; } }
+		public string CompListId { get; set; }
 
 		public Grid() : base(HtmlTextWriterTag.Table) { CssClass = "wx-grid"; }
 
