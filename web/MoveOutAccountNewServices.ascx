@@ -6,4 +6,6 @@
 	<wx:GroupArea id="gaMoveInServicesHeading2" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaMoveInServices2" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaOwnerOnlyServices2" runat="server"></wx:GroupArea>
+	<wx:GroupArea id="gaBuisinessTypeHeading1" runat="server"></wx:GroupArea>
+	<wx:GroupArea id="gaBuisinessType" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaTenantMessage" runat="server"></wx:GroupArea>

@@ -3,6 +3,7 @@
 <%@ Register TagPrefix="wp" Namespace="Welririx.Property" Assembly="Welririx" %>
 	<wx:GroupArea id="gaMoveToAddressPromptSpacing" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaMoveToAddressPromptHeading" runat="server"></wx:GroupArea>
-	<wx:GroupArea id="gaSearchByAddress" runat="server"></wx:GroupArea>
-	<wp:AddressControl id="ctlSearchMoveInAddress" runat="server" />
-	<wx:Label id="lblLoad" runat="server" Text="Load" />
+	<wx:GroupArea id="gaSearchByAddress" runat="server">
+		<wp:AddressControl id="ctlSearchMoveInAddress" runat="server" ComponentPath="MoveToAccount.Address" />
+		<wx:Label id="lblLoad" runat="server" Text="Load" ClickRuleId="OnSearchAccounts" />
+	</wx:GroupArea>
