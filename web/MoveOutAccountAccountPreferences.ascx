@@ -3,3 +3,4 @@
 	<wx:GroupArea id="gaAccountPreferencesHeadingSpace" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaAccountPreferencesHeading" runat="server"></wx:GroupArea>
 	<wx:GroupArea id="gaAccountPreferencesPrompt" runat="server"></wx:GroupArea>
+	<wx:UserControlContainer id="UCCDirectDebitDetails" runat="server" />
