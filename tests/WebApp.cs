@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
@@ -105,6 +106,25 @@ namespace Welririx.Billing.Tests
 			return Get(l_Href);
 		}
 
+		private readonly List<KeyValuePair<string, string>> m_Ticked = new List<KeyValuePair<string, string>>();
+
+		// Ticks the check box of the page that has that value (a grid row's key), for the next post.
+		public Browser Tick(string p_Value)
+		{
+			Match l_Box = Regex.Match(Html, "<input [^>]*type=\"checkbox\"[^>]*value=\"" + Regex.Escape(p_Value) + "\"[^>]*>");
+			Assert.True(l_Box.Success, "no check box " + p_Value + " on " + Url);
+			m_Ticked.Add(new KeyValuePair<string, string>(Attribute(l_Box.Value, "name"), p_Value));
+			return this;
+		}
+
+		// Clicks a button of the page by its text.
+		public Browser Press(string p_ButtonText)
+		{
+			Match l_Button = Regex.Match(Html, "<input [^>]*type=\"submit\"[^>]*value=\"" + Regex.Escape(p_ButtonText) + "\"[^>]*>");
+			Assert.True(l_Button.Success, "no button '" + p_ButtonText + "' on " + Url + "\n" + Html);
+			return PostBack(null, null, new Dictionary<string, string> { { Attribute(l_Button.Value, "name"), p_ButtonText } });
+		}
+
 		// Posts the form back with the event target and argument that a link or button carries, and the fields given.
 		public Browser PostBack(string p_Target, string p_Argument, IDictionary<string, string> p_Fields)
 		{
@@ -123,8 +143,9 @@ namespace Welririx.Billing.Tests
 					l_Form[l_Field.Key] = l_Field.Value;
 			string l_Action = WebUtility.HtmlDecode(Regex.Match(Html, "<form [^>]*action=\"([^\"]*)\"").Groups[1].Value);
 			List<string> l_Pairs = new List<string>();
-			foreach (KeyValuePair<string, string> l_Field in l_Form)
+			foreach (KeyValuePair<string, string> l_Field in l_Form.Concat(m_Ticked))
 				l_Pairs.Add(Uri.EscapeDataString(l_Field.Key) + "=" + Uri.EscapeDataString(l_Field.Value));
+			m_Ticked.Clear();
 			return Send(new Uri(new Uri(Url), l_Action), string.Join("&", l_Pairs));
 		}
 
