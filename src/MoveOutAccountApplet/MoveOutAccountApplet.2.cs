@@ -2,7 +2,7 @@ using Welririx.Applet;
 
 namespace Welririx.Billing
     {
-    public class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApplet
+    public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApplet
         {
         enum LinksClicked
             {

@@ -22,11 +22,6 @@ namespace Welririx.Billing
 public partial class ManageMoveOutAccountApplet: ChildVisualApplet
 {
     // constants
-    private const string m_SVQuantityTable = "QuantityCountDataTable";
-    private const string m_GARBAGEITEMSMoniker = "Welririx.Billing.GarbageItemCollection";
-    private const string m_GARBAGEITEMHELPSMoniker = "Welririx.Billing.GarbageItemHelpCollection";
-    private const string m_QUANTITYITEMSMoniker = "Welririx.Billing.QuantityItemCollection";
-    private const string m_QUANTITYITEMHELPSMoniker = "Welririx.Billing.QuantityItemHelpCollection";
 
     private Result LoadGarbageTextLinks(IGarbageField p_objGarbageField, DynamicGUI p_dgGarbageService, int p_iServiceOptionKey, ref int p_iControlIdCount)
     {
