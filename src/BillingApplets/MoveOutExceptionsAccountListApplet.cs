@@ -12,16 +12,10 @@ namespace Welririx.Billing
 	using Welririx.Core.Business;
 	using Welririx.Core.Data;
 	using Welririx.Core.Data.Paging;
-	using Welririx.Core.Naming;
 	using Welririx.Core.AccessControl;
-	using Welririx.Core.ServerApplication;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Events;
 	using Welririx.UI.Web.Controls;
-	using Welririx.UI.Web.Data;
-	using Welririx.UI.Web.Data.Paging;
-	using Welririx.UI.Web.Data.Providers;
-	using Welririx.UI.Web.Data.Controls;
 
 	using Welririx.Billing.Constants;
 

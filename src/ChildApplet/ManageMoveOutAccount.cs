@@ -1,14 +1,9 @@
 using System;
-using Welririx.Utility;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.SystemData;
 using Welririx.UI.Web;
 using Welririx.Financial.Accounting;
-using Welririx.IS;
 using Welririx.Resources;
-using Welririx.Services;
-using Welririx.Technology;
 using Welririx.Property;
 using Welririx.SolidWasteManagement;
 using System.Data.SqlClient;

@@ -6,7 +6,6 @@ using Welririx.CRM;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Billing;
-using Welririx.Log;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 

@@ -1,4 +1,3 @@
-using Welririx.Applet;
 
 namespace Welririx.Billing
     {

@@ -40,12 +40,12 @@ namespace Welririx.Billing
 						if (l_dgMessageDetail != null) 
 						{
 							l_dgMessageDetail.SetToDefaultParent();
-							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.ALIGN_LEFT, true);
+							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.Left, true);
 							if (l_result.IsSuccess) 
 							{
 								l_dgMessageDetail.SetParent(m_OCCUPANTMESSAGETextTemplate);
 								//Secondary Message
-								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.SecondTenantMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.ALIGN_CENTER,false, 0,NullDefault.StringDefault ,true);
+								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.SecondTenantMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.Center,false, 0,NullDefault.StringDefault ,true);
 								if (l_result.IsSuccess) 
 								{
 									l_sbAddServicesMessage.Append (Converter.CastToString(l_iMoveInSetup.SecondTenantMessage.Text));
@@ -89,12 +89,12 @@ namespace Welririx.Billing
 						if (l_dgMessageDetail != null) 
 						{
 							l_dgMessageDetail.SetToDefaultParent();
-							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.ALIGN_LEFT, true);
+							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.Left, true);
 							if (l_result.IsSuccess) 
 							{
 								l_dgMessageDetail.SetParent(m_OCCUPANTMESSAGETextTemplate);
 								//Secondary Message
-								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.SecondOwnerMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.ALIGN_CENTER,false, 0,NullDefault.StringDefault ,true);
+								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.SecondOwnerMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.Center,false, 0,NullDefault.StringDefault ,true);
 								if (l_result.IsSuccess) 
 								{
 									l_sbAddServicesMessage.Append (Converter.CastToString(l_iMoveInSetup.SecondOwnerMessage.Text));
@@ -138,12 +138,12 @@ namespace Welririx.Billing
 						if (l_dgMessageDetail != null) 
 						{
 							l_dgMessageDetail.SetToDefaultParent();
-							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.ALIGN_LEFT, true);
+							l_result += l_dgMessageDetail.AddTextTemplate(m_OCCUPANTMESSAGETextTemplate, "{0}", 760, DynamicGUI.ControlAlignment.Left, true);
 							if (l_result.IsSuccess) 
 							{
 								l_dgMessageDetail.SetParent(m_OCCUPANTMESSAGETextTemplate);
 								//Secondary Message
-								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.TenantNoOwnerMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.ALIGN_CENTER,false, 0,NullDefault.StringDefault ,true);
+								l_result += l_dgMessageDetail.AddLabel(m_OCCUPANTMESSAGELabel,Converter.CastToString(l_iMoveInSetup.TenantNoOwnerMessage.Text),NullDefault.StringDefault ,true,DynamicGUI.ControlAlignment.Center,false, 0,NullDefault.StringDefault ,true);
 								if (l_result.IsSuccess) 
 								{
 									l_sbAddServicesMessage.Append (Converter.CastToString(l_iMoveInSetup.TenantNoOwnerMessage.Text));
@@ -255,7 +255,7 @@ namespace Welririx.Billing
 						}
 						if (l_result.IsSuccess) 
 						{
-							l_result += p_dgOccupantDetail.AddLabel( m_OCCUPANTPROMPTLabel , l_iMoveInSetup.OccupantPrompt , NullDefault.StringDefault , true , DynamicGUI.ControlAlignment.ALIGN_CENTER , false , 0 , "Occupant Prompt" , true );
+							l_result += p_dgOccupantDetail.AddLabel( m_OCCUPANTPROMPTLabel , l_iMoveInSetup.OccupantPrompt , NullDefault.StringDefault , true , DynamicGUI.ControlAlignment.Center , false , 0 , "Occupant Prompt" , true );
 						}
 						if (l_result.IsSuccess) 
 						{
@@ -356,7 +356,7 @@ namespace Welririx.Billing
 			{
 				if(l_result.IsSuccess)
 				{
-					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTOWNERLabel ,"Owner" ,"OnClickOwnerLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.ALIGN_CENTER ,false  ,0 ,NullDefault.StringDefault ,true );
+					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTOWNERLabel ,"Owner" ,"OnClickOwnerLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.Center ,false  ,0 ,NullDefault.StringDefault ,true );
 				}
 
 				if(l_result.IsSuccess)
@@ -375,7 +375,7 @@ namespace Welririx.Billing
 				if(l_result.IsSuccess)
 				{
 					l_lbPromptOwner.InfoViewerEnabled = true; 
-					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTTENANTLabel ,"Tenant" ,"OnClickTenantLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.ALIGN_CENTER ,false  ,0 ,NullDefault.StringDefault ,true );
+					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTTENANTLabel ,"Tenant" ,"OnClickTenantLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.Center ,false  ,0 ,NullDefault.StringDefault ,true );
 					if(l_result.IsSuccess)
 					{
 						l_lbPromptTenant = (Welririx.UI.Web.Controls.Label)FindControl(m_OCCUPANTPROMPTTENANTLabel);	
@@ -397,7 +397,7 @@ namespace Welririx.Billing
 			{
 				if(l_result.IsSuccess)
 				{
-					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTOWNERLabel ,"Owner" ,"OnClickOwnerLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.ALIGN_CENTER ,false  ,0 ,NullDefault.StringDefault ,true );
+					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTOWNERLabel ,"Owner" ,"OnClickOwnerLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.Center ,false  ,0 ,NullDefault.StringDefault ,true );
 				}
 
 				if(l_result.IsSuccess)
@@ -417,7 +417,7 @@ namespace Welririx.Billing
 
 				if(l_result.IsSuccess)
 				{
-					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTTENANTLabel ,"Tenant" ,"OnClickTenantLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.ALIGN_CENTER ,false  ,0 ,NullDefault.StringDefault ,true );
+					l_result += p_dgOccupantDetail.AddLabel(m_OCCUPANTPROMPTTENANTLabel ,"Tenant" ,"OnClickTenantLinkOccupantPrompt" ,true ,DynamicGUI.ControlAlignment.Center ,false  ,0 ,NullDefault.StringDefault ,true );
 				}
 
 				if(l_result.IsSuccess)
@@ -501,17 +501,17 @@ namespace Welririx.Billing
                                                         if (l_result.IsSuccess)
                                                         {
                                                             l_dgMovetoAddressAlerts.SetParent(m_MOVETOADDRESSTextTemplate + m_iMoveTextCount);
-                                                            l_result += l_dgMovetoAddressAlerts.AddLabel(m_SPACERLabel + alertCollectionItem.AddressAlertKey, "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.ALIGN_LEFT, true, 0, NullDefault.StringDefault, true);
+                                                            l_result += l_dgMovetoAddressAlerts.AddLabel(m_SPACERLabel + alertCollectionItem.AddressAlertKey, "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, true, 0, NullDefault.StringDefault, true);
                                                         }
                                                         if (l_result.IsSuccess)
                                                         {
                                                             if (m_iMoveTextCount == 1)
                                                             {
-                                                                l_result += l_dgMovetoAddressAlerts.AddLabel(m_OCCUPANTPROMPTTEXTLabel + alertCollectionItem.AddressAlertKey, alertCollectionItem.AlertDefinition.Text, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.ALIGN_LEFT, false, 0, NullDefault.StringDefault, true);
+                                                                l_result += l_dgMovetoAddressAlerts.AddLabel(m_OCCUPANTPROMPTTEXTLabel + alertCollectionItem.AddressAlertKey, alertCollectionItem.AlertDefinition.Text, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
                                                             }
                                                             else
                                                             {
-                                                                l_result += l_dgMovetoAddressAlerts.AddLabel(m_OCCUPANTPROMPTTEXTLabel + alertCollectionItem.AddressAlertKey, alertCollectionItem.AlertDefinition.Text, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.ALIGN_LEFT, true, 0, NullDefault.StringDefault, true);
+                                                                l_result += l_dgMovetoAddressAlerts.AddLabel(m_OCCUPANTPROMPTTEXTLabel + alertCollectionItem.AddressAlertKey, alertCollectionItem.AlertDefinition.Text, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, true, 0, NullDefault.StringDefault, true);
                                                             }
                                                         }
                                                     }

@@ -7,7 +7,6 @@ using Welririx.Core.Business;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using AddressApplet;
 using Welririx.Core;
 
 namespace Welririx.Billing

@@ -10,8 +10,6 @@ using System.Web.UI.WebControls;
 using Welririx.Billing;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.ComponentServices;
-using Welririx.ServiceInterface;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.Billing;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Drawing;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.UI.Core;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.Resources;

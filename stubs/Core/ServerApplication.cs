@@ -77,7 +77,10 @@ namespace Welririx.Core.Business
 		public const string StringDefault = null;
 		public const int IntDefault = int.MinValue;
 		public static readonly DateTime DateDefault = DateTime.MinValue;
+		public static readonly DateTime DateTimeDefault = DateTime.MinValue;
 		public const decimal DecimalDefault = decimal.MinValue;
+		public const double DoubleDefault = double.MinValue;
+		public const bool BoolDefault = false;
 	}
 
 	public interface IReadOnlyComponent

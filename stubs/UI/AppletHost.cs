@@ -2,6 +2,7 @@
 // the stack of pages each one has open, and what each page showed, so that a page comes back as it was.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.SessionState;
 
@@ -18,12 +19,74 @@ namespace Welririx.UI.Web
 		public readonly Dictionary<string, Controls.ControlState> States = new Dictionary<string, Controls.ControlState>();
 		public readonly List<KeyValuePair<string, object[]>> Callbacks = new List<KeyValuePair<string, object[]>>();
 
+		// Ids that the applet gave again to controls of its views (old id, new id), in order.
+		public readonly List<KeyValuePair<string, string>> Renames = new List<KeyValuePair<string, string>>();
+		// Other things a page's controls keep (grids).
+		public readonly System.Collections.Hashtable Items = new System.Collections.Hashtable();
+		// The control to focus and the scripts to run when the page shows next (commands of the applet).
+		public string Focus;
+		public readonly List<string> Scripts = new List<string>();
+
 		public PageStore(string p_Url) { Url = p_Url; }
 
+		// A new view in a container: what the old view held (dynamic controls, values) is dropped.
 		public void SetSwap(string p_Container, string p_Url)
 		{
+			foreach (KeyValuePair<string, string> l_Old in Swaps.Where(s => s.Key == p_Container).ToList())
+				States.Keys.Where(k => k.Contains(p_Container + "_view")).ToList().ForEach(k => States.Remove(k));
 			Swaps.RemoveAll(s => s.Key == p_Container);
 			Swaps.Add(new KeyValuePair<string, string>(p_Container, p_Url));
+		}
+
+		public void AddRename(string p_Old, string p_New)
+		{
+			Renames.Add(new KeyValuePair<string, string>(p_Old, p_New));
+		}
+
+		// Records a control that DynamicGUI added to an area; one of the same id is replaced.
+		public void AddSpec(string p_Area, Controls.ControlSpec p_Spec)
+		{
+			RemoveSpec(p_Spec.Id);
+			List<Controls.ControlSpec> l_Specs;
+			if (!Dynamic.TryGetValue(p_Area, out l_Specs))
+				Dynamic[p_Area] = l_Specs = new List<Controls.ControlSpec>();
+			l_Specs.Add(p_Spec);
+		}
+
+		// Forgets a dynamic control, the controls added inside it, and the areas filled inside it.
+		public void RemoveSpec(string p_Id)
+		{
+			foreach (KeyValuePair<string, List<Controls.ControlSpec>> l_Area in Dynamic.ToList())
+			{
+				foreach (Controls.ControlSpec l_Spec in l_Area.Value.Where(s => s.Id == p_Id).ToList())
+				{
+					l_Area.Value.Remove(l_Spec);
+					foreach (Controls.ControlSpec l_Child in l_Area.Value.Where(s => s.ParentId == p_Id).ToList())
+						RemoveSpec(l_Child.Id);
+					DropArea(p_Id);
+				}
+			}
+		}
+
+		// Forgets what DynamicGUI added to an area (the applet cleared it).
+		public void DropArea(string p_Area)
+		{
+			List<Controls.ControlSpec> l_Specs;
+			if (p_Area == null || !Dynamic.TryGetValue(p_Area, out l_Specs))
+				return;
+			Dynamic.Remove(p_Area);
+			foreach (Controls.ControlSpec l_Spec in l_Specs)
+				DropArea(l_Spec.Id);
+		}
+
+		public void SetSpecText(string p_Area, string p_Id, string p_Text)
+		{
+			foreach (List<Controls.ControlSpec> l_Specs in Dynamic.Values)
+				foreach (Controls.ControlSpec l_Spec in l_Specs.Where(s => s.Id == p_Id))
+				{
+					l_Spec.Text = p_Text;
+					l_Spec.HasText = true;
+				}
 		}
 	}
 

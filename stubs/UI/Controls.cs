@@ -3,6 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -17,6 +21,9 @@ namespace Welririx.UI.Web.Controls
 		public bool Visible = true;
 		public bool Checked;
 		public string CssClass;
+		public string ClickRuleId;
+		public bool InfoViewerEnabled = true;
+		public string Message;
 	}
 
 	public interface IStatefulControl
@@ -28,71 +35,278 @@ namespace Welririx.UI.Web.Controls
 	// A control that an applet added at run time, made again on each request of its page.
 	public class ControlSpec
 	{
+		public string Id;
 		public string ParentId;
 		public Func<Control> Create;
+		public string Text;
+		public bool HasText;
 
 		public static void Build(Control p_Root, IEnumerable<ControlSpec> p_Specs)
 		{
-			foreach (ControlSpec l_Spec in p_Specs)
+			foreach (ControlSpec l_Spec in p_Specs.ToList())
 			{
 				Control l_Parent = l_Spec.ParentId == null ? p_Root : (Page.FindDeep(p_Root, c => c.ID == l_Spec.ParentId) ?? p_Root);
-				l_Parent.Controls.Add(l_Spec.Create());
+				Control l_Control = l_Spec.Create();
+				if (l_Spec.HasText && l_Control is TextTemplate)
+					((TextTemplate)l_Control).Text = l_Spec.Text;
+				l_Parent.Controls.Add(l_Control);
 			}
+		}
+	}
+
+	// A control collection that tells the page's store when the applet clears it, so that what it held is not made again.
+	internal class TrackedControlCollection : ControlCollection
+	{
+		public TrackedControlCollection(Control p_Owner) : base(p_Owner) { }
+
+		public override void Clear()
+		{
+			foreach (Control l_Child in this.Cast<Control>().ToList())
+				Forget(l_Child);
+			base.Clear();
+		}
+
+		public override void Remove(Control p_Value)
+		{
+			Forget(p_Value);
+			base.Remove(p_Value);
+		}
+
+		private void Forget(Control p_Child)
+		{
+			Page l_Page = Owner.Page as Page;
+			if (l_Page == null || l_Page.Store == null || l_Page.Replaying || p_Child.ID == null)
+				return;
+			l_Page.Store.RemoveSpec(p_Child.ID);
+			l_Page.Store.DropArea(p_Child.ID);
 		}
 	}
 
 	public class GroupArea : Panel
 	{
 		public GroupArea() { CssClass = "wx-grouparea"; }
+
+		protected override ControlCollection CreateControlCollection() { return new TrackedControlCollection(this); }
+
+		// An applet may give a group area of a swapped view a new id: the page gives it that id again next time.
+		public override string ID
+		{
+			get { return base.ID; }
+			set
+			{
+				string l_Old = base.ID;
+				base.ID = value;
+				Page l_Page = Page as Page;
+				if (l_Old != null && value != l_Old && l_Page != null && l_Page.Store != null && !l_Page.Replaying)
+					l_Page.Store.AddRename(l_Old, value);
+			}
+		}
 	}
 
 	public class ColorGroupArea : GroupArea
 	{
+		public enum TitleBarColor { None = 0, PlatinumLtMd, Platinum, Blue, Green, Red, Gray }
+
+		private readonly List<Control> m_PositionedControls = new List<Control>();
+		private readonly List<string> m_HeaderButtons = new List<string>();
+
+		public string Title { get; set; }
+		public TitleBarColor TitleColor { get; set; }
+		public bool FollowsRightEdge { get; set; }
+		public bool DebugShowTableLines { get; set; }
+		public int HeaderButtonOffset { get; set; }
+		public List<Control> PositionedControls { get { return m_PositionedControls; } }
+		public List<string> HeaderButtons { get { return m_HeaderButtons; } }
+
 		public ColorGroupArea() { CssClass = "wx-colorgrouparea"; }
+
+		protected override void CreateChildControls()
+		{
+			base.CreateChildControls();
+		}
+
+		protected override void OnInit(EventArgs e)
+		{
+			base.OnInit(e);
+			AddHeaderControls();
+		}
+
+		private bool m_HeaderAdded;
+
+		// The header buttons are real child controls so that their clicks post back.
+		private void AddHeaderControls()
+		{
+			if (m_HeaderAdded) return;
+			m_HeaderAdded = true;
+			foreach (Control l_Control in m_PositionedControls)
+				if (l_Control.Parent == null)
+					Controls.AddAt(0, l_Control);
+		}
+
+		protected override void AddedControl(Control control, int index)
+		{
+			base.AddedControl(control, index);
+		}
+
+		// A new area with the same title, header buttons and positioned controls (made again on each request).
+		public Control Clone()
+		{
+			ColorGroupArea l_Area = new ColorGroupArea { ID = ID, Title = Title, TitleColor = TitleColor, FollowsRightEdge = FollowsRightEdge, HeaderButtonOffset = HeaderButtonOffset };
+			l_Area.Width = Width;
+			l_Area.m_HeaderButtons.AddRange(m_HeaderButtons);
+			foreach (Control l_Control in m_PositionedControls)
+			{
+				Button l_Button = l_Control as Button;
+				l_Area.m_PositionedControls.Add(l_Button != null ? l_Button.Clone() : l_Control);
+			}
+			return l_Area;
+		}
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			AddHeaderControls();
+		}
+
+		protected override void RenderContents(HtmlTextWriter writer)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Class, "wx-colorgrouparea-title");
+			writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			writer.Write(Title ?? "");
+			foreach (Control l_Control in m_PositionedControls)
+			{
+				writer.Write(" ");
+				l_Control.RenderControl(writer);
+			}
+			writer.RenderEndTag();
+			foreach (Control l_Child in Controls)
+				if (!m_PositionedControls.Contains(l_Child))
+					l_Child.RenderControl(writer);
+		}
 	}
 
+	// A text with places ({0}, {1}... and {img:File}) where the controls added to it show, in order.
 	public class TextTemplate : Panel, IStatefulControl
 	{
 		public string Text { get; set; }
+
+		public TextTemplate() { CssClass = "wx-texttemplate"; }
+
+		protected override ControlCollection CreateControlCollection() { return new TrackedControlCollection(this); }
 
 		public ControlState SaveState() { return new ControlState { Text = Text, Visible = Visible }; }
 		public void LoadState(ControlState p_State) { Text = p_State.Text; Visible = p_State.Visible; }
 
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
-			if (!string.IsNullOrEmpty(Text) && Controls.Count == 0)
-				writer.WriteEncodedText(Text);
-			base.RenderContents(writer);
+			List<Control> l_Children = Controls.Cast<Control>().ToList();
+			HashSet<int> l_Shown = new HashSet<int>();
+			string l_Text = Text ?? "";
+			int i = 0;
+			while (i < l_Text.Length)
+			{
+				int l_Open = l_Text.IndexOf('{', i);
+				int l_Close = l_Open < 0 ? -1 : l_Text.IndexOf('}', l_Open);
+				if (l_Open < 0 || l_Close < 0)
+				{
+					writer.Write(l_Text.Substring(i));
+					break;
+				}
+				writer.Write(l_Text.Substring(i, l_Open - i));
+				string l_Place = l_Text.Substring(l_Open + 1, l_Close - l_Open - 1);
+				int l_Index;
+				if (int.TryParse(l_Place.Split(',')[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out l_Index))
+				{
+					if (l_Index >= 0 && l_Index < l_Children.Count)
+					{
+						l_Children[l_Index].RenderControl(writer);
+						l_Shown.Add(l_Index);
+					}
+				}
+				else if (l_Place.StartsWith("img:", StringComparison.OrdinalIgnoreCase))
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Src, l_Place.Substring(4));
+					writer.AddAttribute(HtmlTextWriterAttribute.Alt, "");
+					writer.RenderBeginTag(HtmlTextWriterTag.Img);
+					writer.RenderEndTag();
+				}
+				else
+					writer.Write(l_Text.Substring(l_Open, l_Close - l_Open + 1));
+				i = l_Close + 1;
+			}
+			// Controls that no place names show after the text.
+			for (int j = 0; j < l_Children.Count; j++)
+				if (!l_Shown.Contains(j))
+					l_Children[j].RenderControl(writer);
 		}
 	}
 
-	// A label; one with a rule renders as a link that calls the applet method.
+	// A label (its text is HTML); one with a rule renders as a link that calls the applet method.
 	public class Label : System.Web.UI.WebControls.Label, IPostBackEventHandler, IStatefulControl
 	{
 		public string ClickRuleId { get; set; }
 		public string ServerRuleParameter { get; set; }
+		public bool InfoViewerEnabled { get; set; }
+		public bool NewLine { get; set; }
+		public string ValidationMessage { get; set; }
 
-		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, CssClass = CssClass }; }
-		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; CssClass = p_State.CssClass; }
+		public Label() { InfoViewerEnabled = true; }
+
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, CssClass = CssClass, ClickRuleId = ClickRuleId, InfoViewerEnabled = InfoViewerEnabled, Message = ValidationMessage }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; CssClass = p_State.CssClass; ClickRuleId = p_State.ClickRuleId; InfoViewerEnabled = p_State.InfoViewerEnabled; ValidationMessage = p_State.Message; }
+
+		protected override object SaveViewState()
+		{
+			return new Pair(base.SaveViewState(), new object[] { ClickRuleId, InfoViewerEnabled, ValidationMessage });
+		}
+
+		protected override void LoadViewState(object savedState)
+		{
+			Pair l_Pair = savedState as Pair;
+			if (l_Pair == null) { base.LoadViewState(savedState); return; }
+			base.LoadViewState(l_Pair.First);
+			object[] l_Mine = (object[])l_Pair.Second;
+			ClickRuleId = (string)l_Mine[0];
+			InfoViewerEnabled = (bool)l_Mine[1];
+			ValidationMessage = (string)l_Mine[2];
+		}
+
+		public bool IsLink { get { return !string.IsNullOrEmpty(ClickRuleId) && InfoViewerEnabled && Enabled; } }
 
 		protected override void Render(HtmlTextWriter writer)
 		{
-			if (string.IsNullOrEmpty(ClickRuleId) || !Enabled)
-			{
+			if (NewLine) writer.Write("<br/>");
+			if (!IsLink)
 				base.Render(writer);
-				return;
+			else
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
+				writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, ServerRuleParameter ?? ""));
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, string.IsNullOrEmpty(CssClass) ? "wx-link" : "wx-link " + CssClass);
+				if (!string.IsNullOrEmpty(ToolTip)) writer.AddAttribute(HtmlTextWriterAttribute.Title, ToolTip);
+				writer.RenderBeginTag(HtmlTextWriterTag.A);
+				writer.Write(Text ?? "");
+				writer.RenderEndTag();
 			}
-			writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
-			writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, ServerRuleParameter ?? ""));
-			writer.AddAttribute(HtmlTextWriterAttribute.Class, "wx-link");
-			writer.RenderBeginTag(HtmlTextWriterTag.A);
-			writer.WriteEncodedText(Text ?? "");
-			writer.RenderEndTag();
+			ValidationSpan.Render(writer, ClientID, ValidationMessage);
 		}
 
 		public void RaisePostBackEvent(string eventArgument)
 		{
 			((Page)Page).RaiseRule(this, ClickRuleId, string.IsNullOrEmpty(eventArgument) ? new object[0] : new object[] { eventArgument });
+		}
+	}
+
+	internal static class ValidationSpan
+	{
+		public static void Render(HtmlTextWriter writer, string p_ClientId, string p_Message)
+		{
+			if (string.IsNullOrEmpty(p_Message)) return;
+			writer.AddAttribute(HtmlTextWriterAttribute.Id, p_ClientId + "_msg");
+			writer.AddAttribute(HtmlTextWriterAttribute.Class, "wx-validation");
+			writer.RenderBeginTag(HtmlTextWriterTag.Span);
+			writer.WriteEncodedText(p_Message);
+			writer.RenderEndTag();
 		}
 	}
 
@@ -106,26 +320,263 @@ namespace Welririx.UI.Web.Controls
 			base.OnClick(e);
 			((Page)Page).RaiseRule(this, ClickRuleId, string.IsNullOrEmpty(ServerRuleParameter) ? new object[0] : new object[] { ServerRuleParameter });
 		}
+
+		public Button Clone()
+		{
+			return new Button { ID = ID, Text = Text, ToolTip = ToolTip, ClickRuleId = ClickRuleId, ServerRuleParameter = ServerRuleParameter, CssClass = CssClass, Enabled = Enabled };
+		}
 	}
 
+	// A radio button of a group; one with a rule posts back when it is picked and calls that applet method.
+	public class RadioButton : System.Web.UI.WebControls.RadioButton, IStatefulControl
+	{
+		public string ClickRuleId { get; set; }
+		public string ServerRuleParameter { get; set; }
+
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; }
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			AutoPostBack = !string.IsNullOrEmpty(ClickRuleId);
+			base.OnPreRender(e);
+		}
+
+		protected override void OnCheckedChanged(EventArgs e)
+		{
+			base.OnCheckedChanged(e);
+			if (Checked && !string.IsNullOrEmpty(ClickRuleId))
+				((Page)Page).RaiseRule(this, ClickRuleId, string.IsNullOrEmpty(ServerRuleParameter) ? new object[0] : new object[] { ServerRuleParameter });
+		}
+	}
+
+	public class CheckBox : System.Web.UI.WebControls.CheckBox, IStatefulControl
+	{
+		public string ClickRuleId { get; set; }
+
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; }
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			AutoPostBack = !string.IsNullOrEmpty(ClickRuleId);
+			base.OnPreRender(e);
+		}
+
+		protected override void OnCheckedChanged(EventArgs e)
+		{
+			base.OnCheckedChanged(e);
+			if (!string.IsNullOrEmpty(ClickRuleId))
+				((Page)Page).RaiseRule(this, ClickRuleId);
+		}
+	}
+
+	public class DropDownBox : DropDownList
+	{
+		public string ClickRuleId { get; set; }
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			AutoPostBack = !string.IsNullOrEmpty(ClickRuleId);
+			base.OnPreRender(e);
+		}
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			if (!string.IsNullOrEmpty(ClickRuleId))
+				((Page)Page).RaiseRule(this, ClickRuleId);
+		}
+	}
+
+	// A text box. A date box gives a DateTime; a numeric one a number. With a ComponentPath ("CompListId.Property")
+	// it shows that property of the applet's CompList component and writes the posted value back into it.
 	public class EditBox : TextBox, IStatefulControl
 	{
-		public enum TextFormats { Normal, Date, Numeric, NonNegative, Integer, Currency, Phone, Zip, Time, UpperCase }
+		public enum TextFormats { Normal, ActualText, Alphanumeric, Date, Numeric, NonNegative, Integer, UnsignedInteger, Currency, Phone, Zip, Time, UpperCase }
 
 		public TextFormats TextFormat { get; set; }
+		public string ComponentPath { get; set; }
+		public bool Required { get; set; }
+		public string Minimum { get; set; }
+		public string Maximum { get; set; }
+		public string ClickRuleId { get; set; }
+		public string Prompt { get; set; }
+		public string ValidationMessage { get; set; }
 
-		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible }; }
-		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; }
+		// The posted text could not be written into the component: the box keeps what the user typed.
+		internal bool BindingFailed;
+
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Message = ValidationMessage }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; ValidationMessage = p_State.Message; }
+
+		public bool IsNumeric
+		{
+			get { return TextFormat == TextFormats.Numeric || TextFormat == TextFormats.NonNegative || TextFormat == TextFormats.Integer || TextFormat == TextFormats.UnsignedInteger || TextFormat == TextFormats.Currency; }
+		}
+
+		// The value typed by the format: a DateTime (NullDefault when empty), a number, or the text.
+		public object TypedValue
+		{
+			get
+			{
+				string l_Text = (Text ?? "").Trim();
+				if (TextFormat == TextFormats.Date)
+				{
+					DateTime l_Date;
+					return TryParseDate(l_Text, out l_Date) ? l_Date : Core.Business.NullDefault.DateTimeDefault;
+				}
+				if (IsNumeric)
+				{
+					int l_Int;
+					decimal l_Decimal;
+					if (int.TryParse(l_Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l_Int)) return l_Int;
+					if (decimal.TryParse(l_Text, NumberStyles.Number, CultureInfo.InvariantCulture, out l_Decimal)) return l_Decimal;
+					return Core.Business.NullDefault.IntDefault;
+				}
+				return Text;
+			}
+		}
+
+		public static bool TryParseDate(string p_Text, out DateTime p_Date)
+		{
+			return DateTime.TryParseExact(p_Text, new[] { "MM/dd/yyyy", "M/d/yyyy", "yyyy-MM-dd", "MM/dd/yy", "M/d/yy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out p_Date)
+				|| DateTime.TryParse(p_Text, CultureInfo.InvariantCulture, DateTimeStyles.None, out p_Date);
+		}
+
+		protected override void OnPreRender(EventArgs e)
+		{
+			AutoPostBack = !string.IsNullOrEmpty(ClickRuleId);
+			if (TextFormat == TextFormats.Date && string.IsNullOrEmpty(Attributes["placeholder"]))
+				Attributes["placeholder"] = "MM/DD/YYYY";
+			base.OnPreRender(e);
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			if (!string.IsNullOrEmpty(ClickRuleId))
+				((Page)Page).RaiseRule(this, ClickRuleId);
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (!string.IsNullOrEmpty(Prompt))
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.For, ClientID);
+				writer.RenderBeginTag(HtmlTextWriterTag.Label);
+				writer.Write(Prompt);
+				writer.RenderEndTag();
+				writer.Write(" ");
+			}
+			base.Render(writer);
+			ValidationSpan.Render(writer, ClientID, ValidationMessage);
+		}
+
+		#region Component binding
+		// The property of a CompList component that a path names; the last segment is the property.
+		internal static bool Resolve(Core.CompList p_CompList, string p_Path, out object p_Target, out PropertyInfo p_Property)
+		{
+			p_Target = null;
+			p_Property = null;
+			if (p_CompList == null || string.IsNullOrEmpty(p_Path)) return false;
+			string[] l_Parts = p_Path.Split('.');
+			object l_Target = p_CompList.GetByID(l_Parts[0]);
+			for (int i = 1; l_Target != null && i < l_Parts.Length; i++)
+			{
+				PropertyInfo l_Property = FindProperty(l_Target.GetType(), l_Parts[i]);
+				if (l_Property == null) return false;
+				if (i == l_Parts.Length - 1)
+				{
+					p_Target = l_Target;
+					p_Property = l_Property;
+					return true;
+				}
+				l_Target = l_Property.GetValue(l_Target, null);
+			}
+			return false;
+		}
+
+		private static PropertyInfo FindProperty(Type p_Type, string p_Name)
+		{
+			PropertyInfo l_Property = p_Type.GetProperty(p_Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+			if (l_Property != null) return l_Property;
+			foreach (Type l_Interface in p_Type.GetInterfaces())
+				if ((l_Property = l_Interface.GetProperty(p_Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)) != null)
+					return l_Property;
+			return null;
+		}
+
+		// Shows the component's value.
+		internal void ReadFrom(Core.CompList p_CompList)
+		{
+			object l_Target;
+			PropertyInfo l_Property;
+			if (BindingFailed || !Resolve(p_CompList, ComponentPath, out l_Target, out l_Property) || !l_Property.CanRead)
+				return;
+			object l_Value = l_Property.GetValue(l_Target, null);
+			if (l_Value is DateTime)
+			{
+				DateTime l_Date = (DateTime)l_Value;
+				Text = l_Date == Core.Business.NullDefault.DateTimeDefault || l_Date == DateTime.MinValue ? "" : l_Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+				if (TextFormat == TextFormats.Normal || TextFormat == TextFormats.ActualText) TextFormat = TextFormats.Date;
+			}
+			else if (l_Value is int && (int)l_Value == Core.Business.NullDefault.IntDefault)
+				Text = "";
+			else
+				Text = Core.Converter.CastToString(l_Value) ?? "";
+		}
+
+		// Writes the posted text into the component, converted to the property's type.
+		internal void WriteTo(Core.CompList p_CompList)
+		{
+			object l_Target;
+			PropertyInfo l_Property;
+			BindingFailed = false;
+			if (!Resolve(p_CompList, ComponentPath, out l_Target, out l_Property) || !l_Property.CanWrite)
+				return;
+			string l_Text = (Text ?? "").Trim();
+			Type l_Type = Nullable.GetUnderlyingType(l_Property.PropertyType) ?? l_Property.PropertyType;
+			object l_Value;
+			if (l_Type == typeof(DateTime))
+			{
+				DateTime l_Date;
+				if (l_Text.Length == 0) l_Value = Core.Business.NullDefault.DateTimeDefault;
+				else if (TryParseDate(l_Text, out l_Date)) l_Value = l_Date;
+				else { BindingFailed = true; return; }
+			}
+			else if (l_Type == typeof(string))
+				l_Value = l_Text;
+			else if (l_Type == typeof(int))
+			{
+				l_Value = l_Text.Length == 0 ? Core.Business.NullDefault.IntDefault : Core.Converter.CastToInt(l_Text);
+				if ((int)l_Value == Core.Business.NullDefault.IntDefault && l_Text.Length > 0) { BindingFailed = true; return; }
+			}
+			else
+			{
+				try { l_Value = Convert.ChangeType(l_Text, l_Type, CultureInfo.InvariantCulture); }
+				catch (Exception) { BindingFailed = true; return; }
+			}
+			l_Property.SetValue(l_Target, l_Value, null);
+		}
+		#endregion
 	}
 
 	// Holds the user control that the applet swapped in.
 	public class UserControlContainer : PlaceHolder
 	{
 		public string ViewUrl { get; private set; }
+		public int Width { get; set; }
+		public int Height { get; set; }
+		public bool ResizesToContent { get; set; }
 
 		public void Show(string p_Url)
 		{
-			Controls.Clear();
+			Page l_Page = Page as Page;
+			bool l_Replaying = l_Page != null && l_Page.Replaying;
+			if (l_Page != null) l_Page.Replaying = true;
+			try { Controls.Clear(); }
+			finally { if (l_Page != null) l_Page.Replaying = l_Replaying; }
 			ViewUrl = p_Url;
 			if (string.IsNullOrEmpty(p_Url))
 				return;
@@ -148,28 +599,83 @@ namespace Welririx.UI.Web.Controls
 		}
 	}
 
-	[ParseChildren(false)]
-	public class Grid : WebControl
+	// The message box kinds the applets ask for.
+	public class CmdShowMessageBox
 	{
-		private readonly List<GridColumn> m_Columns = new List<GridColumn>();
+		public enum MessageBoxType { StandardType, Information, Warning, ERROR, OK, OkOnly_Stop, OkCancel, YesNo, ScrollableCancelType }
+	}
 
-		public List<GridColumn> Columns { get { return m_Columns; } }
+	// A command of a to-do list's menu: its text and the applet method it calls.
+	public class MenuCommand
+	{
+		public string Text { get; set; }
+		public string ClickRuleId { get; set; }
 
-		public Grid() : base(HtmlTextWriterTag.Table) { CssClass = "wx-grid"; }
-
-		protected override void AddParsedSubObject(object obj)
+		public MenuCommand(string p_Text, string p_ClickRuleId)
 		{
-			if (obj is GridColumn)
-				m_Columns.Add((GridColumn)obj);
+			Text = p_Text;
+			ClickRuleId = p_ClickRuleId;
 		}
 	}
 
-	public class GridColumn : Control
+	public class MenuCommandCollection : List<MenuCommand>
 	{
-		public string HeaderText { get; set; }
-		public string DataField { get; set; }
+	}
+}
 
-		public GridColumn() { }
-		public GridColumn(string p_Id, string p_HeaderText) { ID = p_Id; HeaderText = p_HeaderText; }
+namespace Welririx.UI.Web.Controls
+{
+	// A command of the applet for the page that shows next.
+	public abstract class Command
+	{
+		internal abstract void Execute(Page p_Page);
+	}
+
+	// A message beside a control.
+	public class CmdSetValidationMsg : Command
+	{
+		private readonly string m_Id, m_Message;
+		public CmdSetValidationMsg(string p_Id, string p_Message) { m_Id = p_Id; m_Message = p_Message; }
+
+		internal override void Execute(Page p_Page)
+		{
+			Control l_Control = Page.FindById(p_Page, m_Id);
+			if (l_Control is EditBox) ((EditBox)l_Control).ValidationMessage = m_Message;
+			else if (l_Control is Label) ((Label)l_Control).ValidationMessage = m_Message;
+			else AppletHost.Messages.Add(m_Message);
+		}
+	}
+
+	public class CmdSetFocus : Command
+	{
+		private readonly string m_Id;
+		public CmdSetFocus(string p_Id) { m_Id = p_Id; }
+
+		internal override void Execute(Page p_Page) { if (p_Page.Store != null) p_Page.Store.Focus = m_Id; }
+	}
+
+	public class CmdSetControlAttribute : Command
+	{
+		private readonly string m_Id, m_Attribute;
+		private readonly object m_Value;
+		public CmdSetControlAttribute(string p_Id, string p_Attribute, object p_Value) { m_Id = p_Id; m_Attribute = p_Attribute; m_Value = p_Value; }
+
+		internal override void Execute(Page p_Page) { VisualApplet.ApplyAttribute(Page.FindById(p_Page, m_Id), m_Id, m_Attribute, m_Value); }
+	}
+
+	// Opens the address in a new browser window (and shows a link to it, should the browser block the window).
+	public class CmdOpenChildBrowser : Command
+	{
+		private readonly string m_Url;
+		private readonly int m_Width, m_Height;
+		public CmdOpenChildBrowser(string p_Url, int p_Width, int p_Height) { m_Url = p_Url; m_Width = p_Width; m_Height = p_Height; }
+
+		internal override void Execute(Page p_Page)
+		{
+			string l_Url = System.Web.HttpUtility.JavaScriptStringEncode(m_Url ?? "");
+			if (p_Page.Store != null)
+				p_Page.Store.Scripts.Add("window.open('" + l_Url + "','_blank','width=" + m_Width + ",height=" + m_Height + ",scrollbars=yes');");
+			p_Page.AddLink(m_Url);
+		}
 	}
 }

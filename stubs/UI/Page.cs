@@ -38,37 +38,82 @@ namespace Welririx.UI.Web.Controls
 			Replay();
 		}
 
+		// True while the page makes again what the applet rendered before (no change is recorded then).
+		public bool Replaying { get; internal set; }
+
 		// Puts back the views, the dynamic controls and (when the page is shown again) the values the page had.
+		// A view may hold an area that the applet filled, and an area may hold a container with a view: so it goes
+		// round until nothing more is found.
 		private void Replay()
 		{
-			foreach (KeyValuePair<string, string> l_Swap in Store.Swaps.ToList())
+			Replaying = true;
+			try
 			{
-				UserControlContainer l_Container = FindDeep(this, c => c.ID == l_Swap.Key) as UserControlContainer;
-				if (l_Container != null)
-					l_Container.Show(l_Swap.Value);
-			}
-			foreach (KeyValuePair<string, List<ControlSpec>> l_Area in Store.Dynamic.ToList())
-			{
-				Control l_Parent = FindDeep(this, c => c.ID == l_Area.Key);
-				if (l_Parent != null)
-					ControlSpec.Build(l_Parent, l_Area.Value);
-			}
-			if (!IsPostBack)
-			{
-				foreach (IStatefulControl l_Control in All(this).OfType<IStatefulControl>())
+				HashSet<string> l_Swapped = new HashSet<string>();
+				HashSet<string> l_Built = new HashSet<string>();
+				bool l_More = true;
+				while (l_More)
 				{
-					ControlState l_State;
-					if (Store.States.TryGetValue(((Control)l_Control).UniqueID, out l_State))
-						l_Control.LoadState(l_State);
+					l_More = false;
+					foreach (KeyValuePair<string, string> l_Swap in Store.Swaps.ToList())
+					{
+						if (l_Swapped.Contains(l_Swap.Key)) continue;
+						UserControlContainer l_Container = FindById(this, l_Swap.Key) as UserControlContainer;
+						if (l_Container == null) continue;
+						l_Container.Show(l_Swap.Value);
+						l_Swapped.Add(l_Swap.Key);
+						ApplyRenames(l_Container);
+						l_More = true;
+					}
+					foreach (KeyValuePair<string, List<ControlSpec>> l_Area in Store.Dynamic.ToList())
+					{
+						if (l_Built.Contains(l_Area.Key)) continue;
+						Control l_Parent = FindById(this, l_Area.Key);
+						if (l_Parent == null) continue;
+						ControlSpec.Build(l_Parent, l_Area.Value);
+						l_Built.Add(l_Area.Key);
+						l_More = true;
+					}
 				}
+				if (!IsPostBack)
+				{
+					foreach (IStatefulControl l_Control in All(this).OfType<IStatefulControl>())
+					{
+						ControlState l_State;
+						if (Store.States.TryGetValue(((Control)l_Control).UniqueID, out l_State))
+							l_Control.LoadState(l_State);
+					}
+				}
+			}
+			finally { Replaying = false; }
+		}
+
+		private void ApplyRenames(Control p_Root)
+		{
+			foreach (KeyValuePair<string, string> l_Rename in Store.Renames)
+			{
+				Control l_Control = FindDeep(p_Root, c => c.ID == l_Rename.Key);
+				if (l_Control != null)
+					l_Control.ID = l_Rename.Value;
 			}
 		}
 
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			if (Applet == null || IsPostBack)
+			if (Applet == null)
 				return;
+			if (IsPostBack)
+			{
+				// What the user typed into bound boxes goes into the components before any rule runs.
+				foreach (EditBox l_Box in All(this).OfType<EditBox>().Where(b => !string.IsNullOrEmpty(b.ComponentPath)).ToList())
+					l_Box.WriteTo(Applet.CompList);
+				foreach (EditBox l_Box in All(this).OfType<EditBox>().ToList())
+					l_Box.ValidationMessage = null;
+				foreach (Label l_Label in All(this).OfType<Label>().ToList())
+					l_Label.ValidationMessage = null;
+				return;
+			}
 			if (!Store.Loaded)
 			{
 				Store.Loaded = true;
@@ -80,6 +125,45 @@ namespace Welririx.UI.Web.Controls
 				Show(Applet.InvokeRule(l_Callback.Key, null, l_Callback.Value));
 		}
 
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (Applet == null)
+				return;
+			foreach (EditBox l_Box in All(this).OfType<EditBox>().Where(b => !string.IsNullOrEmpty(b.ComponentPath)).ToList())
+				l_Box.ReadFrom(Applet.CompList);
+			if (Store.Focus != null)
+			{
+				Control l_Focus = FindById(this, Store.Focus);
+				if (l_Focus != null) SetFocus(l_Focus);
+				Store.Focus = null;
+			}
+			foreach (string l_Script in Store.Scripts)
+				ClientScript.RegisterStartupScript(GetType(), "wx" + l_Script.GetHashCode(), l_Script, true);
+			Store.Scripts.Clear();
+		}
+
+		// Carries out a command of the applet on this page.
+		public Core.Result AddCommand(Command p_Command)
+		{
+			p_Command.Execute(this);
+			return Core.Result.Success;
+		}
+
+		private readonly List<string> m_Links = new List<string>();
+
+		internal void AddLink(string p_Url)
+		{
+			m_Links.Add(p_Url);
+		}
+
+		// The control of that id, or of that client id.
+		public static Control FindById(Control p_Root, string p_Id)
+		{
+			if (string.IsNullOrEmpty(p_Id)) return null;
+			return FindDeep(p_Root, c => c.ID == p_Id) ?? FindDeep(p_Root, c => c.ID != null && c.ClientID == p_Id);
+		}
+
 		// A click on a control that names an applet method.
 		public void RaiseRule(Control p_Source, string p_Method, params object[] p_Arguments)
 		{
@@ -88,7 +172,7 @@ namespace Welririx.UI.Web.Controls
 		}
 
 		// A failed result is shown to the user, as the framework's error window would.
-		private static void Show(Core.Result p_Result)
+		internal static void Show(Core.Result p_Result)
 		{
 			if (p_Result != null && !p_Result.IsSuccess && p_Result.Description.Length > 0)
 				AppletHost.Messages.Add(p_Result.Description);
@@ -101,6 +185,13 @@ namespace Welririx.UI.Web.Controls
 			{
 				foreach (IStatefulControl l_Control in All(this).OfType<IStatefulControl>())
 					Store.States[((Control)l_Control).UniqueID] = l_Control.SaveState();
+			}
+			if (AppletHost.PendingNavigation == null && Form != null && m_Links.Count > 0)
+			{
+				StringBuilder l_Links = new StringBuilder("<div class=\"wx-links\" id=\"wxLinks\">");
+				foreach (string l_Url in m_Links)
+					l_Links.Append("<a target=\"_blank\" class=\"wx-childbrowser\" href=\"").Append(HttpUtility.HtmlAttributeEncode(l_Url)).Append("\">").Append(HttpUtility.HtmlEncode(l_Url)).Append("</a> ");
+				Form.Controls.AddAt(0, new LiteralControl(l_Links.Append("</div>").ToString()));
 			}
 			if (AppletHost.PendingNavigation == null && Form != null && AppletHost.Messages.Count > 0)
 			{

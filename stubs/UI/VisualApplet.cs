@@ -7,8 +7,12 @@ using System.Linq;
 using System.Reflection;
 using System.Web;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using Welririx.Core;
 using Welririx.UI.Web.Controls;
+using Label = Welririx.UI.Web.Controls.Label;
+using Button = Welririx.UI.Web.Controls.Button;
+using CheckBox = Welririx.UI.Web.Controls.CheckBox;
 
 namespace Welririx.UI.Web
 {
@@ -165,13 +169,243 @@ namespace Welririx.UI.Web
 		}
 		#endregion
 
-		#region Controls of the current page
-		public virtual Control FindControl(string p_Id)
+		#region Components and user
+		private readonly CompList m_CompList = new CompList();
+
+		// The components the applet works on, by the names it gives them.
+		public CompList CompList { get { return m_CompList; } }
+
+		// The signed-in user: the session's "Employee" (the start page sets it), else employee 1.
+		public AccessUser CurrentUser
 		{
-			return CurrentPage == null ? null : Controls.Page.FindDeep(CurrentPage, c => c.ID == p_Id);
+			get
+			{
+				object l_Employee = HttpContext.Current == null || HttpContext.Current.Session == null ? null : HttpContext.Current.Session["Employee"];
+				return new AccessUser(l_Employee is int ? (int)l_Employee : 1);
+			}
 		}
 
+		protected object NewComponent(string p_Moniker, Core.AccessControl.IAccessUser p_User)
+		{
+			return ServerApplication.NewComponent(p_Moniker, p_User);
+		}
+
+		protected object NewComponent(string p_Moniker)
+		{
+			return ServerApplication.NewComponent(p_Moniker, CurrentUser);
+		}
+		#endregion
+
+		#region Controls of the current page
+		// The page of the request being served (commands go to it).
+		public Controls.Page Page { get { return CurrentPage; } }
+
+		public virtual Control FindControl(string p_Id)
+		{
+			return CurrentPage == null ? null : Controls.Page.FindById(CurrentPage, p_Id);
+		}
+
+		// The id under which FindControl and GetControlValueContaining find the control.
 		protected string GetDecoratedName(string p_Id) { return p_Id; }
+
+		protected Result GetDecoratorID(string p_Id, out string p_Decorated)
+		{
+			p_Decorated = GetDecoratedName(p_Id);
+			return Result.Success;
+		}
+
+		private Control FindContaining(string p_IdPart)
+		{
+			if (CurrentPage == null || string.IsNullOrEmpty(p_IdPart)) return null;
+			return Controls.Page.FindById(CurrentPage, p_IdPart)
+				?? Controls.Page.FindDeep(CurrentPage, c => c.ID != null && c.ID.Contains(p_IdPart) && IsValueControl(c));
+		}
+
+		private static bool IsValueControl(Control p_Control)
+		{
+			return p_Control is ITextControl || p_Control is ICheckBoxControl || p_Control is Grid || p_Control is TextTemplate || p_Control is ListControl;
+		}
+
+		// The value of a control, typed by the control: a date box a DateTime, a numeric box a number, a check box or
+		// radio button a bool, a label or text its text, a grid its GridState.
+		public static object ValueOf(Control p_Control)
+		{
+			if (p_Control == null) return null;
+			if (p_Control is Grid) return ((Grid)p_Control).State;
+			if (p_Control is EditBox) return ((EditBox)p_Control).TypedValue;
+			if (p_Control is ICheckBoxControl) return ((ICheckBoxControl)p_Control).Checked;
+			if (p_Control is ListControl) return ((ListControl)p_Control).SelectedValue;
+			if (p_Control is TextTemplate) return ((TextTemplate)p_Control).Text;
+			if (p_Control is ITextControl) return ((ITextControl)p_Control).Text;
+			return null;
+		}
+
+		protected object GetControlValue(string p_Id)
+		{
+			return ValueOf(FindControl(p_Id));
+		}
+
+		protected object GetControlValueContaining(string p_IdPart)
+		{
+			return ValueOf(FindContaining(p_IdPart));
+		}
+
+		// Sets what a control shows: text, a date, a number, checked or not.
+		private static Result SetValue(Control p_Control, object p_Value, string p_Id)
+		{
+			if (p_Control == null)
+				return new Result(null, 1, ResultSeverity.Warning, "No control " + p_Id + " on the page");
+			if (p_Control is ICheckBoxControl)
+				((ICheckBoxControl)p_Control).Checked = p_Value is bool ? (bool)p_Value : Converter.StringToBoolean(p_Value);
+			else if (p_Control is TextTemplate)
+				((TextTemplate)p_Control).Text = Converter.CastToString(p_Value);
+			else if (p_Control is ListControl)
+				((ListControl)p_Control).SelectedValue = Converter.CastToString(p_Value);
+			else if (p_Control is ITextControl)
+			{
+				string l_Text;
+				if (p_Value is DateTime)
+					l_Text = (DateTime)p_Value == Core.Business.NullDefault.DateTimeDefault ? "" : ((DateTime)p_Value).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+				else if (p_Value is int && (int)p_Value == Core.Business.NullDefault.IntDefault)
+					l_Text = "";
+				else
+					l_Text = Converter.CastToString(p_Value) ?? "";
+				((ITextControl)p_Control).Text = l_Text;
+			}
+			return Result.Success;
+		}
+
+		protected Result SetControlValue(string p_Id, object p_Value)
+		{
+			return SetValue(FindControl(p_Id), p_Value, p_Id);
+		}
+
+		protected Result SetControlValueContaining(string p_IdPart, object p_Value)
+		{
+			return SetValue(FindContaining(p_IdPart), p_Value, p_IdPart);
+		}
+
+		// "enabled", "visible", "InfoViewer" (the method a label link calls), "InfoViewerEnable(d)" (the link on or
+		// off), "LabelClass" (its style), "TextValue" (its text), "checked".
+		protected Result SetControlAttribute(string p_Id, string p_Attribute, object p_Value)
+		{
+			return ApplyAttribute(FindControl(p_Id), p_Id, p_Attribute, p_Value);
+		}
+
+		internal static Result ApplyAttribute(Control p_Control, string p_Id, string p_Attribute, object p_Value)
+		{
+			if (p_Control == null)
+				return new Result(null, 1, ResultSeverity.Warning, "No control " + p_Id + " on the page");
+			WebControl l_Web = p_Control as WebControl;
+			switch ((p_Attribute ?? "").ToLowerInvariant())
+			{
+				case "enabled":
+					if (l_Web != null) l_Web.Enabled = Converter.StringToBoolean(p_Value);
+					break;
+				case "visible":
+					p_Control.Visible = Converter.StringToBoolean(p_Value);
+					break;
+				case "infoviewer":
+					if (p_Control is Label) ((Label)p_Control).ClickRuleId = Converter.CastToString(p_Value);
+					else if (p_Control is Button) ((Button)p_Control).ClickRuleId = Converter.CastToString(p_Value);
+					break;
+				case "infoviewerenable":
+				case "infoviewerenabled":
+					if (p_Control is Label) ((Label)p_Control).InfoViewerEnabled = Converter.StringToBoolean(p_Value);
+					break;
+				case "labelclass":
+				case "class":
+				case "cssclass":
+					if (l_Web != null) l_Web.CssClass = Converter.CastToString(p_Value);
+					break;
+				case "textvalue":
+				case "text":
+					return SetValue(p_Control, p_Value, p_Id);
+				case "checked":
+					if (p_Control is ICheckBoxControl) ((ICheckBoxControl)p_Control).Checked = Converter.StringToBoolean(p_Value);
+					break;
+				default:
+					if (l_Web != null) l_Web.Attributes[p_Attribute] = Converter.CastToString(p_Value);
+					break;
+			}
+			return Result.Success;
+		}
+
+		// True when every required box on the page has a value; the others get a message beside them.
+		protected bool ValidatePageControls()
+		{
+			if (CurrentPage == null) return true;
+			bool l_Valid = true;
+			foreach (EditBox l_Box in Controls.Page.All(CurrentPage).OfType<EditBox>())
+			{
+				if (!l_Box.Visible || !l_Box.Required) continue;
+				if (string.IsNullOrEmpty((l_Box.Text ?? "").Trim()))
+				{
+					l_Box.ValidationMessage = "A value is required" + (string.IsNullOrEmpty(l_Box.Prompt) ? "." : ": " + l_Box.Prompt);
+					l_Valid = false;
+				}
+			}
+			return l_Valid;
+		}
+		#endregion
+
+		#region Views
+		// Shows the view (.ascx) in the container now and on the next requests of this page.
+		protected Result SwapView(string p_ContainerId, string p_Url)
+		{
+			UserControlContainer l_Container = FindControl(p_ContainerId) as UserControlContainer;
+			if (l_Container == null)
+				return new Result(this, 1, ResultSeverity.Error, "No user control container " + p_ContainerId + " on the page");
+			if (CurrentStore != null)
+			{
+				CurrentStore.DropArea(l_Container.ID + "_view");
+				foreach (Control l_Old in Controls.Page.All(l_Container).Where(c => c.ID != null).ToList())
+					CurrentStore.DropArea(l_Old.ID);
+				CurrentStore.SetSwap(l_Container.ID, p_Url);
+			}
+			CurrentPage.Replaying = true;
+			try { l_Container.Show(p_Url); }
+			finally { CurrentPage.Replaying = false; }
+			return Result.Success;
+		}
+
+		// A container for a view, for DynamicGUI.AddUserContrlContainer.
+		protected UserControlContainer CreateUserControl(string p_Id, int p_Width, int p_Height, bool p_ResizesToContent, bool p_Border, string p_Padding)
+		{
+			return new UserControlContainer { ID = p_Id, Width = p_Width, Height = p_Height, ResizesToContent = p_ResizesToContent };
+		}
+		#endregion
+
+		#region Messages and child applets
+		private Result Message(string p_Text, string p_Title)
+		{
+			AppletHost.Messages.Add((string.IsNullOrEmpty(p_Title) ? "" : p_Title + ": ") + (p_Text ?? ""));
+			return Result.Success;
+		}
+
+		// The message box: its text shows on the page that follows.
+		protected Result OpenMessageBox(string p_Text, CmdShowMessageBox.MessageBoxType p_Type) { return Message(p_Text, null); }
+		protected Result OpenMessageBox(string p_Text, CmdShowMessageBox.MessageBoxType p_Type, string p_Title) { return Message(p_Text, p_Title); }
+		protected Result OpenMessageBox(string p_Text, CmdShowMessageBox.MessageBoxType p_Type, string p_Title, string p_Callback) { return Message(p_Text, p_Title); }
+		protected Result OpenMessageBox(string p_Text, CmdShowMessageBox.MessageBoxType p_Type, string p_Title, string p_Callback, object p_YesArguments, object p_NoArguments) { return Message(p_Text, p_Title); }
+		protected Result OpenMessageBox(string p_Text, CmdShowMessageBox.MessageBoxType p_Type, int p_Width, int p_Height, bool p_Scroll, string p_Title, string p_Callback) { return Message(p_Text, p_Title); }
+
+		// Child applets of the host: the service request and work order viewers open a plain page that shows the row.
+		protected Result CallChildApplet(string p_Moniker, string p_Callback, object[] p_Arguments)
+		{
+			string l_Key = p_Arguments != null && p_Arguments.Length > 0 ? Converter.CastToString(p_Arguments[0]) : "";
+			string l_Url = AppletHost.VirtualRoot + "/ViewerStandIn.aspx?viewer=" + HttpUtility.UrlEncode(p_Moniker) + "&key=" + HttpUtility.UrlEncode(l_Key)
+				+ "&back=" + HttpUtility.UrlEncode(HttpContext.Current == null ? AppletHost.StartPageUrl : HttpContext.Current.Request.RawUrl);
+			AppletHost.Navigate(l_Url);
+			return Result.Success;
+		}
+
+		// No child applet of another module is here.
+		protected Result GetChildApplet(string p_Moniker, out VisualApplet p_Applet)
+		{
+			p_Applet = null;
+			return new Result(this, 1, ResultSeverity.Error, "The child applet " + p_Moniker + " is not here");
+		}
 		#endregion
 	}
 
@@ -197,5 +431,16 @@ namespace Welririx.UI.Web
 			ContainerId = p_Id;
 			return Result.Success;
 		}
+	}
+}
+
+namespace Welririx.UI.Web
+{
+	// An applet that fills a to-do list of the host: its grid, the commands of its menu, and its refresh.
+	public interface IToDoList
+	{
+		Result InitializeToDoListGrid(Grid p_Grid, Core.AccessControl.IAccessUser p_User, System.Collections.Specialized.StringDictionary p_Parameters);
+		Result PopulateToDoListActionCommands(MenuCommandCollection p_Commands);
+		Result UpdateToDoListGrid(string p_GridId, GridState p_State, Core.AccessControl.IAccessUser p_User, System.Collections.Specialized.StringDictionary p_Parameters);
 	}
 }

@@ -6,7 +6,6 @@ using Welririx.UI.Web;
 using Welririx.Billing;
 using Welririx.Common.Business;
 using Welririx.Common.BusinessHelpers;
-using Welririx.Common.Data;
 
 namespace Welririx.Billing
 {	

@@ -1,4 +1,5 @@
 using System;
+using Welririx.UI.Web;
 
 namespace Welririx.Billing
 {

@@ -7,16 +7,10 @@ using Welririx.Billing.Components;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Interfaces;
-using Welririx.Core.SystemProperties;
 using Welririx.SolidWasteManagement;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Attributes;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Data;
-using Welririx.UI.Web.DynamicGUI;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Web.Grid;
 
 namespace Welririx.Billing
 {
@@ -215,7 +209,7 @@ namespace Welririx.Billing
                 {
                     DBOperativeCollection objOptrs = new DBOperativeCollection();
                     objOptrs.Add(new IDOperativeByCommonID("SolidWasteManagement", "SolidWasteRouteAddress.AddressKey.AddressKey"
-                        , ComparisonOperator.Equals, p_iAddressKey));
+                        , ComparisonOperator.Equal, p_iAddressKey));
 
                     objWasteRouteAddress.AddressKey.AddressKey = p_iAddressKey;
                     res += objWasteRouteAddress.Load(objOptrs);

@@ -8,8 +8,6 @@ namespace Welririx.Billing
 	using System.Web.UI;
 	using Welririx.Core;
 	using Welririx.Core.Data;
-	using Welririx.Security;
-	using Welririx.Database;
 	using Welririx.Property;
 	using Welririx.Ownership;
 	using Welririx.CRM;

@@ -3,10 +3,7 @@ using System.Data;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Security;
-using Welririx.Core.REMLookup;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Controls.ServerControls;
 using Welririx.Bill;
 using Welririx.Bill.Base;
 using Welririx.CRM;
@@ -14,7 +11,6 @@ using Welririx.CRM.Base;
 using Welririx.CRM.REM;
 using Welririx.RE;
 using Welririx.RE.Base;
-using Welririx.Utility.Web;
 using Welririx.Billing;
 
 namespace Welririx.Billing

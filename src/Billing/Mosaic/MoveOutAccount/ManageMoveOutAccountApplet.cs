@@ -6,9 +6,7 @@ namespace Welririx.Billing
     using Core;
     using Core.Business;
     using Core.Data;
-    using Welririx.Applet.Services.ServerControls;
     using UI.Web;
-    using UI.Web.Commands;
     using UI.Web.Controls;
     using UI.Web.Events;
     using Welririx.Resources;
@@ -667,7 +665,7 @@ namespace Welririx.Billing
 
                 l_enmResult += Page.AddCommand( new CmdSetControlAttribute( GetDecoratedName( "donationAmount" ), "enabled", l_bEnableDisable ) );
 
-                decimal l_dcmDonationAmount = Converter.ConvertToDecimal( GetControlValContaining( GetDecoratedName( "donationAmount" ) ) );
+                decimal l_dcmDonationAmount = Converter.ConvertToDecimal( GetControlValueContaining( GetDecoratedName( "donationAmount" ) ) );
 
                 if ( l_dcmDonationAmount <= NullDefault.DecimalDefault )
                 {

@@ -3,22 +3,13 @@ using System.Text;
 using System.Web.UI;
 
 using Welririx.Core;
-using Welririx.Logging;
 using Welririx.Resources;
-using Welririx.UniFormatHandler;
 using Welririx.UI.Web;
-using Welririx.UI.Web.TelephoneHandler;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.FormatHandler;
-using Welririx.UI.Web.PhoneNumberHandler;
 using Welririx.Core.Business;
-using Welririx.Upgrade;
 
 using Welririx;
-using Welririx.MemoryServer;
-using Welririx.Framework;
 using Welririx.PropertyGroup;
-using Welririx.Configuration;
 using Welririx.PropertyGroup.Objects;
 
 namespace Welririx.Billing

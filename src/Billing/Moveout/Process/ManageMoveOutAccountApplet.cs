@@ -1,4 +1,5 @@
 using System;
+using Welririx.UI.Web;
 
 namespace Welririx.Billing{
 
@@ -58,7 +59,7 @@ namespace Welririx.Billing{
 							#region Loads the service field help collection
 
 							objServiceFieldHelps.ServiceField = p_objServiceField.ServiceFieldKey;
-							objServiceFieldHelps.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+							objServiceFieldHelps.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 							result += objServiceFieldHelps.Load();
 
 							#endregion
@@ -101,7 +102,7 @@ namespace Welririx.Billing{
 
 					Welririx.Core.Result objRBOptionResult = Welririx.Core.Result.Success;
 					objServiceFieldRBOption.ServiceField = p_objServiceField.ServiceFieldKey;
-					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
 				
 					#endregion
@@ -137,7 +138,7 @@ namespace Welririx.Billing{
 
 										Welririx.Core.Result objHelpResult = Welririx.Core.Result.Success;
 										objRBOptionHelps.ServiceFieldRBOption = objRBOption.ServiceFieldRBOptionKey;
-										objRBOptionHelps.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+										objRBOptionHelps.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 										objHelpResult += objRBOptionHelps.Load();
 										
 										#endregion
@@ -218,7 +219,7 @@ namespace Welririx.Billing{
 
 					Welririx.Core.Result objRBOptionResult = Welririx.Core.Result.Success;
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField1.ServiceFieldKey;
-					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
 
 					#endregion
@@ -298,7 +299,7 @@ namespace Welririx.Billing{
 
 					Welririx.Core.Result objRBOptionResult = Welririx.Core.Result.Success;
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField2.ServiceFieldKey;
-					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
 
 					#endregion
@@ -377,7 +378,7 @@ namespace Welririx.Billing{
 
 					Welririx.Core.Result objRBOptionResult = Welririx.Core.Result.Success;
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField3.ServiceFieldKey;
-					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.ASC);
+					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
 
 					#endregion

@@ -148,7 +148,7 @@ namespace Welririx.Billing
 											//counter 
 											lobjResult += ldoooccupants.AddTextTemplate(
 												m_OCCUPANTDETAILSTextTemplate + liNumber.ToString(), 
-												"{0} {img:BulletImage.gif}{1} {2}", ControlSize.Size700, false, 0, liNumber -1);
+												"{0} {img:BulletImage.gif}{1} {2}", 700, false, 0, liNumber -1);
 											if(lobjResult.IsSuccess)
 											{
 												ldoooccupants.SetParent(m_OCCUPANTDETAILSTextTemplate + liNumber.ToString());

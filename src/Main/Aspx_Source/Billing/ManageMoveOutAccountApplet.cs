@@ -3,7 +3,6 @@ namespace Welririx.Billing
     using Welririx.Core;
     using Welririx.Core.Business;
     using Welririx.Core.Data;
-    using Welririx.Core.Validator;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
     using System;

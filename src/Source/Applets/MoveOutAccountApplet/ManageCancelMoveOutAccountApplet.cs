@@ -10,22 +10,14 @@ using System.Xml.Serialization;
 
 
 using Welririx.Core;
-using Welririx.Utilities;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Event;
 using Welririx.Core.Data.Paging;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Control.utility;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.UI.Web.Skins;
 
-using Welririx.Extension;
 using Welririx.Resources;
-using Welririx.Util;
-using Welririx.Document;
-using Welririx.Licensing;
 
 using Welririx.Billing;
 using Welririx.CRM;

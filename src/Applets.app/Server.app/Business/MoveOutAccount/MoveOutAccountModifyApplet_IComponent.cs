@@ -8,14 +8,12 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.Core.Data.Paging;
 using Welririx.Core.Business;
-using Welririx.Core.Security;
 
 using Welririx.CRM;
 using Welririx.Billing;
 using Welririx.Resources;
 using Welririx.WorkManagement;
 using Welririx.AssetManagement;
-using Welririx.Applet.Utility;
 
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
@@ -401,7 +399,7 @@ namespace Welririx.Billing
 			IAccount account = CompList.GetByID(ACCOUNT) as IAccount;
 			if (account != null)
 			{
-				object uiModifyMoveOutDate = GetControlValContaining("ebModifyMoveOutDate");
+				object uiModifyMoveOutDate = GetControlValueContaining("ebModifyMoveOutDate");
 				if (uiModifyMoveOutDate != null)
 				{
 					DateTime uiMoveOutDate = (System.DateTime)uiModifyMoveOutDate;
@@ -498,7 +496,7 @@ namespace Welririx.Billing
 		{
 			Result res = Result.Success;
 
-			object uiModifyMoveOutDate = GetControlValContaining("ebModifyMoveOutDate");
+			object uiModifyMoveOutDate = GetControlValueContaining("ebModifyMoveOutDate");
 			bool moveOutExceptionState = (bool)GetStateValue(MOVEOUTEXCEPTION_STATEVALUE);
 			if (moveOutExceptionState)
 			{
@@ -512,7 +510,7 @@ namespace Welririx.Billing
 					if (uiMoveOutDate != NullDefault.DateTimeDefault)
 					{
 						string moveOutFinalValidation = null;
-						moveOutFinalValidation = (string)GetControlValContaining("lblModifyMoveOutDate");
+						moveOutFinalValidation = (string)GetControlValueContaining("lblModifyMoveOutDate");
 
 						if (moveOutFinalValidation.Equals(ServerApplication.Strings.LoadLocalString("EnterAnotherDate", this)))
 						{

@@ -8,14 +8,8 @@ using System.Drawing;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Core.Workflow;
-using Welririx.Core.Workflow.Security;
-using Welririx.Core.Security;
 using Welririx.UI.Web;
-using Welririx.UI.Security;
 using Welririx.UI.Web.Controls;
-using Welririx.Validations;
-using Welririx.Common;
 
 namespace Welririx.Billing
 {

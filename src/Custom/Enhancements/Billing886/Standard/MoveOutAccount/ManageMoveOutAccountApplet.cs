@@ -2,14 +2,12 @@ using System;
 using System.Drawing;
 
 #region welririx custom namespace
-using Welririx.Common;
 using Welririx.Common.BusinessComponents;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.LogManager;
 using Welririx.Resources;
 using Welririx.UI.Web.Controls;
-using Welririx.Utility;
+using Welririx.UI.Web;
 #endregion
 
 namespace Welririx.Billing

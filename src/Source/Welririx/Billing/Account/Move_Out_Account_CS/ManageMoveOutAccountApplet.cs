@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Welririx.Core;
-using Welririx.Core.Security;
 using Welririx.Core.Data;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
@@ -364,12 +363,12 @@ namespace Welririx.Billing
 
                       if (resReturn.IsSuccess)
                       {
-                        resReturn += dgMoveInServices.AddRadioButton("rbServiceDecline" + addrService.AddressServiceKey, "Decline", 100, true, NullDefault.StringDefault, "ServiceFiled" + addrService.AddressServiceKey, DynamicGUI.ControlAlignment.LEFT, true);
+                        resReturn += dgMoveInServices.AddRadioButton("rbServiceDecline" + addrService.AddressServiceKey, "Decline", 100, true, NullDefault.StringDefault, "ServiceFiled" + addrService.AddressServiceKey, DynamicGUI.ControlAlignment.Left, true);
                       }
 
                       if (resReturn.IsSuccess)
                       {
-                        resReturn += dgMoveInServices.AddRadioButton("rbServiceSignup" + addrService.AddressServiceKey, "Sign up", 100, false, NullDefault.StringDefault, "ServiceFiled" + addrService.AddressServiceKey, DynamicGUI.ControlAlignment.LEFT, true);
+                        resReturn += dgMoveInServices.AddRadioButton("rbServiceSignup" + addrService.AddressServiceKey, "Sign up", 100, false, NullDefault.StringDefault, "ServiceFiled" + addrService.AddressServiceKey, DynamicGUI.ControlAlignment.Left, true);
                       }
 
                       if (resReturn.IsSuccess)
@@ -417,7 +416,7 @@ namespace Welririx.Billing
               DynamicGUI dgMoveInTitle = new DynamicGUI(gaMoveInServicesHeading);
               dgMoveInTitle.SetToDefaultParent();
               
-              resReturn += dgMoveInTitle.AddTextTemplate("ttProvidedServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.LEFT, true);
+              resReturn += dgMoveInTitle.AddTextTemplate("ttProvidedServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.Left, true);
               if (resReturn.IsSuccess)
               {
                 sTemplate += " {" + iLabelCount + "}";
@@ -426,7 +425,7 @@ namespace Welririx.Billing
                 if (resReturn.IsSuccess)
                 {
                   dgMoveInTitle.SetParent("ttProvidedServices");
-                  resReturn += dgMoveInTitle.AddLabel("ProvidedServicesTitle", "<B/>PROVIDED SERVICES", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.LEFT, false, 0, NullDefault.StringDefault, true);
+                  resReturn += dgMoveInTitle.AddLabel("ProvidedServicesTitle", "<B/>PROVIDED SERVICES", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
                   
                   if (resReturn.IsSuccess)
                   {
@@ -436,7 +435,7 @@ namespace Welririx.Billing
                       sTemplate += " {" + iLabelCount + "}";
                       resReturn += dgMoveInTitle.SetTextTemplateText("ttProvidedServices", sTemplate);
                       ++iLabelCount;
-                      resReturn += dgMoveInTitle.AddLabel(m_MOVEOUTHELPLabel + Converter.CastToString(moMOHelp.MoveOutHelpKey) + "_" + moMOHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green >" + moMOHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.RIGHT, false, 0, "MoveOutHelp Link for Provided Services", true);
+                      resReturn += dgMoveInTitle.AddLabel(m_MOVEOUTHELPLabel + Converter.CastToString(moMOHelp.MoveOutHelpKey) + "_" + moMOHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green >" + moMOHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Right, false, 0, "MoveOutHelp Link for Provided Services", true);
                     }
                   }
                 }
@@ -477,7 +476,7 @@ namespace Welririx.Billing
               DynamicGUI dgMoveInTitle = new DynamicGUI(gaMoveInServicesHeading);
               dgMoveInTitle.SetToDefaultParent();
 
-              resReturn += dgMoveInTitle.AddTextTemplate("ttOptionalServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.LEFT, true);
+              resReturn += dgMoveInTitle.AddTextTemplate("ttOptionalServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.Left, true);
               if (resReturn.IsSuccess)
               {
                 sTemplate += " {" + iLabelCount + "}";
@@ -486,7 +485,7 @@ namespace Welririx.Billing
                 if (resReturn.IsSuccess)
                 {
                   dgMoveInTitle.SetParent("ttOptionalServices");
-                  resReturn += dgMoveInTitle.AddLabel("OptionalServicesTitle", "<B/>OPTIONAL SERVICES", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.LEFT, false, 0, NullDefault.StringDefault, true);
+                  resReturn += dgMoveInTitle.AddLabel("OptionalServicesTitle", "<B/>OPTIONAL SERVICES", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
 
                   if (resReturn.IsSuccess)
                   {
@@ -496,7 +495,7 @@ namespace Welririx.Billing
                       sTemplate += " {" + iLabelCount + "}";
                       resReturn += dgMoveInTitle.SetTextTemplateText("ttOptionalServices", sTemplate);
                       ++iLabelCount;
-                      resReturn += dgMoveInTitle.AddLabel(m_MOVEOUTHELPLabel + Converter.CastToString(moMOHelp.MoveOutHelpKey) + "_" + moMOHelp.KnowledgeBase.KnowledgeBaseKey,"<Font Color = Green >" + moMOHelp.HelpLinkText + "</Font>","OnClickHelpLink",true, DynamicGUI.ControlAlignment.RIGHT, false, 0, "MoveOutHelp Link for Optional Services", true);
+                      resReturn += dgMoveInTitle.AddLabel(m_MOVEOUTHELPLabel + Converter.CastToString(moMOHelp.MoveOutHelpKey) + "_" + moMOHelp.KnowledgeBase.KnowledgeBaseKey,"<Font Color = Green >" + moMOHelp.HelpLinkText + "</Font>","OnClickHelpLink",true, DynamicGUI.ControlAlignment.Right, false, 0, "MoveOutHelp Link for Optional Services", true);
                     }
                   }
                 }
@@ -529,7 +528,7 @@ namespace Welririx.Billing
           DynamicGUI dgMoveInTitle = new DynamicGUI(gaMoveInServicesHeading);
           dgMoveInTitle.SetToDefaultParent();
           
-          resReturn += dgMoveInTitle.AddTextTemplate("ttBusinessTypeServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.LEFT, true);
+          resReturn += dgMoveInTitle.AddTextTemplate("ttBusinessTypeServices", NullDefault.StringDefault, 760, DynamicGUI.ControlAlignment.Left, true);
           if (resReturn.IsSuccess)
           {
             sTemplate += " {" + iLabelCount + "}";
@@ -538,7 +537,7 @@ namespace Welririx.Billing
             if (resReturn.IsSuccess)
             {
               dgMoveInTitle.SetParent("ttBusinessTypeServices");
-              resReturn += dgMoveInTitle.AddLabel("BusninessTypeServicesTitle", "<B>BUSINESS TYPE SERVICES</B>", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.LEFT, false, 0, NullDefault.StringDefault, true);
+              resReturn += dgMoveInTitle.AddLabel("BusninessTypeServicesTitle", "<B>BUSINESS TYPE SERVICES</B>", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
             }
           }
         }

@@ -6,35 +6,13 @@ using System.Web.UI.WebControls;
 
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.CustomerApplet;
-using Welririx.DataAccess;
 using Welririx.CRM;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
-using Welririx.UI.Web.Data;
-using Welririx.Security;
-using Welririx.Event;
-using Welririx.MessageBoard;
-using Welririx.MessageBoard.DataAccess;
 using Welririx.Core.Data;
-using Welririx.Core.XML;
-using Welririx.Core.Service;
-using Welririx.Core.ServiceClient;
-using Welririx.DAS.GISItemLookup;
-using Welririx.DAS;
-using Welririx.Core.DAS.ConfigItemLookup;
-using Welririx.DAS.ConfigItemLookup;
-using Welririx.DAS.MobileSecureItemLookup;
-using Welririx.ANALYTICS.MobileSecureItemLookup;
-using Welririx.License;
-using Welririx.Validation;
-using WelririxISC;
 using System.Web;
-using Welririx.Core.Utilities;
 using System.Data.OleDb;
-using Welririx.Core.Account;
 
-using ISC = WelririxISC;
 
 namespace Welririx.Billing
 {
