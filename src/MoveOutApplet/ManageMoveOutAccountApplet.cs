@@ -344,7 +344,7 @@ namespace Welririx.Billing
                     //Learn More button
                     if (l_objAccountService.AddressService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                     {
-                        Button l_btLearnMore = null;
+                        Welririx.UI.Web.Controls.Button l_btLearnMore = null;
                         l_objResult += CreateButton("btOwnerOnlyServiceLearnMore" + l_objAccountService.AccountServiceKey, NullDefault.StringDefault,
                                                     "OnClickHelpLink", false, NullDefault.StringDefault,
                                                     "Billing\\Account\\Move Out Account\\LearnMore.gif",

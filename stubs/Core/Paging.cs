@@ -52,6 +52,9 @@ namespace Welririx.Core.Data.Paging
 
 namespace Welririx.UI.Web.Events
 {
+	// A method of the applet that a window calls back when it closes.
+	public delegate Welririx.Core.Result EventDelegate(params object[] p_Arguments);
+
 	public class PagerEventArgs : EventArgs
 	{
 		public object Pager { get; private set; }

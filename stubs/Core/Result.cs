@@ -25,6 +25,9 @@ namespace Welririx.Core
 
 		public Result(object p_Source, long p_Code, ResultSeverity p_Severity) : this(p_Source, p_Code, p_Severity, null) { }
 
+		public Result(object p_Source, long p_Code, ResultSeverity p_Severity, string p_Description, Exception p_Exception)
+			: this(p_Source, p_Code, p_Severity, p_Exception == null ? p_Description : p_Description + " (" + p_Exception.Message + ")") { }
+
 		public static Result Success { get { return new Result(); } }
 		public static Result NoDataFound { get { return new Result(null, 0, ResultSeverity.NoDataFound, null); } }
 		public static Result Failure(string p_Description) { return new Result(null, 0, ResultSeverity.Error, p_Description); }

@@ -29,6 +29,15 @@ namespace Welririx.Core
 			return l_Create(p_User);
 		}
 
+		// The component for an interface: IAccount in Welririx.Billing is the moniker "Welririx.Billing.Account".
+		public static T NewComponent<T>(IAccessUser p_User) where T : class
+		{
+			string l_Name = typeof(T).Name;
+			if (typeof(T).IsInterface && l_Name.Length > 1 && l_Name[0] == 'I' && char.IsUpper(l_Name[1]))
+				l_Name = l_Name.Substring(1);
+			return NewComponent(typeof(T).Namespace + "." + l_Name, p_User) as T;
+		}
+
 		public static DateTime GetDateToday() { return DateTime.Today; }
 		public static DateTime GetDateNow() { return DateTime.Now; }
 
@@ -40,7 +49,7 @@ namespace Welririx.Core
 	{
 		private readonly Dictionary<string, object> m_Items = new Dictionary<string, object>();
 
-		public Result Add(string p_Id, object p_Component)
+		public Result Add(object p_Component, string p_Id)
 		{
 			m_Items[p_Id] = p_Component;
 			return Result.Success;
@@ -64,7 +73,7 @@ namespace Welririx.Core.AccessControl
 {
 	public interface IAccessUser
 	{
-		int Employee { get; }
+		Employee Employee { get; }
 		bool HasLicense(string p_License);
 		bool HasPurchasedServerLicense(string p_License);
 	}
@@ -86,5 +95,13 @@ namespace Welririx.Core.Business
 	public interface IReadOnlyComponent
 	{
 		IDbProvider GetProvider();
+	}
+}
+
+namespace Welririx.Core.Business
+{
+	// A business component that can be read and written (the business stand-ins implement it).
+	public interface IComponent
+	{
 	}
 }

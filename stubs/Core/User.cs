@@ -6,11 +6,26 @@ using Welririx.Core.Data;
 
 namespace Welririx.Core
 {
+	// The employee that the user is; it stands for its id where a number is wanted.
+	public class Employee
+	{
+		public int EmployeeID { get; private set; }
+
+		public Employee(int p_EmployeeID) { EmployeeID = p_EmployeeID; }
+
+		public static implicit operator int(Employee p_Employee) { return p_Employee == null ? Business.NullDefault.IntDefault : p_Employee.EmployeeID; }
+
+		public override string ToString() { return EmployeeID.ToString(); }
+	}
+
 	public class AccessUser : IAccessUser, IReadOnlyComponent
 	{
-		public int Employee { get; private set; }
+		public Employee Employee { get; private set; }
 
-		public AccessUser(int p_Employee) { Employee = p_Employee; }
+		public AccessUser(int p_Employee) { Employee = new Employee(p_Employee); }
+
+		// The user as the components take it.
+		public IAccessUser UserInfo { get { return this; } }
 
 		public bool HasLicense(string p_License) { return false; }
 		public bool HasPurchasedServerLicense(string p_License) { return false; }

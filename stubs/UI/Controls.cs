@@ -84,7 +84,12 @@ namespace Welririx.UI.Web.Controls
 
 	public class GroupArea : Panel
 	{
+		private readonly List<Control> m_PositionedControls = new List<Control>();
+
 		public GroupArea() { CssClass = "wx-grouparea"; }
+
+		// Controls placed on the area's frame (its header buttons).
+		public List<Control> PositionedControls { get { return m_PositionedControls; } }
 
 		protected override ControlCollection CreateControlCollection() { return new TrackedControlCollection(this); }
 
@@ -105,9 +110,8 @@ namespace Welririx.UI.Web.Controls
 
 	public class ColorGroupArea : GroupArea
 	{
-		public enum TitleBarColor { None = 0, PlatinumLtMd, Platinum, Blue, Green, Red, Gray }
+		public enum TitleBarColor { None = 0, PlatinumLtMd, Platinum, Blue, Green, Red, Gray, Tan, Lemon }
 
-		private readonly List<Control> m_PositionedControls = new List<Control>();
 		private readonly List<string> m_HeaderButtons = new List<string>();
 
 		public string Title { get; set; }
@@ -115,8 +119,14 @@ namespace Welririx.UI.Web.Controls
 		public bool FollowsRightEdge { get; set; }
 		public bool DebugShowTableLines { get; set; }
 		public int HeaderButtonOffset { get; set; }
-		public List<Control> PositionedControls { get { return m_PositionedControls; } }
 		public List<string> HeaderButtons { get { return m_HeaderButtons; } }
+
+		// The header buttons' ids, comma-separated.
+		public string HeaderButtonStrings
+		{
+			get { return string.Join(",", m_HeaderButtons); }
+			set { m_HeaderButtons.Clear(); if (!string.IsNullOrEmpty(value)) m_HeaderButtons.AddRange(value.Split(',')); }
+		}
 
 		public ColorGroupArea() { CssClass = "wx-colorgrouparea"; }
 
@@ -138,7 +148,7 @@ namespace Welririx.UI.Web.Controls
 		{
 			if (m_HeaderAdded) return;
 			m_HeaderAdded = true;
-			foreach (Control l_Control in m_PositionedControls)
+			foreach (Control l_Control in PositionedControls)
 				if (l_Control.Parent == null)
 					Controls.AddAt(0, l_Control);
 		}
@@ -154,10 +164,10 @@ namespace Welririx.UI.Web.Controls
 			ColorGroupArea l_Area = new ColorGroupArea { ID = ID, Title = Title, TitleColor = TitleColor, FollowsRightEdge = FollowsRightEdge, HeaderButtonOffset = HeaderButtonOffset };
 			l_Area.Width = Width;
 			l_Area.m_HeaderButtons.AddRange(m_HeaderButtons);
-			foreach (Control l_Control in m_PositionedControls)
+			foreach (Control l_Control in PositionedControls)
 			{
 				Button l_Button = l_Control as Button;
-				l_Area.m_PositionedControls.Add(l_Button != null ? l_Button.Clone() : l_Control);
+				l_Area.PositionedControls.Add(l_Button != null ? l_Button.Clone() : l_Control);
 			}
 			return l_Area;
 		}
@@ -173,14 +183,14 @@ namespace Welririx.UI.Web.Controls
 			writer.AddAttribute(HtmlTextWriterAttribute.Class, "wx-colorgrouparea-title");
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			writer.Write(Title ?? "");
-			foreach (Control l_Control in m_PositionedControls)
+			foreach (Control l_Control in PositionedControls)
 			{
 				writer.Write(" ");
 				l_Control.RenderControl(writer);
 			}
 			writer.RenderEndTag();
 			foreach (Control l_Child in Controls)
-				if (!m_PositionedControls.Contains(l_Child))
+				if (!PositionedControls.Contains(l_Child))
 					l_Child.RenderControl(writer);
 		}
 	}
@@ -249,6 +259,8 @@ namespace Welririx.UI.Web.Controls
 		public bool InfoViewerEnabled { get; set; }
 		public bool NewLine { get; set; }
 		public string ValidationMessage { get; set; }
+		// Its place from the left (as the applets set it: "1", "20px").
+		public string Left { get { return Style[HtmlTextWriterStyle.Left]; } set { Style[HtmlTextWriterStyle.Left] = value; } }
 
 		public Label() { InfoViewerEnabled = true; }
 
@@ -314,16 +326,28 @@ namespace Welririx.UI.Web.Controls
 	{
 		public string ClickRuleId { get; set; }
 		public string ServerRuleParameter { get; set; }
+		// When set, the click calls the rule only if every required box of the page has a value.
+		public bool ValidatesPageControls { get; set; }
+		public string DownImageUrl { get; set; }
+		public string OverImageUrl { get; set; }
+		public string UpImageUrl { get; set; }
+
+		public string ButtonText { get { return Text; } set { Text = value; } }
+
+		public Button() { UseSubmitBehavior = false; CausesValidation = false; }
 
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
-			((Page)Page).RaiseRule(this, ClickRuleId, string.IsNullOrEmpty(ServerRuleParameter) ? new object[0] : new object[] { ServerRuleParameter });
+			Page l_Page = (Page)Page;
+			if (ValidatesPageControls && l_Page.Applet != null && !l_Page.Applet.CheckPageControls())
+				return;
+			l_Page.RaiseRule(this, ClickRuleId, string.IsNullOrEmpty(ServerRuleParameter) ? new object[0] : new object[] { ServerRuleParameter });
 		}
 
 		public Button Clone()
 		{
-			return new Button { ID = ID, Text = Text, ToolTip = ToolTip, ClickRuleId = ClickRuleId, ServerRuleParameter = ServerRuleParameter, CssClass = CssClass, Enabled = Enabled };
+			return new Button { ID = ID, Text = Text, ToolTip = ToolTip, ClickRuleId = ClickRuleId, ServerRuleParameter = ServerRuleParameter, CssClass = CssClass, Enabled = Enabled, ValidatesPageControls = ValidatesPageControls, DownImageUrl = DownImageUrl, OverImageUrl = OverImageUrl, UpImageUrl = UpImageUrl };
 		}
 	}
 
@@ -353,6 +377,7 @@ namespace Welririx.UI.Web.Controls
 	public class CheckBox : System.Web.UI.WebControls.CheckBox, IStatefulControl
 	{
 		public string ClickRuleId { get; set; }
+		public bool IsVisible { get { return Visible; } set { Visible = value; } }
 
 		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked }; }
 		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; }
@@ -371,9 +396,44 @@ namespace Welririx.UI.Web.Controls
 		}
 	}
 
-	public class DropDownBox : DropDownList
+	// An item of a DropDownBox: its text, its value and its tool tip.
+	public class DropDownItem
+	{
+		public string Text { get; private set; }
+		public string Value { get; private set; }
+		public string ToolTip { get; private set; }
+
+		public DropDownItem(string p_Text, string p_Value, string p_ToolTip) { Text = p_Text; Value = p_Value; ToolTip = p_ToolTip; }
+
+		public static implicit operator ListItem(DropDownItem p_Item)
+		{
+			ListItem l_Item = new ListItem(p_Item.Text, p_Item.Value);
+			if (!string.IsNullOrEmpty(p_Item.ToolTip)) l_Item.Attributes["title"] = p_Item.ToolTip;
+			return l_Item;
+		}
+	}
+
+	// A drop-down list; one with a rule posts back when the choice changes and calls that applet method.
+	public class DropDownBox : DropDownList, IStatefulControl
 	{
 		public string ClickRuleId { get; set; }
+
+		public ControlState SaveState() { return new ControlState { Text = string.Join("\n", Items.Cast<ListItem>().Select(i => i.Text + "\t" + i.Value)) + "\n\f" + SelectedValue, Enabled = Enabled, Visible = Visible }; }
+
+		public void LoadState(ControlState p_State)
+		{
+			Enabled = p_State.Enabled;
+			Visible = p_State.Visible;
+			if (string.IsNullOrEmpty(p_State.Text)) return;
+			string[] l_Parts = p_State.Text.Split(new[] { "\n\f" }, StringSplitOptions.None);
+			Items.Clear();
+			foreach (string l_Line in l_Parts[0].Split('\n').Where(l => l.Length > 0))
+			{
+				string[] l_Item = l_Line.Split('\t');
+				Items.Add(new ListItem(l_Item[0], l_Item.Length > 1 ? l_Item[1] : l_Item[0]));
+			}
+			if (l_Parts.Length > 1 && Items.FindByValue(l_Parts[1]) != null) SelectedValue = l_Parts[1];
+		}
 
 		protected override void OnPreRender(EventArgs e)
 		{
@@ -403,6 +463,9 @@ namespace Welririx.UI.Web.Controls
 		public string ClickRuleId { get; set; }
 		public string Prompt { get; set; }
 		public string ValidationMessage { get; set; }
+		public bool ShowPopupWhenDisabled { get; set; }
+		// Its place from the left (as the applets set it: "1", "20px").
+		public string Left { get { return Style[HtmlTextWriterStyle.Left]; } set { Style[HtmlTextWriterStyle.Left] = value; } }
 
 		// The posted text could not be written into the component: the box keeps what the user typed.
 		internal bool BindingFailed;

@@ -297,6 +297,8 @@ namespace Welririx.UI.Web.Controls
 			{
 				get { return new GridCell(m_Row.Table.Columns.Contains(p_Column) ? m_Row[p_Column] : null); }
 			}
+
+			public GridCell GetByInternalColumnID(string p_Column) { return this[p_Column]; }
 		}
 
 		public class GridCell

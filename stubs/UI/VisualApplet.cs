@@ -55,6 +55,8 @@ namespace Welririx.UI.Web
 		protected virtual Result SetDefaultValues() { return Result.Success; }
 		protected virtual Result InitialLoad() { return Result.Success; }
 		protected virtual void CleanUpStateSettings() { }
+		// Asked before the applet goes on from its page; the applet says whether it may.
+		protected virtual Result CheckContinue() { return Result.Success; }
 		public virtual Result InitView() { return Result.Success; }
 
 		internal Result Start() { return SetDefaultValues(); }
@@ -194,6 +196,76 @@ namespace Welririx.UI.Web
 		{
 			return ServerApplication.NewComponent(p_Moniker, CurrentUser);
 		}
+
+		// The component for an interface (IAccount: the moniker "Welririx.Billing.Account").
+		protected T NewComponent<T>() where T : class
+		{
+			return ServerApplication.NewComponent<T>(CurrentUser);
+		}
+
+		// Sets the CompList component property that a path ("CompListId.Property") names.
+		protected Result SetComponentProperty(string p_Path, object p_Value)
+		{
+			object l_Target;
+			System.Reflection.PropertyInfo l_Property;
+			if (!EditBox.Resolve(CompList, p_Path, out l_Target, out l_Property) || !l_Property.CanWrite)
+				return new Result(this, 1, ResultSeverity.Error, "No component property " + p_Path);
+			l_Property.SetValue(l_Target, p_Value is IConvertible && !l_Property.PropertyType.IsInstanceOfType(p_Value) ? Convert.ChangeType(p_Value, l_Property.PropertyType) : p_Value, null);
+			return Result.Success;
+		}
+		#endregion
+
+		#region Local strings
+		// The applet's local string of that id, with {0}... filled from the arguments.
+		protected string LoadLocalString(string p_Id, params object[] p_Arguments)
+		{
+			return ServerApplication.Strings.LoadLocalString(p_Id, this, p_Arguments);
+		}
+		#endregion
+
+		#region Child applets and delegates
+		// The values of a child applet's controls, by control id.
+		public System.Collections.Hashtable ControlValues
+		{
+			get
+			{
+				System.Collections.Hashtable l_Values = new System.Collections.Hashtable();
+				if (CurrentPage != null)
+					foreach (Control l_Control in Controls.Page.All(CurrentPage).Where(c => c.ID != null && IsValueControl(c)))
+						l_Values[l_Control.ID] = ValueOf(l_Control);
+				return l_Values;
+			}
+		}
+
+		private readonly List<VisualDelegate> m_ChildDelegates = new List<VisualDelegate>();
+
+		// The contained applets (such as an address search) that the applet's pages hold: none here.
+		protected List<VisualDelegate> ChildDelegates { get { return m_ChildDelegates; } }
+
+		protected object GetDelegateProperty(VisualDelegate p_Delegate, string p_Property)
+		{
+			object l_Value;
+			return p_Delegate != null && p_Delegate.Properties.TryGetValue(p_Property, out l_Value) ? l_Value : null;
+		}
+
+		protected Result SetDelegateProperty(VisualDelegate p_Delegate, string p_Property, object p_Value)
+		{
+			if (p_Delegate != null) p_Delegate.Properties[p_Property] = p_Value;
+			return Result.Success;
+		}
+
+		protected Result ValidateChildApplets() { return Result.Success; }
+		protected Result CancelChildApplets() { return Result.Success; }
+
+		// The host's generic search window is not here: the user is told so.
+		protected Result OpenGenericSearchWindow(Events.EventDelegate p_Callback, bool p_MultiSelect, bool p_Modal)
+		{
+			AppletHost.Messages.Add("The search window is not available here.");
+			return Result.Success;
+		}
+
+		// True when every required box on the page has a value (a button that validates the page asks this).
+		public bool CheckPageControls() { return ValidatePageControls(); }
 		#endregion
 
 		#region Controls of the current page
@@ -436,6 +508,17 @@ namespace Welririx.UI.Web
 
 namespace Welririx.UI.Web
 {
+	// A contained applet on an applet's page, and the component property it is bound to.
+	public class VisualDelegate
+	{
+		public string Bind { get; set; }
+		public readonly Dictionary<string, object> Properties = new Dictionary<string, object>();
+	}
+
+	public class ContainedVisualDelegate : VisualDelegate
+	{
+	}
+
 	// An applet that fills a to-do list of the host: its grid, the commands of its menu, and its refresh.
 	public interface IToDoList
 	{

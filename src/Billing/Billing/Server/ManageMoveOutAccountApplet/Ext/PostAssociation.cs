@@ -253,7 +253,7 @@ namespace Welririx.Billing
 
                 if (result.IsSuccess && m_itotDepositDemand != Welririx.Core.Business.NullDefault.DecimalDefault)
                 {
-                    result = result + LoadLocalString(ref m_DepositChargeMessage, "DepositChargeMessage", m_itotDepositDemand.ToString("C"));
+                    result = result + Welririx.Core.ServerApplication.Strings.LoadLocalString(ref m_DepositChargeMessage, this, "DepositChargeMessage", m_itotDepositDemand.ToString("C"));
                 }
             }
             else

@@ -201,7 +201,7 @@ namespace Welririx.Billing
               {
                 if (addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                 {
-                  Button bButton = null;
+                  Welririx.UI.Web.Controls.Button bButton = null;
                   resReturn += CreateButton("btProvidedServiceLearnMore" + addrService.AddressServiceKey,
                     NullDefault.StringDefault,
                     "OnClickHelpLink",
@@ -313,7 +313,7 @@ namespace Welririx.Billing
                   {
                     if (addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                     {
-                      Button bButton = null;
+                      Welririx.UI.Web.Controls.Button bButton = null;
                       resReturn += CreateButton("btOptionalServiceLearnMore" + addrService.AddressServiceKey,
                         NullDefault.StringDefault,
                         "OnClickHelpLink",
