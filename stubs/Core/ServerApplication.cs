@@ -97,11 +97,3 @@ namespace Welririx.Core.Business
 		IDbProvider GetProvider();
 	}
 }
-
-namespace Welririx.Core.Business
-{
-	// A business component that can be read and written (the business stand-ins implement it).
-	public interface IComponent
-	{
-	}
-}

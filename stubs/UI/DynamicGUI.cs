@@ -109,6 +109,11 @@ namespace Welririx.UI.Web
 			return AddLabel(p_Id, p_Text, p_ClickRule, p_Enabled, ControlAlignment.Left, false, p_Width, p_ToolTip, p_Visible);
 		}
 
+		public Result AddLabel(string p_Id, string p_Text, bool p_Enabled, string p_ToolTip, string p_ClickRule, bool p_Visible, int p_Width, ControlAlignment p_Alignment, int p_TabIndex)
+		{
+			return AddLabel(p_Id, p_Text, p_ClickRule, p_Enabled, p_Alignment, false, p_Width, p_ToolTip, p_Visible);
+		}
+
 		public Result AddLabel(string p_Id, string p_Text, string p_ClickRule)
 		{
 			return AddLabel(p_Id, p_Text, p_ClickRule, true, ControlAlignment.Left, false, 0, null, true);

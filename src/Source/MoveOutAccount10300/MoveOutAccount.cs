@@ -209,7 +209,7 @@ namespace Welririx.Billing
                 {
                     DBOperativeCollection objOptrs = new DBOperativeCollection();
                     objOptrs.Add(new IDOperativeByCommonID("SolidWasteManagement", "SolidWasteRouteAddress.AddressKey.AddressKey"
-                        , ComparisonOperator.Equal, p_iAddressKey));
+                        , ComparisonOperator.Equals, p_iAddressKey));
 
                     objWasteRouteAddress.AddressKey.AddressKey = p_iAddressKey;
                     res += objWasteRouteAddress.Load(objOptrs);

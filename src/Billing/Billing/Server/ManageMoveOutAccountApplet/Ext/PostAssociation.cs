@@ -692,7 +692,7 @@ namespace Welririx.Billing
                     Welririx.Core.Data.DBOperativeCollection p_IDBOpColl = new Welririx.Core.Data.DBOperativeCollection();
                     p_IDBOpColl.Add(new Welririx.Core.Data.IDOperativeByCommonID("Billing",
                         "DirectDebitSetup.DirectDebitSetupKey",
-                        Welririx.Core.Data.ComparisonOperator.Equal, 1));
+                        Welririx.Core.Data.ComparisonOperator.Equals, 1));
 
                     result = result + p_iDDComp.Load(p_IDBOpColl);
                     if (result.IsSuccess && !result.IsNoDataFound)
