@@ -21,6 +21,8 @@ namespace Welririx.UI.Web
 
 		// Ids that the applet gave again to controls of its views (old id, new id), in order.
 		public readonly List<KeyValuePair<string, string>> Renames = new List<KeyValuePair<string, string>>();
+		// Areas whose markup content the applet cleared: the page clears them again before it fills them.
+		public readonly HashSet<string> Cleared = new HashSet<string>();
 		// Other things a page's controls keep (grids).
 		public readonly System.Collections.Hashtable Items = new System.Collections.Hashtable();
 		// The control to focus and the scripts to run when the page shows next (commands of the applet).
@@ -41,6 +43,8 @@ namespace Welririx.UI.Web
 		public void AddRename(string p_Old, string p_New)
 		{
 			Renames.Add(new KeyValuePair<string, string>(p_Old, p_New));
+			if (Cleared.Remove(p_Old))
+				Cleared.Add(p_New);
 		}
 
 		// Records a control that DynamicGUI added to an area; one of the same id is replaced.
@@ -72,6 +76,8 @@ namespace Welririx.UI.Web
 		public void DropArea(string p_Area)
 		{
 			List<Controls.ControlSpec> l_Specs;
+			if (p_Area != null)
+				Cleared.Remove(p_Area);
 			if (p_Area == null || !Dynamic.TryGetValue(p_Area, out l_Specs))
 				return;
 			Dynamic.Remove(p_Area);

@@ -63,6 +63,9 @@ namespace Welririx.UI.Web.Controls
 		{
 			foreach (Control l_Child in this.Cast<Control>().ToList())
 				Forget(l_Child);
+			Page l_Page = Owner.Page as Page;
+			if (l_Page != null && l_Page.Store != null && !l_Page.Replaying && Owner.ID != null && Count > 0)
+				l_Page.Store.Cleared.Add(Owner.ID);
 			base.Clear();
 		}
 

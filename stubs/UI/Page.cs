@@ -70,8 +70,18 @@ namespace Welririx.UI.Web.Controls
 						if (l_Built.Contains(l_Area.Key)) continue;
 						Control l_Parent = FindById(this, l_Area.Key);
 						if (l_Parent == null) continue;
+						if (Store.Cleared.Contains(l_Area.Key))
+							l_Parent.Controls.Clear();
 						ControlSpec.Build(l_Parent, l_Area.Value);
 						l_Built.Add(l_Area.Key);
+						l_More = true;
+					}
+					foreach (string l_Id in Store.Cleared.Where(c => !Store.Dynamic.ContainsKey(c) && !l_Built.Contains(c)).ToList())
+					{
+						Control l_Area = FindById(this, l_Id);
+						if (l_Area == null) continue;
+						l_Area.Controls.Clear();
+						l_Built.Add(l_Id);
 						l_More = true;
 					}
 				}
@@ -186,27 +196,43 @@ namespace Welririx.UI.Web.Controls
 				foreach (IStatefulControl l_Control in All(this).OfType<IStatefulControl>())
 					Store.States[((Control)l_Control).UniqueID] = l_Control.SaveState();
 			}
-			if (AppletHost.PendingNavigation == null && Form != null && m_Links.Count > 0)
-			{
-				StringBuilder l_Links = new StringBuilder("<div class=\"wx-links\" id=\"wxLinks\">");
-				foreach (string l_Url in m_Links)
-					l_Links.Append("<a target=\"_blank\" class=\"wx-childbrowser\" href=\"").Append(HttpUtility.HtmlAttributeEncode(l_Url)).Append("\">").Append(HttpUtility.HtmlEncode(l_Url)).Append("</a> ");
-				Form.Controls.AddAt(0, new LiteralControl(l_Links.Append("</div>").ToString()));
-			}
+			// The messages and links go into the HTML, not into the control tree, so that the tree stays as it was saved.
+			StringBuilder l_Banner = new StringBuilder();
 			if (AppletHost.PendingNavigation == null && Form != null && AppletHost.Messages.Count > 0)
 			{
-				StringBuilder l_Html = new StringBuilder("<div class=\"wx-messages\" id=\"wxMessages\">");
+				l_Banner.Append("<div class=\"wx-messages\" id=\"wxMessages\">");
 				foreach (string l_Message in AppletHost.Messages)
-					l_Html.Append("<div class=\"wx-message\">").Append(HttpUtility.HtmlEncode(l_Message).Replace("\n", "<br/>")).Append("</div>");
-				Form.Controls.AddAt(0, new LiteralControl(l_Html.Append("</div>").ToString()));
+					l_Banner.Append("<div class=\"wx-message\">").Append(HttpUtility.HtmlEncode(l_Message).Replace("\n", "<br/>")).Append("</div>");
+				l_Banner.Append("</div>");
 				AppletHost.Messages.Clear();
 			}
+			if (AppletHost.PendingNavigation == null && Form != null && m_Links.Count > 0)
+			{
+				l_Banner.Append("<div class=\"wx-links\" id=\"wxLinks\">");
+				foreach (string l_Url in m_Links)
+					l_Banner.Append("<a target=\"_blank\" class=\"wx-childbrowser\" href=\"").Append(HttpUtility.HtmlAttributeEncode(l_Url)).Append("\">").Append(HttpUtility.HtmlEncode(l_Url)).Append("</a> ");
+				l_Banner.Append("</div>");
+			}
+			m_Banner = l_Banner.ToString();
 		}
+
+		private string m_Banner = "";
 
 		protected override void Render(HtmlTextWriter writer)
 		{
-			if (AppletHost.PendingNavigation == null)
+			if (AppletHost.PendingNavigation != null)
+				return;
+			if (m_Banner.Length == 0)
+			{
 				base.Render(writer);
+				return;
+			}
+			System.IO.StringWriter l_Text = new System.IO.StringWriter();
+			base.Render(new HtmlTextWriter(l_Text));
+			string l_Html = l_Text.ToString();
+			int l_Form = l_Html.IndexOf("<form", StringComparison.OrdinalIgnoreCase);
+			int l_At = l_Form < 0 ? -1 : l_Html.IndexOf('>', l_Form);
+			writer.Write(l_At < 0 ? m_Banner + l_Html : l_Html.Substring(0, l_At + 1) + m_Banner + l_Html.Substring(l_At + 1));
 		}
 
 		public static IEnumerable<Control> All(Control p_Root)
