@@ -20,7 +20,8 @@ namespace Welririx.UI.Web
 		public readonly List<KeyValuePair<string, object[]>> Callbacks = new List<KeyValuePair<string, object[]>>();
 
 		// Ids that the applet gave again to controls of its views (old id, new id), in order.
-		public readonly List<KeyValuePair<string, string>> Renames = new List<KeyValuePair<string, string>>();
+		// (the container of the view that holds the control, or null for the page itself; old id; new id).
+		public readonly List<Tuple<string, string, string>> Renames = new List<Tuple<string, string, string>>();
 		// Areas whose markup content the applet cleared: the page clears them again before it fills them.
 		public readonly HashSet<string> Cleared = new HashSet<string>();
 		// Other things a page's controls keep (grids).
@@ -35,14 +36,17 @@ namespace Welririx.UI.Web
 		public void SetSwap(string p_Container, string p_Url)
 		{
 			foreach (KeyValuePair<string, string> l_Old in Swaps.Where(s => s.Key == p_Container).ToList())
+			{
 				States.Keys.Where(k => k.Contains(p_Container + "_view")).ToList().ForEach(k => States.Remove(k));
+				Renames.RemoveAll(r => r.Item1 == p_Container);
+			}
 			Swaps.RemoveAll(s => s.Key == p_Container);
 			Swaps.Add(new KeyValuePair<string, string>(p_Container, p_Url));
 		}
 
-		public void AddRename(string p_Old, string p_New)
+		public void AddRename(string p_Container, string p_Old, string p_New)
 		{
-			Renames.Add(new KeyValuePair<string, string>(p_Old, p_New));
+			Renames.Add(Tuple.Create(p_Container, p_Old, p_New));
 			if (Cleared.Remove(p_Old))
 				Cleared.Add(p_New);
 		}

@@ -96,7 +96,7 @@ namespace Welririx.UI.Web.Controls
 
 		protected override ControlCollection CreateControlCollection() { return new TrackedControlCollection(this); }
 
-		// An applet may give a group area of a swapped view a new id: the page gives it that id again next time.
+		// An applet may give a group area a new id: the page gives it that id again next time.
 		public override string ID
 		{
 			get { return base.ID; }
@@ -104,9 +104,7 @@ namespace Welririx.UI.Web.Controls
 			{
 				string l_Old = base.ID;
 				base.ID = value;
-				Page l_Page = Page as Page;
-				if (l_Old != null && value != l_Old && l_Page != null && l_Page.Store != null && !l_Page.Replaying)
-					l_Page.Store.AddRename(l_Old, value);
+				Welririx.UI.Web.Controls.Page.RecordRename(this, l_Old, value);
 			}
 		}
 	}

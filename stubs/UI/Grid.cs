@@ -45,6 +45,18 @@ namespace Welririx.UI.Web.Controls
 
 		public Grid() : base(HtmlTextWriterTag.Table) { CssClass = "wx-grid"; }
 
+		// An applet may give the grid its own id (a to-do list does): the page gives it that id again next time.
+		public override string ID
+		{
+			get { return base.ID; }
+			set
+			{
+				string l_Old = base.ID;
+				base.ID = value;
+				Welririx.UI.Web.Controls.Page.RecordRename(this, l_Old, value);
+			}
+		}
+
 		protected override void AddParsedSubObject(object obj)
 		{
 			if (obj is GridColumn)

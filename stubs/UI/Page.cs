@@ -49,6 +49,7 @@ namespace Welririx.UI.Web.Controls
 			Replaying = true;
 			try
 			{
+				ApplyRenames(this, null);
 				HashSet<string> l_Swapped = new HashSet<string>();
 				HashSet<string> l_Built = new HashSet<string>();
 				bool l_More = true;
@@ -62,7 +63,7 @@ namespace Welririx.UI.Web.Controls
 						if (l_Container == null) continue;
 						l_Container.Show(l_Swap.Value);
 						l_Swapped.Add(l_Swap.Key);
-						ApplyRenames(l_Container);
+						ApplyRenames(l_Container, l_Container.ID);
 						l_More = true;
 					}
 					foreach (KeyValuePair<string, List<ControlSpec>> l_Area in Store.Dynamic.ToList())
@@ -98,14 +99,33 @@ namespace Welririx.UI.Web.Controls
 			finally { Replaying = false; }
 		}
 
-		private void ApplyRenames(Control p_Root)
+		// Gives the controls of the page (p_Container null) or of a container's view the ids the applet gave them.
+		private void ApplyRenames(Control p_Root, string p_Container)
 		{
-			foreach (KeyValuePair<string, string> l_Rename in Store.Renames)
+			foreach (Tuple<string, string, string> l_Rename in Store.Renames.Where(r => r.Item1 == p_Container))
 			{
-				Control l_Control = FindDeep(p_Root, c => c.ID == l_Rename.Key);
+				Control l_Control = FindDeep(p_Root, c => c.ID == l_Rename.Item2 && ContainerOf(c) == p_Container);
 				if (l_Control != null)
-					l_Control.ID = l_Rename.Value;
+					l_Control.ID = l_Rename.Item3;
 			}
+		}
+
+		// The id of the container whose view holds the control, or null.
+		private static string ContainerOf(Control p_Control)
+		{
+			for (Control l_Parent = p_Control.Parent; l_Parent != null; l_Parent = l_Parent.Parent)
+				if (l_Parent is UserControlContainer)
+					return l_Parent.ID;
+			return null;
+		}
+
+		// An applet gave a control a new id (not while the page is made again): recorded for the next requests.
+		internal static void RecordRename(Control p_Control, string p_Old, string p_New)
+		{
+			Page l_Page = p_Control.Page as Page;
+			if (p_Old == null || p_New == p_Old || l_Page == null || l_Page.Store == null || l_Page.Replaying)
+				return;
+			l_Page.Store.AddRename(ContainerOf(p_Control), p_Old, p_New);
 		}
 
 		protected override void OnLoad(EventArgs e)
