@@ -190,8 +190,9 @@ namespace Welririx.UI.Web
 			bool l_Required = p_Rest.Length > 1 && p_Rest[1] is bool && (bool)p_Rest[1];
 			string l_Mask = p_Rest.Length > 3 ? p_Rest[3] as string : null;
 			string l_ClickRule = null, l_ToolTip = null;
-			// The validation methods slot (a rule method that the box calls, such as a pop-up) and the tool tip.
-			if (p_Rest.Length > 5 && p_Rest[5] is string && ((string)p_Rest[5]).StartsWith("On")) l_ClickRule = (string)p_Rest[5];
+			// The custom validation methods slot may name a rule method that the box calls (a pop-up); then the tool tip.
+			for (int i = 5; i <= 6 && i < p_Rest.Length; i++)
+				if (p_Rest[i] is string && ((string)p_Rest[i]).StartsWith("On")) l_ClickRule = (string)p_Rest[i];
 			if (p_Rest.Length > 7) l_ToolTip = p_Rest[7] as string;
 			EditBox.TextFormats l_Format = p_Format;
 			if (l_Mask == "99/99/9999") l_Format = EditBox.TextFormats.Date;

@@ -50,7 +50,17 @@ namespace Welririx.UI.Web
 		public VContext VContext { get { return m_VContext; } }
 
 		protected virtual string PagePath { get { return AppletHost.VirtualRoot; } }
-		protected virtual string PageUrl { get { return PagePath + "/" + GetType().Name + ".aspx"; } }
+		// The applet's own page: its class name without "Applet" (ManageMoveOutAccountApplet: ManageMoveOutAccount.aspx).
+		protected virtual string PageUrl { get { return PagePath + "/" + PageName + ".aspx"; } }
+
+		protected string PageName
+		{
+			get
+			{
+				string l_Name = GetType().Name;
+				return l_Name.EndsWith("Applet") && l_Name.Length > 6 ? l_Name.Substring(0, l_Name.Length - 6) : l_Name;
+			}
+		}
 
 		protected virtual Result SetDefaultValues() { return Result.Success; }
 		protected virtual Result InitialLoad() { return Result.Success; }
@@ -492,7 +502,7 @@ namespace Welririx.UI.Web
 		public object Key { get; private set; }
 		public string ContainerId { get; private set; }
 
-		protected override string PageUrl { get { return PagePath + "/" + GetType().Name + ".ascx"; } }
+		protected override string PageUrl { get { return PagePath + "/" + PageName + ".ascx"; } }
 
 		// The host's address of the contained page.
 		public string ViewUrl { get { return PageUrl; } }
