@@ -199,7 +199,7 @@ namespace Welririx.UI.Web.Controls
 	// A text with places ({0}, {1}... and {img:File}) where the controls added to it show, in order.
 	public class TextTemplate : Panel, IStatefulControl
 	{
-		public string Text { get; set; }
+		public string Text { get { return (string)ViewState["Text"]; } set { ViewState["Text"] = value; } }
 
 		public TextTemplate() { CssClass = "wx-texttemplate"; }
 
@@ -255,34 +255,18 @@ namespace Welririx.UI.Web.Controls
 	// A label (its text is HTML); one with a rule renders as a link that calls the applet method.
 	public class Label : System.Web.UI.WebControls.Label, IPostBackEventHandler, IStatefulControl
 	{
-		public string ClickRuleId { get; set; }
-		public string ServerRuleParameter { get; set; }
-		public bool InfoViewerEnabled { get; set; }
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
+		public string ServerRuleParameter { get { return (string)ViewState["ServerRuleParameter"]; } set { ViewState["ServerRuleParameter"] = value; } }
+		public bool InfoViewerEnabled { get { object l_Value = ViewState["InfoViewerEnabled"]; return l_Value == null || (bool)l_Value; } set { ViewState["InfoViewerEnabled"] = value; } }
 		public bool NewLine { get; set; }
-		public string ValidationMessage { get; set; }
+		public string ValidationMessage { get { return (string)ViewState["ValidationMessage"]; } set { ViewState["ValidationMessage"] = value; } }
 		// Its place from the left (as the applets set it: "1", "20px").
 		public string Left { get { return Style[HtmlTextWriterStyle.Left]; } set { Style[HtmlTextWriterStyle.Left] = value; } }
 
-		public Label() { InfoViewerEnabled = true; }
+		public Label() { }
 
 		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, CssClass = CssClass, ClickRuleId = ClickRuleId, InfoViewerEnabled = InfoViewerEnabled, Message = ValidationMessage }; }
 		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; CssClass = p_State.CssClass; ClickRuleId = p_State.ClickRuleId; InfoViewerEnabled = p_State.InfoViewerEnabled; ValidationMessage = p_State.Message; }
-
-		protected override object SaveViewState()
-		{
-			return new Pair(base.SaveViewState(), new object[] { ClickRuleId, InfoViewerEnabled, ValidationMessage });
-		}
-
-		protected override void LoadViewState(object savedState)
-		{
-			Pair l_Pair = savedState as Pair;
-			if (l_Pair == null) { base.LoadViewState(savedState); return; }
-			base.LoadViewState(l_Pair.First);
-			object[] l_Mine = (object[])l_Pair.Second;
-			ClickRuleId = (string)l_Mine[0];
-			InfoViewerEnabled = (bool)l_Mine[1];
-			ValidationMessage = (string)l_Mine[2];
-		}
 
 		public bool IsLink { get { return !string.IsNullOrEmpty(ClickRuleId) && InfoViewerEnabled && Enabled; } }
 
@@ -323,10 +307,13 @@ namespace Welririx.UI.Web.Controls
 		}
 	}
 
-	public class Button : System.Web.UI.WebControls.Button
+	public class Button : System.Web.UI.WebControls.Button, IStatefulControl
 	{
-		public string ClickRuleId { get; set; }
-		public string ServerRuleParameter { get; set; }
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, ClickRuleId = ClickRuleId, Message = ServerRuleParameter }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; ClickRuleId = p_State.ClickRuleId; ServerRuleParameter = p_State.Message; }
+
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
+		public string ServerRuleParameter { get { return (string)ViewState["ServerRuleParameter"]; } set { ViewState["ServerRuleParameter"] = value; } }
 		// When set, the click calls the rule only if every required box of the page has a value.
 		public bool ValidatesPageControls { get; set; }
 		public string DownImageUrl { get; set; }
@@ -355,11 +342,11 @@ namespace Welririx.UI.Web.Controls
 	// A radio button of a group; one with a rule posts back when it is picked and calls that applet method.
 	public class RadioButton : System.Web.UI.WebControls.RadioButton, IStatefulControl
 	{
-		public string ClickRuleId { get; set; }
-		public string ServerRuleParameter { get; set; }
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
+		public string ServerRuleParameter { get { return (string)ViewState["ServerRuleParameter"]; } set { ViewState["ServerRuleParameter"] = value; } }
 
-		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked }; }
-		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; }
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked, ClickRuleId = ClickRuleId }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; ClickRuleId = p_State.ClickRuleId; }
 
 		protected override void OnPreRender(EventArgs e)
 		{
@@ -377,11 +364,11 @@ namespace Welririx.UI.Web.Controls
 
 	public class CheckBox : System.Web.UI.WebControls.CheckBox, IStatefulControl
 	{
-		public string ClickRuleId { get; set; }
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
 		public bool IsVisible { get { return Visible; } set { Visible = value; } }
 
-		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked }; }
-		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; }
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Checked = Checked, ClickRuleId = ClickRuleId }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; Checked = p_State.Checked; ClickRuleId = p_State.ClickRuleId; }
 
 		protected override void OnPreRender(EventArgs e)
 		{
@@ -417,7 +404,7 @@ namespace Welririx.UI.Web.Controls
 	// A drop-down list; one with a rule posts back when the choice changes and calls that applet method.
 	public class DropDownBox : DropDownList, IStatefulControl
 	{
-		public string ClickRuleId { get; set; }
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
 
 		public ControlState SaveState() { return new ControlState { Text = string.Join("\n", Items.Cast<ListItem>().Select(i => i.Text + "\t" + i.Value)) + "\n\f" + SelectedValue, Enabled = Enabled, Visible = Visible }; }
 
@@ -461,7 +448,7 @@ namespace Welririx.UI.Web.Controls
 		public bool Required { get; set; }
 		public string Minimum { get; set; }
 		public string Maximum { get; set; }
-		public string ClickRuleId { get; set; }
+		public string ClickRuleId { get { return (string)ViewState["ClickRuleId"]; } set { ViewState["ClickRuleId"] = value; } }
 		public string Prompt { get; set; }
 		public string ValidationMessage { get; set; }
 		public bool ShowPopupWhenDisabled { get; set; }
@@ -471,8 +458,8 @@ namespace Welririx.UI.Web.Controls
 		// The posted text could not be written into the component: the box keeps what the user typed.
 		internal bool BindingFailed;
 
-		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Message = ValidationMessage }; }
-		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; ValidationMessage = p_State.Message; }
+		public ControlState SaveState() { return new ControlState { Text = Text, Enabled = Enabled, Visible = Visible, Message = ValidationMessage, ClickRuleId = ClickRuleId }; }
+		public void LoadState(ControlState p_State) { Text = p_State.Text; Enabled = p_State.Enabled; Visible = p_State.Visible; ValidationMessage = p_State.Message; ClickRuleId = p_State.ClickRuleId; }
 
 		public bool IsNumeric
 		{
