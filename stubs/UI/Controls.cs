@@ -85,9 +85,12 @@ namespace Welririx.UI.Web.Controls
 		}
 	}
 
-	public class GroupArea : Panel
+	public class GroupArea : Panel, IStatefulControl
 	{
 		private readonly List<Control> m_PositionedControls = new List<Control>();
+
+		public ControlState SaveState() { return new ControlState { Visible = Visible, Enabled = Enabled, CssClass = CssClass }; }
+		public void LoadState(ControlState p_State) { Visible = p_State.Visible; Enabled = p_State.Enabled; CssClass = p_State.CssClass; }
 
 		public GroupArea() { CssClass = "wx-grouparea"; }
 
@@ -614,8 +617,11 @@ namespace Welririx.UI.Web.Controls
 	}
 
 	// Holds the user control that the applet swapped in.
-	public class UserControlContainer : PlaceHolder
+	public class UserControlContainer : PlaceHolder, IStatefulControl
 	{
+		public ControlState SaveState() { return new ControlState { Visible = Visible }; }
+		public void LoadState(ControlState p_State) { Visible = p_State.Visible; }
+
 		public string ViewUrl { get; private set; }
 		public int Width { get; set; }
 		public int Height { get; set; }

@@ -213,8 +213,10 @@ namespace Welririx.UI.Web.Controls
 			base.OnPreRenderComplete(e);
 			if (Store != null)
 			{
+				// A control inside a hidden one reads as hidden itself: what it had before is kept instead.
 				foreach (IStatefulControl l_Control in All(this).OfType<IStatefulControl>())
-					Store.States[((Control)l_Control).UniqueID] = l_Control.SaveState();
+					if (((Control)l_Control).Parent == null || ((Control)l_Control).Parent.Visible)
+						Store.States[((Control)l_Control).UniqueID] = l_Control.SaveState();
 			}
 			// The messages and links go into the HTML, not into the control tree, so that the tree stays as it was saved.
 			StringBuilder l_Banner = new StringBuilder();
