@@ -73,7 +73,7 @@ namespace Welririx.Core.AccessControl
 {
 	public interface IAccessUser
 	{
-		Employee Employee { get; }
+		AccessEmployee Employee { get; }
 		bool HasLicense(string p_License);
 		bool HasPurchasedServerLicense(string p_License);
 	}

@@ -6,23 +6,11 @@ using Welririx.Core.Data;
 
 namespace Welririx.Core
 {
-	// The employee that the user is; it stands for its id where a number is wanted.
-	public class Employee
-	{
-		public int EmployeeID { get; private set; }
-
-		public Employee(int p_EmployeeID) { EmployeeID = p_EmployeeID; }
-
-		public static implicit operator int(Employee p_Employee) { return p_Employee == null ? Business.NullDefault.IntDefault : p_Employee.EmployeeID; }
-
-		public override string ToString() { return EmployeeID.ToString(); }
-	}
-
 	public class AccessUser : IAccessUser, IReadOnlyComponent
 	{
-		public Employee Employee { get; private set; }
+		public AccessEmployee Employee { get; private set; }
 
-		public AccessUser(int p_Employee) { Employee = new Employee(p_Employee); }
+		public AccessUser(int p_Employee) { Employee = new AccessEmployee(p_Employee); }
 
 		// The user as the components take it.
 		public IAccessUser UserInfo { get { return this; } }
@@ -31,5 +19,20 @@ namespace Welririx.Core
 		public bool HasPurchasedServerLicense(string p_License) { return false; }
 
 		public IDbProvider GetProvider() { return Database.Provider; }
+	}
+}
+
+namespace Welririx.Core.AccessControl
+{
+	// The employee that the user is; it stands for its id where a number is wanted.
+	public class AccessEmployee
+	{
+		public int EmployeeID { get; private set; }
+
+		public AccessEmployee(int p_EmployeeID) { EmployeeID = p_EmployeeID; }
+
+		public static implicit operator int(AccessEmployee p_Employee) { return p_Employee == null ? Business.NullDefault.IntDefault : p_Employee.EmployeeID; }
+
+		public override string ToString() { return EmployeeID.ToString(); }
 	}
 }
