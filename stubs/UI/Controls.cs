@@ -87,15 +87,47 @@ namespace Welririx.UI.Web.Controls
 
 	public class GroupArea : Panel, IStatefulControl
 	{
-		private readonly List<Control> m_PositionedControls = new List<Control>();
+		private readonly PositionedControlCollection m_PositionedControls;
 
 		public ControlState SaveState() { return new ControlState { Visible = Visible, Enabled = Enabled, CssClass = CssClass }; }
 		public void LoadState(ControlState p_State) { Visible = p_State.Visible; Enabled = p_State.Enabled; CssClass = p_State.CssClass; }
 
-		public GroupArea() { CssClass = "wx-grouparea"; }
+		public GroupArea()
+		{
+			CssClass = "wx-grouparea";
+			m_PositionedControls = new PositionedControlCollection(this);
+		}
 
 		// Controls placed on the area's frame (its header buttons).
-		public List<Control> PositionedControls { get { return m_PositionedControls; } }
+		public PositionedControlCollection PositionedControls { get { return m_PositionedControls; } }
+
+		// A control placed on the area: it shows in the area now and on the next requests of the page.
+		internal virtual void AddPositioned(Control p_Control)
+		{
+			Controls.Add(p_Control);
+			Page l_Page = Page as Page;
+			if (l_Page == null || l_Page.Store == null || l_Page.Replaying || ID == null || p_Control.ID == null)
+				return;
+			l_Page.Store.AddSpec(ID, new ControlSpec { Id = p_Control.ID, Create = Remake(p_Control) });
+		}
+
+		// How to make a control again on the next request (a new object with what it had).
+		internal static Func<Control> Remake(Control p_Control)
+		{
+			UserControlContainer l_Container = p_Control as UserControlContainer;
+			if (l_Container != null)
+			{
+				string l_Id = l_Container.ID;
+				int l_Width = l_Container.Width, l_Height = l_Container.Height;
+				bool l_Resizes = l_Container.ResizesToContent;
+				return () => new UserControlContainer { ID = l_Id, Width = l_Width, Height = l_Height, ResizesToContent = l_Resizes };
+			}
+			if (p_Control is Button)
+				return ((Button)p_Control).Clone;
+			if (p_Control is ColorGroupArea)
+				return ((ColorGroupArea)p_Control).Clone;
+			return () => p_Control;
+		}
 
 		protected override ControlCollection CreateControlCollection() { return new TrackedControlCollection(this); }
 
@@ -147,6 +179,13 @@ namespace Welririx.UI.Web.Controls
 
 		private bool m_HeaderAdded;
 
+		// Its positioned controls are its header buttons: they join the area when it starts.
+		internal override void AddPositioned(Control p_Control)
+		{
+			if (m_HeaderAdded && p_Control.Parent == null)
+				Controls.Add(p_Control);
+		}
+
 		// The header buttons are real child controls so that their clicks post back.
 		private void AddHeaderControls()
 		{
@@ -196,6 +235,20 @@ namespace Welririx.UI.Web.Controls
 			foreach (Control l_Child in Controls)
 				if (!PositionedControls.Contains(l_Child))
 					l_Child.RenderControl(writer);
+		}
+	}
+
+	// The controls placed on a group area (PositionedControls): adding one puts it in the area.
+	public class PositionedControlCollection : System.Collections.ObjectModel.Collection<Control>
+	{
+		private readonly GroupArea m_Owner;
+
+		public PositionedControlCollection(GroupArea p_Owner) { m_Owner = p_Owner; }
+
+		protected override void InsertItem(int index, Control item)
+		{
+			base.InsertItem(index, item);
+			m_Owner.AddPositioned(item);
 		}
 	}
 
