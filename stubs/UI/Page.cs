@@ -50,39 +50,31 @@ namespace Welririx.UI.Web.Controls
 			try
 			{
 				ApplyRenames(this, null);
-				HashSet<string> l_Swapped = new HashSet<string>();
-				HashSet<string> l_Built = new HashSet<string>();
+				// Areas first (an area that the applet cleared loses its markup content, containers placed in it come
+				// back), then views into the containers found; each area and view once per control object.
+				HashSet<Control> l_Built = new HashSet<Control>();
 				bool l_More = true;
-				while (l_More)
+				for (int l_Pass = 0; l_More && l_Pass < 50; l_Pass++)
 				{
 					l_More = false;
-					foreach (KeyValuePair<string, string> l_Swap in Store.Swaps.ToList())
-					{
-						if (l_Swapped.Contains(l_Swap.Key)) continue;
-						UserControlContainer l_Container = FindById(this, l_Swap.Key) as UserControlContainer;
-						if (l_Container == null) continue;
-						l_Container.Show(l_Swap.Value);
-						l_Swapped.Add(l_Swap.Key);
-						ApplyRenames(l_Container, l_Container.ID);
-						l_More = true;
-					}
-					foreach (KeyValuePair<string, List<ControlSpec>> l_Area in Store.Dynamic.ToList())
-					{
-						if (l_Built.Contains(l_Area.Key)) continue;
-						Control l_Parent = FindById(this, l_Area.Key);
-						if (l_Parent == null) continue;
-						if (Store.Cleared.Contains(l_Area.Key))
-							l_Parent.Controls.Clear();
-						ControlSpec.Build(l_Parent, l_Area.Value);
-						l_Built.Add(l_Area.Key);
-						l_More = true;
-					}
-					foreach (string l_Id in Store.Cleared.Where(c => !Store.Dynamic.ContainsKey(c) && !l_Built.Contains(c)).ToList())
+					foreach (string l_Id in Store.Cleared.Union(Store.Dynamic.Keys).ToList())
 					{
 						Control l_Area = FindById(this, l_Id);
-						if (l_Area == null) continue;
-						l_Area.Controls.Clear();
-						l_Built.Add(l_Id);
+						if (l_Area == null || l_Built.Contains(l_Area)) continue;
+						l_Built.Add(l_Area);
+						if (Store.Cleared.Contains(l_Id))
+							l_Area.Controls.Clear();
+						List<ControlSpec> l_Specs;
+						if (Store.Dynamic.TryGetValue(l_Id, out l_Specs))
+							ControlSpec.Build(l_Area, l_Specs);
+						l_More = true;
+					}
+					foreach (KeyValuePair<string, string> l_Swap in Store.Swaps.ToList())
+					{
+						UserControlContainer l_Container = FindById(this, l_Swap.Key) as UserControlContainer;
+						if (l_Container == null || l_Container.ViewUrl == l_Swap.Value) continue;
+						l_Container.Show(l_Swap.Value);
+						ApplyRenames(l_Container, l_Container.ID);
 						l_More = true;
 					}
 				}

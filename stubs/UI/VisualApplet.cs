@@ -287,8 +287,13 @@ namespace Welririx.UI.Web
 			return CurrentPage == null ? null : Controls.Page.FindById(CurrentPage, p_Id);
 		}
 
-		// The id under which FindControl and GetControlValueContaining find the control.
-		protected string GetDecoratedName(string p_Id) { return p_Id; }
+		// The control's name on the page (its client id: the ids of the views that hold it, then its own id), under
+		// which FindControl and GetControlValueContaining find it; null when the page has no such control.
+		protected string GetDecoratedName(string p_Id)
+		{
+			Control l_Control = FindControl(p_Id);
+			return l_Control == null ? null : l_Control.ClientID;
+		}
 
 		protected Result GetDecoratorID(string p_Id, out string p_Decorated)
 		{
