@@ -125,8 +125,8 @@ namespace Welririx.UI.Web
 		protected Result CloseModalView(string p_InstanceId, string p_Moniker, string p_Callback, object[] p_Arguments) { return CloseModalView(p_Callback, p_Arguments); }
 		protected Result CloseView(bool p_Success) { return CloseModalView((string)null); }
 
-		// Closes every page of the applet: back to the start page.
-		protected Result CloseWindow() { return CloseApplet(); }
+		// Closes the window of the current page: back to the page beneath (the start page after the applet's first page).
+		protected Result CloseWindow() { return CloseModalView((string)null); }
 
 		private Result CloseApplet()
 		{
