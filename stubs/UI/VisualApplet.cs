@@ -234,15 +234,18 @@ namespace Welririx.UI.Web
 		#endregion
 
 		#region Child applets and delegates
-		// The values of a child applet's controls, by control id.
+		// The part of the page that is the applet's view (a contained applet's: its control on its host's page).
+		internal virtual Control ViewRoot { get { return CurrentPage; } }
+
+		// The values of the applet's controls, by their names on the page (GetDecoratedName).
 		public System.Collections.Hashtable ControlValues
 		{
 			get
 			{
 				System.Collections.Hashtable l_Values = new System.Collections.Hashtable();
-				if (CurrentPage != null)
-					foreach (Control l_Control in Controls.Page.All(CurrentPage).Where(c => c.ID != null && IsValueControl(c)))
-						l_Values[l_Control.ID] = ValueOf(l_Control);
+				if (ViewRoot != null)
+					foreach (Control l_Control in Controls.Page.All(ViewRoot).Where(c => c.ID != null && IsValueControl(c)))
+						l_Values[l_Control.ClientID] = ValueOf(l_Control);
 				return l_Values;
 			}
 		}
@@ -487,13 +490,34 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		// No child applet of another module is here.
+		// A contained applet of the page: the property module's address search is the page's AddressControl.
 		protected Result GetChildApplet(string p_Moniker, out VisualApplet p_Applet)
 		{
 			p_Applet = null;
-			return new Result(this, 1, ResultSeverity.Error, "The child applet " + p_Moniker + " is not here");
+			Control l_View = null;
+			if (p_Moniker == "Welririx.Property.AddressFullApplet" && CurrentPage != null)
+				l_View = Controls.Page.FindDeep(CurrentPage, c => c is Welririx.Property.AddressControl);
+			if (l_View == null)
+				return new Result(this, 1, ResultSeverity.Error, "The child applet " + p_Moniker + " is not on the page");
+			p_Applet = new ContainedView(this, l_View);
+			return Result.Success;
 		}
 		#endregion
+	}
+
+	// A contained applet's view on its host applet's page.
+	internal class ContainedView : VisualApplet
+	{
+		private readonly Control m_View;
+
+		public ContainedView(VisualApplet p_Host, Control p_View)
+		{
+			m_View = p_View;
+			CurrentPage = p_Host.CurrentPage;
+			CurrentStore = p_Host.CurrentStore;
+		}
+
+		internal override Control ViewRoot { get { return m_View; } }
 	}
 
 	// An applet that the shell opens in its own window and that returns to its caller.
