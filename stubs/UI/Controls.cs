@@ -380,6 +380,19 @@ namespace Welririx.UI.Web.Controls
 
 		public Button() { UseSubmitBehavior = false; CausesValidation = false; }
 
+		// An image button of the real framework (no text): it shows "Learn more" or its tool tip as text here.
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (!string.IsNullOrEmpty(Text))
+			{
+				base.Render(writer);
+				return;
+			}
+			Text = (ID ?? "").IndexOf("LearnMore", StringComparison.OrdinalIgnoreCase) >= 0 || string.IsNullOrEmpty(ToolTip) ? "Learn more" : ToolTip;
+			base.Render(writer);
+			Text = "";
+		}
+
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
