@@ -10,8 +10,6 @@ using System.Web.UI.WebControls;
 using Welririx.Billing;
 using Welririx.Core;
 using Welririx.Core.Business;
-using Welririx.Core.ComponentServices;
-using Welririx.ServiceInterface;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.Billing;
@@ -346,7 +344,7 @@ namespace Welririx.Billing
                     //Learn More button
                     if (l_objAccountService.AddressService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                     {
-                        Button l_btLearnMore = null;
+                        Welririx.UI.Web.Controls.Button l_btLearnMore = null;
                         l_objResult += CreateButton("btOwnerOnlyServiceLearnMore" + l_objAccountService.AccountServiceKey, NullDefault.StringDefault,
                                                     "OnClickHelpLink", false, NullDefault.StringDefault,
                                                     "Billing\\Account\\Move Out Account\\LearnMore.gif",

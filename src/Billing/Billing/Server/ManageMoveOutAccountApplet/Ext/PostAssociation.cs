@@ -1,4 +1,5 @@
 using System;
+using Welririx.UI.Web;
 
 namespace Welririx.Billing
 {
@@ -252,7 +253,7 @@ namespace Welririx.Billing
 
                 if (result.IsSuccess && m_itotDepositDemand != Welririx.Core.Business.NullDefault.DecimalDefault)
                 {
-                    result = result + LoadLocalString(ref m_DepositChargeMessage, "DepositChargeMessage", m_itotDepositDemand.ToString("C"));
+                    result = result + Welririx.Core.ServerApplication.Strings.LoadLocalString(ref m_DepositChargeMessage, this, "DepositChargeMessage", m_itotDepositDemand.ToString("C"));
                 }
             }
             else
@@ -691,7 +692,7 @@ namespace Welririx.Billing
                     Welririx.Core.Data.DBOperativeCollection p_IDBOpColl = new Welririx.Core.Data.DBOperativeCollection();
                     p_IDBOpColl.Add(new Welririx.Core.Data.IDOperativeByCommonID("Billing",
                         "DirectDebitSetup.DirectDebitSetupKey",
-                        Welririx.Core.Data.ComparisonOperator.Equal, 1));
+                        Welririx.Core.Data.ComparisonOperator.Equals, 1));
 
                     result = result + p_iDDComp.Load(p_IDBOpColl);
                     if (result.IsSuccess && !result.IsNoDataFound)
