@@ -12,6 +12,8 @@
 		new[] { "cancel", "Welririx.Billing.ManageCancelMoveOutAccountApplet", "Cancel move-out" },
 	};
 
+	private const string m_TODOApplet = "Welririx.Billing.MoveOutExceptionsAccountListApplet";
+
 	private static Type AppletType(string p_Name)
 	{
 		return typeof(FinalizeMoveOutTaskManagerApplet).Assembly.GetType(p_Name);
@@ -34,6 +36,13 @@
 			FinalizeMoveOutTaskManagerApplet l_Task = AppletHost.Create<FinalizeMoveOutTaskManagerApplet>();
 			l_Task.InitViewEx(1, "FinalizeMoveOut", l_Task.TaskConfig).Assert();
 			AppletHost.Navigate(AppletHost.UrlFor("TaskManager.aspx", l_Task));
+			return;
+		}
+		if (l_Open == "todo" && AppletType(m_TODOApplet) != null)
+		{
+			VisualApplet l_List = AppletHost.Create(AppletType(m_TODOApplet));
+			l_List.InitView().Assert();
+			AppletHost.Navigate(AppletHost.UrlFor("ToDoList.aspx", l_List));
 			return;
 		}
 		foreach (string[] l_Applet in m_Applets)
@@ -78,7 +87,7 @@
 			<FooterTemplate></table></FooterTemplate>
 		</asp:Repeater>
 		<h2>To-do list</h2>
-		<p><a id="lnkMoveOutExceptions" href="ToDoList.aspx">Move-out exceptions</a></p>
+		<p><a id="lnkMoveOutExceptions" href="Default.aspx?open=todo">Move-out exceptions</a></p>
 		<h2>Batch tasks</h2>
 		<p><a id="lnkFinalizeMoveOutTask" href="Default.aspx?open=task">Finalize move-out task settings</a></p>
 	</form>

@@ -110,7 +110,12 @@ namespace Welririx.UI.Web
 		// Creates an applet for this browser session and gives it its default values, as the shell does.
 		public static T Create<T>() where T : VisualApplet, new()
 		{
-			T l_Applet = new T();
+			return (T)Create(typeof(T));
+		}
+
+		public static VisualApplet Create(Type p_Type)
+		{
+			VisualApplet l_Applet = (VisualApplet)Activator.CreateInstance(p_Type);
 			Register(l_Applet);
 			l_Applet.Start().Assert();
 			return l_Applet;

@@ -13,7 +13,7 @@ namespace Welririx.UI.Web.Controls
 	public class Page : System.Web.UI.Page
 	{
 		public VisualApplet Applet { get; private set; }
-		internal PageStore Store { get; private set; }
+		public PageStore Store { get; private set; }
 
 		protected override void OnInit(EventArgs e)
 		{

@@ -28,8 +28,11 @@ namespace Welririx.UI.Web
 				AddCommands(Store.Items[m_COMMANDS] as MenuCommandCollection);
 		}
 
+		// A command is validated before it runs, as the shell does.
 		protected override void OnLoad(EventArgs e)
 		{
+			if (IsPostBack && ToDoList != null)
+				Show(ToDoList.OnValidate());
 			bool l_First = Store != null && !Store.Loaded;
 			base.OnLoad(e);
 			if (!l_First || ToDoList == null)

@@ -564,5 +564,6 @@ namespace Welririx.UI.Web
 		Result InitializeToDoListGrid(Grid p_Grid, Core.AccessControl.IAccessUser p_User, System.Collections.Specialized.StringDictionary p_Parameters);
 		Result PopulateToDoListActionCommands(MenuCommandCollection p_Commands);
 		Result UpdateToDoListGrid(string p_GridId, GridState p_State, Core.AccessControl.IAccessUser p_User, System.Collections.Specialized.StringDictionary p_Parameters);
+		Result OnValidate();
 	}
 }
