@@ -6,11 +6,11 @@
 	<wx:GroupArea id="gaDirectDebitMovein" runat="server">
 		<table class="wx-form">
 			<tr><td>Direct debit day of the month</td><td>
-				<asp:DropDownList id="ddbDirectDebitCycle" runat="server" AutoPostBack="true" ClickRuleId="OnSelectDDCycle" />
+				<wx:DropDownBox id="ddbDirectDebitCycle" runat="server" ClickRuleId="OnSelectDDCycle" />
 				<wx:EditBox id="lblDirectDebitRun" runat="server" ReadOnly="true" />
 			</td></tr>
 			<tr><td></td><td>
-				<asp:CheckBox id="includeDonation" runat="server" Text="Include a donation" Visible="false" AutoPostBack="true" ClickRuleId="OnIncludeDonationCheckChange" />
+				<wx:CheckBox id="includeDonation" runat="server" Text="Include a donation" Visible="false" ClickRuleId="OnIncludeDonationCheckChange" />
 				<wx:EditBox id="donationAmount" runat="server" Visible="false" Enabled="false" />
 			</td></tr>
 		</table>
