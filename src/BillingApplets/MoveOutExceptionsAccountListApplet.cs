@@ -293,7 +293,7 @@ namespace Welririx.Billing
 			Result result = Result.Success;
 			IAccount objAccount = null;
 
-			if (moveOutExceptionType == MoveOutExceptionType.MoveOutOnAdminHold)
+			if (moveOutExceptionType == MoveOutExceptionType.AdministrativeHold)
 			{
 				objAccount = NewComponent<IAccount>();
 				objAccount.AccountKey = accountKey;

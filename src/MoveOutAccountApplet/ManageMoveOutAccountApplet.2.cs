@@ -420,7 +420,7 @@ namespace Welririx.Billing
                 int iGrpAreaNumber = NullDefault.IntDefault;
                 bool bProvidedServicesFlag = NullDefault.BoolDefault;
                 bool bOptionalServicesFlag = NullDefault.BoolDefault;
-                if (objMoveOutSetup.NewServiceFlag == MoveServiceCategory.OwnerCanNotSignUpOrDecline)
+                if (objMoveOutSetup.NewServiceFlag == MoveServiceCategory.Provided)
                 {
                     objResult += RenderProvidedServices(p_objAddressServices, ++iGrpAreaNumber, ref bProvidedServicesFlag);
                     if (objResult.IsSuccess == true)
@@ -558,7 +558,7 @@ namespace Welririx.Billing
                                         );
                                 }
 
-                                if (objAccountService.ServiceOptions.Availability.Equals(ServiceAvailability.OptOut))
+                                if (objAccountService.ServiceOptions.Availability.Equals(ServiceAvailability.Optional))
                                 {
                                     if (objResult.IsSuccess)
                                         objResult += m_dgDynaGUI.AddRadioButton("rbBTServiceDecline" + objAccountService.AccountServiceKey,

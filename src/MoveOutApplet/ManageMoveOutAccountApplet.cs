@@ -106,7 +106,7 @@ namespace Welririx.Billing
                 bool l_bProvidedServicesTitleFlag = NullDefault.BoolDefault;
                 bool l_bOptionalServicesTitleFlag = NullDefault.BoolDefault;
 
-                if (l_objMOSetup.NewServiceFlag == MoveServiceCategory.OwnerProvided)
+                if (l_objMOSetup.NewServiceFlag == MoveServiceCategory.Provided)
                 {
                     if (p_bTenantServices)
                     {

@@ -44,7 +44,7 @@ namespace Welririx.Billing {
                                                      "FieldKey = '" + Converter.CastToInt(objGarbageField.GarbageFieldKey) +
                                                      "' AND ItemKey = '" + objGarbageItem.GarbageItemKey + "' AND FieldType = 'G'");
             // check to see if minimum Quantity is met
-            if (objGarbageField.PromptType == MoveInItemPromptType.DropDown &&
+            if (objGarbageField.PromptType == MoveInItemPromptType.Text &&
                 drFieldType.Length < objGarbageItem.MinimumQuantity)
             {
               result += GetValidationMessage("InvalidGarbageItemMinQty", drFieldType.Length + " - '" + objGarbageItem.Description +
@@ -61,7 +61,7 @@ namespace Welririx.Billing {
                                              sbErrorListGarabage);
               p_bContinue = false;
             }
-            else if (objGarbageField.PromptType == MoveInItemPromptType.Num &&
+            else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric &&
                      Converter.CastToInt(drFieldType[0]["NumericTotal"]) < objGarbageItem.MinimumQuantity)
             {
               result += GetValidationMessage("InvalidGarbageItemMinQty",
@@ -72,7 +72,7 @@ namespace Welririx.Billing {
               p_bContinue = false;
             }
             // check to see if maximum Quantity is met - greater than 0
-            if (objGarbageField.PromptType == MoveInItemPromptType.DropDown && objGarbageItem.MaximumQuantity > 0 &&
+            if (objGarbageField.PromptType == MoveInItemPromptType.Text && objGarbageItem.MaximumQuantity > 0 &&
                 drFieldType.Length > objGarbageItem.MaximumQuantity)
             {
               result += GetValidationMessage("InvalidGarbageItemMaxQty", drFieldType.Length + " - '" + objGarbageItem.Description +
@@ -88,7 +88,7 @@ namespace Welririx.Billing {
                                              objGarbageItem.MaximumQuantity, sbErrorListGarabage);
               p_bContinue = false;
             }
-            else if (objGarbageField.PromptType == MoveInItemPromptType.Num &&
+            else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric &&
                      objGarbageItem.MaximumQuantity > 0 &&
                      Converter.CastToInt(drFieldType[0]["NumericTotal"]) > objGarbageItem.MaximumQuantity)
             {
@@ -100,7 +100,7 @@ namespace Welririx.Billing {
             }
 
             // show the selected garbage field item and the entered number - for error display purpose only
-            if (objGarbageField.PromptType == MoveInItemPromptType.DropDown)
+            if (objGarbageField.PromptType == MoveInItemPromptType.Text)
             {
               sbErrorListField.AppendFormat(objGarbageItem.Description + "(" + drFieldType.Length + ")");
             }
@@ -108,7 +108,7 @@ namespace Welririx.Billing {
             {
               sbErrorListField.AppendFormat(objGarbageItem.RadioButtonText + "(" + drFieldType.Length + ")");
             }
-            else if (objGarbageField.PromptType == MoveInItemPromptType.Num)
+            else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric)
             {
               sbErrorListField.AppendFormat(objGarbageItem.NumericFieldText + "(" +
                                             Converter.CastToInt(drFieldType[0]["NumericTotal"]) + ")");
@@ -127,7 +127,7 @@ namespace Welririx.Billing {
                                                      "FieldKey = '" + Converter.CastToInt(objGarbageField.GarbageFieldKey) +
                                                      "' AND FieldType = 'G'");
 
-            if (objGarbageField.PromptType == MoveInItemPromptType.Num)
+            if (objGarbageField.PromptType == MoveInItemPromptType.Numeric)
             {
               if (iFieldQuantity < objGarbageField.MinimumQuantity)
               {

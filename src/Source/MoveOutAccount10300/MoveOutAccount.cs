@@ -474,7 +474,7 @@ namespace Welririx.Billing
                                 Converter.CastToInt(objQuantityField.QuantityFieldKey) + "' AND ItemKey = '"
                                 + objQuantityItem.QuantityItemKey
                                 + "' AND FieldType = 'Q'");
-                            if ( objQuantityField.PromptType == MoveInItemPromptType.CheckBox )
+                            if ( objQuantityField.PromptType == MoveInItemPromptType.Text )
                             {
                                 if ( dr.Length < objQuantityItem.MinumumQuantity )
                                 {
@@ -487,7 +487,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 if (dr.Length < objQuantityItem.MinumumQuantity)
                                 {
@@ -501,7 +501,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 if (Converter.CastToInt(dr[0]["NumericTotal"]) < objQuantityItem.MinumumQuantity)
                                 {
@@ -516,7 +516,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            if (objQuantityField.PromptType == MoveInItemPromptType.CheckBox)
+                            if (objQuantityField.PromptType == MoveInItemPromptType.Text)
                             {
                                 if ( objQuantityItem.MaximumQuantity > 0
                                     && dr.Length > objQuantityItem.MaximumQuantity )
@@ -531,7 +531,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 if (objQuantityItem.MaximumQuantity > 0
                                     && dr.Length > objQuantityItem.MaximumQuantity)
@@ -546,7 +546,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 if (objQuantityItem.MaximumQuantity > 0 &&
                                     Converter.CastToInt(dr[0]["NumericTotal"])
@@ -563,15 +563,15 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            if (objQuantityField.PromptType == MoveInItemPromptType.CheckBox)
+                            if (objQuantityField.PromptType == MoveInItemPromptType.Text)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.Title + "(" + Convert.ToString(dr.Length) + ")");
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.RadioButtonText + "(" + Convert.ToString(dr.Length) + ")");
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.NumericFieldText + "(" + 
                                     Converter.CastToInt(dr[0]["NumericTotal"]) + ")");
@@ -596,7 +596,7 @@ namespace Welririx.Billing
                                 + "' AND FieldType = 'Q'");
                             if ( drs.Length > 0 )
                             {
-                                if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                                if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                                 {
                                     if (iQTYTotal < objQuantityField.MinimumQuantity)
                                     {

@@ -444,7 +444,7 @@ namespace Welririx.Billing
 					{
 						if(!AccountServiceKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
 						{
-							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Available &&
+							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Optional &&
 								iAccountService.StartDateTime <= Welririx.Core.ServerApplication.GetDateNow())
 							{
 								if((iAccountService.StopDateTime > Welririx.Core.ServerApplication.GetDateNow()) ||

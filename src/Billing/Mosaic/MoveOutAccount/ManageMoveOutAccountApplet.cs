@@ -161,7 +161,7 @@ namespace Welririx.Billing
 
                     if ( l_clnServiceFieldRBOption != null )
                     {
-                        if ( l_objAccountService.ServiceOptions.Availability == ServiceAvailability.CreateAccountOnly)
+                        if ( l_objAccountService.ServiceOptions.Availability == ServiceAvailability.Optional)
                         {
                             object l_objsignUp = GetControlValueContaining( GetDecoratedName( "rbBTServiceSignup" + l_objAccountService.AccountServiceKey ) );
 
@@ -171,7 +171,7 @@ namespace Welririx.Billing
                             }
                         }
 
-                        if ( (l_bValue == true && l_objAccountService.ServiceOptions.Availability == ServiceAvailability.CreateAccountOnly) || l_objAccountService.ServiceOptions.Availability == ServiceAvailability.CreateAccountOrAccountCMChecklist )
+                        if ( (l_bValue == true && l_objAccountService.ServiceOptions.Availability == ServiceAvailability.Optional) || l_objAccountService.ServiceOptions.Availability == ServiceAvailability.Provided )
                         {
                             p_bCreateAccountStatus = true;
                             double l_dblServiceField1Val = NullDefault.DoubleDefault;
@@ -362,7 +362,7 @@ namespace Welririx.Billing
                             {
                                 l_bValue = NullDefault.BoolDefault;
 
-                                if ( l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.CreateAccountOnly ) )
+                                if ( l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.Optional ) )
                                 {
                                     object l_objsignUp = GetControlValueContaining( GetDecoratedName( "rbServiceSignup" + l_objAddressService.AddressServiceKey ) );
 
@@ -372,7 +372,7 @@ namespace Welririx.Billing
                                     }
                                 }
 
-                                if ( l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.CreateAccountOnly ) && l_bValue != false || l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.CreateAccountOrAccountCMChecklist ) )
+                                if ( l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.Optional ) && l_bValue != false || l_objAddressService.ServiceOptions.Availability.Equals( ServiceAvailability.Provided ) )
                                 {
                                     l_bCreateAccountStatus = true;
                                     l_enmResult += ValidateQuantityField( l_objAddressService, ref p_bContinue );

@@ -528,7 +528,7 @@ namespace Welririx.Billing{
 				{
 					break;
 				}
-				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.OSO)
+				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.Optional)
 				{
 					object objCtrlValue = GetControlValueContaining("rbServiceSignup" + 
 						objAddressService.AddressServiceKey);
@@ -592,7 +592,7 @@ namespace Welririx.Billing{
 				{
 					break;
 				}
-				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.OSO)
+				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.Optional)
 				{
 					object objCtrlValue = GetControlValueContaining("rbServiceSignup" + 
 						objAddressService.AddressServiceKey);
@@ -651,7 +651,7 @@ namespace Welririx.Billing{
 			{
 				foreach (IAccountService objAccountService in objAccountServices)
 				{
-					if (objAccountService.ServiceOptions.Availability == ServiceAvailability.OSO)
+					if (objAccountService.ServiceOptions.Availability == ServiceAvailability.Optional)
 					{
 						object objCtrlValue = GetControlValueContaining("rbBTServiceSignup" + 
 							objAccountService.AccountServiceKey);

@@ -292,14 +292,14 @@ namespace Welririx.Billing
                         processServices = false;
                         result += RenderCancelMoveOutException(account, CancelMoveOutExceptionType.AdministrativeHold, NullDefault.StringDefault);
                     }
-                    else if (account.Status == AccountStatus.Finalled)
+                    else if (account.Status == AccountStatus.Final)
                     {
                         IAccountCollection accounts = NewComponent(ACCOUNTS_MONIKER, CurrentUser) as IAccountCollection;
                         IAccount activeAccount = NewComponent(ACCOUNT_MONIKER, CurrentUser) as IAccount;
 
                         if ((accounts != null) && (activeAccount != null))
                         {
-                            result += accounts.LoadAccountOnAddress(account.Address.AddressKey, AccountStatus.Active, account.Occupant);
+                            result += accounts.LoadAccountOnAddress(account.Address.AddressKey, account.Occupant, AccountStatus.Active);
                             if (result.IsSuccess)
                             {
                                 if (accounts.Count > 0)
@@ -1154,7 +1154,7 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
 
-            bool isFinalized = account.Status == AccountStatus.Finalled;
+            bool isFinalized = account.Status == AccountStatus.Final;
 
             result += account.AccountServices.Clear();
             account.AccountServices.MaxRecords = 0;
@@ -2323,7 +2323,7 @@ namespace Welririx.Billing
                 }
 
                 // The move out date has passed, and the account has been finalled.
-                if (account.Status == AccountStatus.Finalled)
+                if (account.Status == AccountStatus.Final)
                 {
                     // Move-Out Date: Yesterday, Today, Tomorrow or a particular date.
                     moveOutDateLabel.Text = ServerApplication.Strings.LoadLocalString("MovedOutDateText", this, new string[] { "<b>" + templateText + "</b>" });
@@ -2809,14 +2809,14 @@ namespace Welririx.Billing
 
             switch (p_objKnowledgeBase.Type)
             {
-                case Welririx.CRM.Type.URLType:
+                case Welririx.CRM.Type.WebSite:
                     result += OpenBrowserWindow(p_objKnowledgeBase.AttachedData);
                     break;
-                case Welririx.CRM.Type.ComponentType:
-                case Welririx.CRM.Type.FileType:
+                case Welririx.CRM.Type.Intranet:
+                case Welririx.CRM.Type.File:
                     result += OpenBrowserWindow(p_objKnowledgeBase.AttachedData.Trim().Replace(@"\", "/"));
                     break;
-                case Welririx.CRM.Type.TextType:
+                case Welririx.CRM.Type.Message:
                     p_objKnowledgeBase.Text = p_objKnowledgeBase.GetFilteredText();                    
                     result += OpenTextWindow(p_objKnowledgeBase.Text);
                     break;

@@ -3920,20 +3920,20 @@ namespace Welririx.Billing
 			switch (p_objKnowledgeBase.Type)
 			{
 					//URL
-				case CRM.Type.URL:
+				case CRM.Type.WebSite:
 					res += OpenBrowserWindow(p_objKnowledgeBase.AttachedData);
 					break;
 
 					//File or Link
 				case CRM.Type.File:
-				case CRM.Type.Link:
+				case CRM.Type.Intranet:
 					res += OpenBrowserWindow(
 						p_objKnowledgeBase.AttachedData.Trim().Replace(@"\", @"/")
 						);
 					break;
 
 					//Text
-				case CRM.Type.Text:
+				case CRM.Type.Message:
 					p_objKnowledgeBase.Text = p_objKnowledgeBase.GetFilteredText();
 					res += OpenTextWindow(p_objKnowledgeBase.Text);
 					break;

@@ -173,11 +173,11 @@ namespace Welririx.Billing
 
           // Group by service option key and count for each
           List<IAddressService> svcList = p_objAddressServices.Cast<IAddressService>().ToList();
-          var InclServices = from grp in (from addrser in svcList where addrser.ServiceOptions.Availability == ServiceAvailability.Include select addrser).GroupBy(addrser => new { addrser.ServiceOptions.ServiceOptionsKey }) select new { SvrOptionskey = grp.Key.ServiceOptionsKey, Count = grp.Count() };
+          var InclServices = from grp in (from addrser in svcList where addrser.ServiceOptions.Availability == ServiceAvailability.Provided select addrser).GroupBy(addrser => new { addrser.ServiceOptions.ServiceOptionsKey }) select new { SvrOptionskey = grp.Key.ServiceOptionsKey, Count = grp.Count() };
         
           foreach (var InclService in InclServices)        
           {   
-            IAddressService addrService = svcList.FirstOrDefault(addrser => addrser.ServiceOptions.Availability == ServiceAvailability.Include && addrser.ServiceOptions.ServiceOptionsKey == InclService.SvrOptionskey);         
+            IAddressService addrService = svcList.FirstOrDefault(addrser => addrser.ServiceOptions.Availability == ServiceAvailability.Provided && addrser.ServiceOptions.ServiceOptionsKey == InclService.SvrOptionskey);         
             if (!p_bProvidedServicesTitleFlag)
             {
               resReturn += CreateProvidedServicesTitle(P_iMoveInServicesGroupAreaCount);
@@ -290,7 +290,7 @@ namespace Welririx.Billing
 
           foreach (IAddressService addrService in p_objAddressServices)
           {
-            if (addrService.ServiceOptions.Availability.Equals(ServiceAvailability.Add))
+            if (addrService.ServiceOptions.Availability.Equals(ServiceAvailability.Optional))
             {
               // Create the optional services title first
               if (!p_bOptionalServicesTitleFlag)
