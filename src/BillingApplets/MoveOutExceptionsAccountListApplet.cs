@@ -23,7 +23,6 @@ namespace Welririx.Billing
 	using Welririx.UI.Web.Data.Providers;
 	using Welririx.UI.Web.Data.Controls;
 
-	using Welririx.Billing.Constants;
 
 	/// <summary>
 	/// Summary description for MoveOutExceptionsAccountListApplet.

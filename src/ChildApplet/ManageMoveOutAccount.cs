@@ -4,7 +4,6 @@ using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.SystemData;
 using Welririx.UI.Web;
-using Welririx.Financial.Accounting;
 using Welririx.IS;
 using Welririx.Resources;
 using Welririx.Services;

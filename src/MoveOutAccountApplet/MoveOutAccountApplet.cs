@@ -12,7 +12,6 @@ using Welririx.UI.Web.Controls;
 using Welririx.Property;
 using Welririx.Billing;
 using Welririx.Resources;
-using Welririx.BillingCommon;
 #endregion
 
 namespace Welririx.Billing

@@ -4,8 +4,6 @@ using Welririx.Core.Business;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 using Welririx.Billing;
-using Welririx.Common.Business;
-using Welririx.Common.BusinessHelpers;
 using Welririx.Common.Data;
 
 namespace Welririx.Billing

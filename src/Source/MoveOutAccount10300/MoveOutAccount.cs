@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Text;
-using Welririx.Billing.Components;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;

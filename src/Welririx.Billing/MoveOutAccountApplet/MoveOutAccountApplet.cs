@@ -11,9 +11,7 @@ namespace Welririx.Billing
 	using Welririx.Security;
 	using Welririx.Database;
 	using Welririx.Property;
-	using Welririx.Ownership;
 	using Welririx.CRM;
-	using Welririx.LandManagement;
 	using Welririx.WorkManagement;
 	using Welririx.Billing;
 	using Welririx.Core.Business;

@@ -7,13 +7,7 @@ using Welririx.Core.Security;
 using Welririx.Core.REMLookup;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls.ServerControls;
-using Welririx.Bill;
-using Welririx.Bill.Base;
 using Welririx.CRM;
-using Welririx.CRM.Base;
-using Welririx.CRM.REM;
-using Welririx.RE;
-using Welririx.RE.Base;
 using Welririx.Utility.Web;
 using Welririx.Billing;
 

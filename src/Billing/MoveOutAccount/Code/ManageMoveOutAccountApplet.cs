@@ -17,9 +17,7 @@ using Welririx.Upgrade;
 using Welririx;
 using Welririx.MemoryServer;
 using Welririx.Framework;
-using Welririx.PropertyGroup;
 using Welririx.Configuration;
-using Welririx.PropertyGroup.Objects;
 
 namespace Welririx.Billing
 {   

@@ -3,7 +3,6 @@ using System.Drawing;
 
 #region welririx custom namespace
 using Welririx.Common;
-using Welririx.Common.BusinessComponents;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.LogManager;
