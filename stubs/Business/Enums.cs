@@ -27,7 +27,8 @@ namespace Welririx.Billing
 	{
 		MoveOutHelpLine = 0, Instructions = 1, StayingInArea = 2, Yes = 3, MoveToAddressPromptHeadingNonHotLink = 4, CreateAccountNonHotLink = 5,
 		ProvidedServices = 6, OptionalServices = 7, ConfirmContactInformation = 8, SeasonalAddressHeadingHelp = 9, AccountPreferences = 10,
-		AccountPreferencesNonHotLink = 11, ModifyContactInformation = 12, ModifyServices = 13, CancelServices = 14
+		AccountPreferencesNonHotLink = 11, ModifyContactInformation = 12, ModifyServices = 13, CancelServices = 14,
+		MoveOutHelpLine7 = 15, MoveOutHelpLine8 = 16, MoveOutHelpLine10 = 17, MoveOutHelpLine11 = 18
 	}
 
 	// The help lines of the move-in setup (MOVEINHELP.HELPLINE).

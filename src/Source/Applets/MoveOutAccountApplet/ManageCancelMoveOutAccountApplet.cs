@@ -286,7 +286,7 @@ namespace Welririx.Billing
 
                 if (result.IsSuccess)
                 {
-                    if ((account.Status == AccountStatus.Active) && (account.MoveOutStatus == MoveOutStatus.Canceled) &&
+                    if ((account.Status == AccountStatus.Active) && (account.MoveOutStatus == MoveOutStatus.MoveOut) &&
                         (account.MoveOutException == MoveOutExceptionType.AdministrativeHold))
                     {
                         processServices = false;

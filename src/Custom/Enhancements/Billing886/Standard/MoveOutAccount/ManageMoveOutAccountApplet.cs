@@ -410,7 +410,7 @@ namespace Welririx.Billing
 					{
 						if ( ret.IsSuccess )
 						{
-							ret += objMoveToAccount.Address.AsString(out s);
+							ret += objMoveToAccount.Address.AsString(ref s);
 						}
 						
 						if ( ret.IsSuccess )

@@ -99,7 +99,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -115,12 +115,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
                                             }
                                             else
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
                                             }
                                             iQtyIndex++;
                                         }
@@ -155,7 +155,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
                                 }
                             }
                         }
@@ -180,7 +180,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -196,12 +196,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);                                                
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);                                                
                                             }
                                             else
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);                                                
                                             }
                                             iQtyIndex ++;
                                         }
@@ -236,7 +236,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);
                                 }
                             }
                         }
@@ -319,7 +319,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);
 
                                     if (objResult.IsSuccess == true)
                                     {
@@ -336,12 +336,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);                                                
                                             }
                                             else
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);                                                
                                             }
                                             iQtyIndex++;
                                         }
@@ -377,7 +377,7 @@ namespace Welririx.Billing
                                     }
 
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);
                                 }
                             }
                         }
@@ -404,7 +404,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -420,12 +420,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
                                             }
                                             else
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);                                                
                                             }
                                             iQtyIndex ++;
                                         }
@@ -460,7 +460,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
                                 }
                             }
                         }
