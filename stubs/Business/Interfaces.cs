@@ -518,7 +518,7 @@ namespace Welririx.Billing
 
 	public interface IFinalizeMoveOutRun
 	{
-		int StartBy { get; set; }
+		object StartBy { get; set; }
 		Result FinalizeMoveOut(IAccount p_Account, IMoveOutSetup p_MoveOutSetup);
 	}
 }
