@@ -58,11 +58,13 @@ namespace Welririx.CRM
 		public Result Add(IServiceRequest p_Request) { return base.Add((ServiceRequest)p_Request); }
 
 		// The account's requests of that type at the address (and asset, when one is given: a key above 1), the latest
-		// first; cancelled ones are left out.
+		// first; cancelled ones are left out. Without a request type, the requests that have none.
 		public Result GetAllServiceRequests(int p_AccountKey, int p_AddressKey, int p_AssetKey, int p_RequestTypeKey)
 		{
 			List<string> l_Conditions = new List<string> { "STATUS <> 'CANCELLED'" };
 			List<object> l_Parameters = new List<object>();
+			if (p_RequestTypeKey == NullDefault.IntDefault)
+				l_Conditions.Add("REQUESTTYPEKEY IS NULL");
 			Filter(l_Conditions, l_Parameters, "ACCOUNTKEY", p_AccountKey);
 			Filter(l_Conditions, l_Parameters, "ADDRESSKEY", p_AddressKey);
 			if (p_AssetKey > 1)
@@ -107,6 +109,8 @@ namespace Welririx.WorkManagement
 		{
 			List<string> l_Conditions = new List<string> { "STATUS <> 'CANCELLED'" };
 			List<object> l_Parameters = new List<object>();
+			if (p_ActivityDefinitionKey == NullDefault.IntDefault)
+				l_Conditions.Add("ACTIVITYDEFINITIONKEY IS NULL");
 			Filter(l_Conditions, l_Parameters, "ADDRESSKEY", p_AddressKey);
 			if (p_AssetKey > 1)
 				Filter(l_Conditions, l_Parameters, "ASSETKEY", p_AssetKey);
