@@ -1,5 +1,4 @@
 // Stand-in for the Welririx business layer (not to be had): registers each business component under its moniker.
-using System;
 using Welririx.AssetManagement;
 using Welririx.Billing;
 using Welririx.Core;
@@ -83,13 +82,6 @@ namespace Welririx.Business
 			Add<SolidWasteRouteAddress>("Welririx.SolidWasteManagement.SolidWasteRouteAddress");
 			Add<WorkOrder>("Welririx.WorkManagement.WorkOrder");
 			Add<WorkOrderCollection>("Welririx.WorkManagement.WorkOrderCollection");
-		}
-
-		// The moniker of the component class that implements a business interface (for NewComponent<T>()).
-		public static string MonikerOf(System.Type p_Interface)
-		{
-			string l_Name = p_Interface.Name.StartsWith("I") ? p_Interface.Name.Substring(1) : p_Interface.Name;
-			return p_Interface.Namespace + "." + l_Name;
 		}
 	}
 }
