@@ -27,7 +27,7 @@ namespace Welririx.Billing
 		private readonly Address m_Address = new Address();
 		private readonly CodeValue m_BusinessType = new CodeValue();
 		private readonly CodeValue m_HoldReason = new CodeValue();
-		private readonly Employee m_HoldBy = new Employee();
+		private readonly EmployeePart m_HoldBy = new EmployeePart();
 		private readonly Identity m_Identity = new Identity();
 		private readonly ResponsiblePartyName m_ResponsibleParty = new ResponsiblePartyName();
 		private Account m_MovedOutAccount;

@@ -19,11 +19,11 @@ namespace Welririx.Business
 		public string Text { get; set; }
 	}
 
-	public class Employee : Part, IEmployee
+	public class EmployeePart : Part, IEmployee
 	{
 		public int EmployeeID { get; set; }
 		public string Name { get; set; }
-		public Employee() { EmployeeID = NullDefault.IntDefault; }
+		public EmployeePart() { EmployeeID = NullDefault.IntDefault; }
 	}
 
 	public class Identity : Part, IIdentity

@@ -283,7 +283,7 @@ namespace Welririx.Billing
 	{
 		private readonly Account m_Account = new Account();
 		private readonly LineItemSetup m_LineItem = new LineItemSetup();
-		private readonly Employee m_ChargedBy = new Employee();
+		private readonly EmployeePart m_ChargedBy = new EmployeePart();
 
 		protected override string Table { get { return "DEPOSITCHARGE"; } }
 		protected override string KeyColumn { get { return "DEPOSITCHARGEKEY"; } }
