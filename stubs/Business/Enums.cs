@@ -31,6 +31,9 @@ namespace Welririx.Billing
 		MoveOutHelpLine7 = 15, MoveOutHelpLine8 = 16, MoveOutHelpLine10 = 17, MoveOutHelpLine11 = 18
 	}
 
+	// The occupant of an account, as the move-out applet keeps the choice (its OccupantType slot: 1 owner, 2 tenant).
+	public enum ccbmOccupantType { None = 0, OWNER = 1, TENANT = 2 }
+
 	// The help lines of the move-in setup (MOVEINHELP.HELPLINE).
 	public enum MoveInHelpLines { ADD_OCCUPANT_PROMPT = 0 }
 }
