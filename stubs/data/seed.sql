@@ -5,14 +5,14 @@
 -- and alerts) and 21 (none) are in the area to move to.
 INSERT INTO ADDRESS (ADDRESSKEY, HOUSENUMBER, STREET, SUFFIX, SUBDESIGNATION, CITY, STATE, ZIP) VALUES
 	(1, '0', 'System', NULL, NULL, 'Springfield', 'IL', '62701'),
-	(10, '120', 'Maple', 'Ave', NULL, 'Springfield', 'IL', '62701'),
-	(11, '44', 'Oak', 'St', NULL, 'Springfield', 'IL', '62702'),
-	(12, '7', 'Birch', 'Ln', NULL, 'Springfield', 'IL', '62703'),
-	(13, '310', 'Cedar', 'Rd', NULL, 'Springfield', 'IL', '62704'),
-	(14, '58', 'Elm', 'Ct', NULL, 'Springfield', 'IL', '62704'),
-	(15, '9', 'Poplar', 'St', 'Apt 2', 'Springfield', 'IL', '62702'),
-	(20, '15', 'Willow', 'Way', NULL, 'Springfield', 'IL', '62703'),
-	(21, '402', 'Aspen', 'Dr', 'Unit 4', 'Springfield', 'IL', '62704');
+	(10, '120', 'Maple Ave', NULL, NULL, 'Springfield', 'IL', '62701'),
+	(11, '44', 'Oak St', NULL, NULL, 'Springfield', 'IL', '62702'),
+	(12, '7', 'Birch Ln', NULL, NULL, 'Springfield', 'IL', '62703'),
+	(13, '310', 'Cedar Rd', NULL, NULL, 'Springfield', 'IL', '62704'),
+	(14, '58', 'Elm Ct', NULL, NULL, 'Springfield', 'IL', '62704'),
+	(15, '9', 'Poplar St', NULL, 'Apt 2', 'Springfield', 'IL', '62702'),
+	(20, '15', 'Willow Way', NULL, NULL, 'Springfield', 'IL', '62703'),
+	(21, '402', 'Aspen Dr', NULL, 'Unit 4', 'Springfield', 'IL', '62704');
 
 INSERT INTO IDENTITY (IDENTITYKEY, FULLNAME) VALUES
 	(1, 'System'), (201, 'Jane Carter'), (202, 'Luis Moreno'), (203, 'Priya Shah'), (204, 'Tom Becker'), (205, 'Ana Silva'),
