@@ -483,20 +483,17 @@ namespace Welririx.Billing
 
 		public Result Add(IAccountService p_Service) { return base.Add((AccountService)p_Service); }
 
-		// The account's services that run on the move-out date: not stopped before it (no date: not stopped at all).
+		// The account's services that run on the move-out date: not stopped before it (no date: not stopped before
+		// today, so a pending stop still counts).
 		public Result LoadAccountServices(int p_AccountKey, DateTime p_MoveOutDate)
 		{
 			Account = p_AccountKey;
 			List<string> l_Conditions = new List<string>();
 			List<object> l_Parameters = new List<object>();
 			Where(l_Conditions, l_Parameters);
-			if (p_MoveOutDate == DateTime.MinValue)
-				l_Conditions.Add("STOPDATETIME IS NULL");
-			else
-			{
-				l_Conditions.Add("(STOPDATETIME IS NULL OR STOPDATETIME >= @p" + l_Parameters.Count + ")");
-				l_Parameters.Add(DbDate(p_MoveOutDate.Date));
-			}
+			DateTime l_Date = p_MoveOutDate == DateTime.MinValue ? ServerApplication.GetDateToday() : p_MoveOutDate.Date;
+			l_Conditions.Add("(STOPDATETIME IS NULL OR STOPDATETIME >= @p" + l_Parameters.Count + ")");
+			l_Parameters.Add(DbDate(l_Date));
 			return Select(l_Conditions, l_Parameters);
 		}
 
