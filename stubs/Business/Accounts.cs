@@ -811,7 +811,7 @@ namespace Welririx.Billing
 		}
 	}
 
-	public class SendBillToCollection : RowCollection<SendBillTo>, ISendBillToCollection
+	public class SendBillToCollection : RowCollection<SendBillTo>
 	{
 		protected override string Table { get { return "SENDBILLTO"; } }
 		protected override string DefaultOrder { get { return "SENDBILLTOKEY DESC"; } }

@@ -96,9 +96,7 @@ namespace Welririx.Billing
 		IAccountServiceCollection AccountServices { get; }
 		IAccountContactCollection Contacts { get; }
 		IDepositChargeCollection DepositCharges { get; }
-		Result Load();
 		Result LoadByKey();
-		Result Save();
 		Result LoadLatestAccountOnAddress(int p_AddressKey, string p_Occupant);
 		Result LoadSecondLatestAccountOnAddress(int p_AddressKey, string p_Occupant);
 		Result LoadInitialDepositChargeSetups(ref ILineItemSetupCollection p_Setups);
@@ -115,13 +113,10 @@ namespace Welririx.Billing
 
 	public interface IAccountContact : IComponent
 	{
-		int AccountContactKey { get; set; }
 		IAccount Account { get; set; }
 		IContact Contact { get; set; }
 		IIdentity Identity { get; }
 		Result Load();
-		Result LoadByKey();
-		Result Save();
 	}
 
 	public interface IAccountContactCollection : IComponentCollection
@@ -142,11 +137,6 @@ namespace Welririx.Billing
 		string Country { get; set; }
 		IContact AddressContact { get; }
 		Result LoadByKey();
-	}
-
-	public interface ISendBillToCollection : IComponentCollection
-	{
-		int Account { get; set; }
 	}
 
 	public interface IServiceDefinition
@@ -229,7 +219,6 @@ namespace Welririx.Billing
 		bool IsRendered { get; set; }
 		IAccountServicePositionCollection AccountServicePositions { get; }
 		IAccountGarbageFieldCollection AccountGarbageFields { get; }
-		IAccountQuantityFieldCollection AccountQuantityFields { get; }
 	}
 
 	public interface IAccountServiceCollection : IComponentCollection
@@ -392,7 +381,6 @@ namespace Welririx.Billing
 
 	public interface IMoveOutSetup : IComponent
 	{
-		int MoveOutSetupKey { get; set; }
 		string MoveOutDatePrompt { get; set; }
 		string StayInAreaPrompt { get; set; }
 		bool StayInAreaDefault { get; set; }
@@ -422,29 +410,23 @@ namespace Welririx.Billing
 		int CancelConfirmContactSectionOrder { get; set; }
 		int CancelServicesSectionOrder { get; set; }
 		IText CancelConfirmationMessage { get; }
-		Result Load();
-		Result LoadByKey();
 	}
 
 	public interface IMoveOutSetupCollection : IComponentCollection { }
 
 	public interface IMoveInSetup : IComponent
 	{
-		int MoveInSetupKey { get; set; }
 		string MoveInDatePrompt { get; set; }
 		string OccupantPrompt { get; set; }
 		IText SecondOwnerMessage { get; }
 		IText SecondTenantMessage { get; }
 		IText TenantNoOwnerMessage { get; }
-		Result Load();
-		Result LoadByKey();
 	}
 
 	public interface IMoveInSetupCollection : IComponentCollection { }
 
 	public interface IAccountDirectDebit : IComponent
 	{
-		int AccountDirectDebitKey { get; set; }
 		IAccount Account { get; }
 		DateTime TransmitDate { get; set; }
 		IIdentityBanking IdentityBankingInformation { get; }
@@ -532,7 +514,6 @@ namespace Welririx.Property
 		int AddressKey { get; set; }
 		IAddressAlertCollection Alerts { get; }
 		Result Load();
-		Result LoadByKey();
 		Result AsString(ref string p_Text);
 		Result ConvertStreetToContactStrings(ref string p_Line1, ref string p_Line2);
 		Result LoadAddressFields(ref AddressFields p_Fields);
@@ -666,16 +647,12 @@ namespace Welririx.Resources
 		string SeasonalFaxNumber { get; set; }
 		DateTime SeasonalEffectiveFrom { get; set; }
 		DateTime SeasonalEffectiveTo { get; set; }
-		Result Load();
 		Result LoadByKey();
-		Result Save();
 	}
 
 	public interface IIdentityBanking : IComponent
 	{
 		string BankRoutingNumber { get; set; }
-		string BankAccountNumber { get; set; }
-		string AccountHolder { get; set; }
 	}
 }
 
