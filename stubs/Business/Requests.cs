@@ -45,9 +45,30 @@ namespace Welririx.CRM
 		public string Kind { get; set; }
 		public string Description { get; set; }
 		public string Status { get; set; }
+		public string AssignedTo { get; set; }
 		public DateTime ScheduledStartDateTime { get; set; }
 		public DateTime ResolvedDateTime { get; set; }
 		public bool IsResolved { get; set; }
+
+		// What the request lists show: its type (the request's text), the asset's type and id.
+		public string RequestType { get { return Description; } }
+		public string AssetType { get { return Assets.TypeOf(AssetKey); } }
+		public string AssetID { get { return Assets.IdOf(AssetKey); } }
+	}
+
+	// The asset a request is about, as the lists show it.
+	internal class Assets : Component
+	{
+		public static string TypeOf(int p_AssetKey)
+		{
+			object l_Type = p_AssetKey == NullDefault.IntDefault ? null : Scalar("SELECT ASSETTYPE FROM ASSET WHERE ASSETKEY = @p0", p_AssetKey);
+			return l_Type == null ? NullDefault.StringDefault : ((Welririx.Billing.ServiceDefinitionAssetType)Int(l_Type)).ToString();
+		}
+
+		public static string IdOf(int p_AssetKey)
+		{
+			return p_AssetKey == NullDefault.IntDefault ? NullDefault.StringDefault : Str(Scalar("SELECT DESCRIPTION FROM ASSET WHERE ASSETKEY = @p0", p_AssetKey));
+		}
 	}
 
 	public class ServiceRequestCollection : RowCollection<ServiceRequest>, IServiceRequestCollection
@@ -91,9 +112,15 @@ namespace Welririx.WorkManagement
 		public string Kind { get; set; }
 		public string Description { get; set; }
 		public string Status { get; set; }
+		public string AssignedTo { get; set; }
 		public DateTime ScheduledDateTime { get; set; }
 		public DateTime CompletedDateTime { get; set; }
 		public bool IsCompleted { get; set; }
+
+		// What the work-order lists show: its activity (the order's text), the asset's type and id.
+		public string Activity { get { return Description; } }
+		public string AssetType { get { return Welririx.CRM.Assets.TypeOf(AssetKey); } }
+		public string AssetID { get { return Welririx.CRM.Assets.IdOf(AssetKey); } }
 	}
 
 	public class WorkOrderCollection : RowCollection<WorkOrder>, IWorkOrderCollection
