@@ -228,6 +228,17 @@ namespace Welririx.Business
 			}
 			OnFill(p_Row);
 			IsLoaded = true;
+			m_LoadedKey = KeyValue;
+		}
+
+		private int m_LoadedKey = NullDefault.IntDefault;
+
+		// Loads the row when the key was set since the last load (or never loaded).
+		protected void EnsureLoaded()
+		{
+			int l_Key = KeyValue;
+			if (l_Key != NullDefault.IntDefault && (!IsLoaded || l_Key != m_LoadedKey))
+				LoadByKey();
 		}
 
 		// Fills the parts (addresses, codes, other components) from the row.

@@ -76,8 +76,7 @@ namespace Welririx.Property
 
 		public Result AsString(ref string p_Text)
 		{
-			if (AddressKey != NullDefault.IntDefault && !IsLoaded)
-				LoadByKey();
+			EnsureLoaded();
 			p_Text = StreetLine + (CityLine.Length > 0 ? ", " + CityLine : "");
 			return Result.Success;
 		}
@@ -85,8 +84,7 @@ namespace Welririx.Property
 		// The street as a contact's two address lines: the street, then the sub-designation (suite, unit) if any.
 		public Result ConvertStreetToContactStrings(ref string p_Line1, ref string p_Line2)
 		{
-			if (AddressKey != NullDefault.IntDefault && !IsLoaded)
-				LoadByKey();
+			EnsureLoaded();
 			List<string> l_Parts = new List<string>();
 			foreach (string l_Part in new[] { StreetNumber, PreDirection, StreetName, Suffix, PostDirection })
 				if (!string.IsNullOrEmpty(l_Part))
@@ -98,8 +96,7 @@ namespace Welririx.Property
 
 		public Result LoadAddressFields(ref AddressFields p_Fields)
 		{
-			if (AddressKey != NullDefault.IntDefault && !IsLoaded)
-				LoadByKey();
+			EnsureLoaded();
 			if (p_Fields == null)
 				p_Fields = new AddressFields();
 			p_Fields.AddressType = "USAddress";
