@@ -17,7 +17,6 @@ namespace Welririx.Billing
 	using Welririx.UI.Web.Events;
 	using Welririx.UI.Web.Controls;
 
-	using Welririx.Billing.Constants;
 
 	/// <summary>
 	/// Summary description for MoveOutExceptionsAccountListApplet.
@@ -287,7 +286,7 @@ namespace Welririx.Billing
 			Result result = Result.Success;
 			IAccount objAccount = null;
 
-			if (moveOutExceptionType == MoveOutExceptionType.MoveOutOnAdminHold)
+			if (moveOutExceptionType == MoveOutExceptionType.AdministrativeHold)
 			{
 				objAccount = NewComponent<IAccount>();
 				objAccount.AccountKey = accountKey;

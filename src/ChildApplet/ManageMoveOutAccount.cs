@@ -2,7 +2,6 @@ using System;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
-using Welririx.Financial.Accounting;
 using Welririx.Resources;
 using Welririx.Property;
 using Welririx.SolidWasteManagement;

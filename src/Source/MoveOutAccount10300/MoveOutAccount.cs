@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Text;
-using Welririx.Billing.Components;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
@@ -468,7 +467,7 @@ namespace Welririx.Billing
                                 Converter.CastToInt(objQuantityField.QuantityFieldKey) + "' AND ItemKey = '"
                                 + objQuantityItem.QuantityItemKey
                                 + "' AND FieldType = 'Q'");
-                            if ( objQuantityField.PromptType == MoveInItemPromptType.CheckBox )
+                            if ( objQuantityField.PromptType == MoveInItemPromptType.Text )
                             {
                                 if ( dr.Length < objQuantityItem.MinumumQuantity )
                                 {
@@ -481,7 +480,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 if (dr.Length < objQuantityItem.MinumumQuantity)
                                 {
@@ -495,7 +494,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 if (Converter.CastToInt(dr[0]["NumericTotal"]) < objQuantityItem.MinumumQuantity)
                                 {
@@ -510,7 +509,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            if (objQuantityField.PromptType == MoveInItemPromptType.CheckBox)
+                            if (objQuantityField.PromptType == MoveInItemPromptType.Text)
                             {
                                 if ( objQuantityItem.MaximumQuantity > 0
                                     && dr.Length > objQuantityItem.MaximumQuantity )
@@ -525,7 +524,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 if (objQuantityItem.MaximumQuantity > 0
                                     && dr.Length > objQuantityItem.MaximumQuantity)
@@ -540,7 +539,7 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 if (objQuantityItem.MaximumQuantity > 0 &&
                                     Converter.CastToInt(dr[0]["NumericTotal"])
@@ -557,15 +556,15 @@ namespace Welririx.Billing
                                     p_bContinue = false;
                                 }
                             }
-                            if (objQuantityField.PromptType == MoveInItemPromptType.CheckBox)
+                            if (objQuantityField.PromptType == MoveInItemPromptType.Text)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.Title + "(" + Convert.ToString(dr.Length) + ")");
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.OptionButton)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.RadioButtonText + "(" + Convert.ToString(dr.Length) + ")");
                             }
-                            else if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                            else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
                                 sbHeading.AppendFormat(objQuantityItem.NumericFieldText + "(" + 
                                     Converter.CastToInt(dr[0]["NumericTotal"]) + ")");
@@ -590,7 +589,7 @@ namespace Welririx.Billing
                                 + "' AND FieldType = 'Q'");
                             if ( drs.Length > 0 )
                             {
-                                if (objQuantityField.PromptType == MoveInItemPromptType.NumericValue)
+                                if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                                 {
                                     if (iQTYTotal < objQuantityField.MinimumQuantity)
                                     {

@@ -9,9 +9,7 @@ namespace Welririx.Billing
 	using Welririx.Core;
 	using Welririx.Core.Data;
 	using Welririx.Property;
-	using Welririx.Ownership;
 	using Welririx.CRM;
-	using Welririx.LandManagement;
 	using Welririx.WorkManagement;
 	using Welririx.Billing;
 	using Welririx.Core.Business;
@@ -442,7 +440,7 @@ namespace Welririx.Billing
 					{
 						if(!AccountServiceKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
 						{
-							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Available &&
+							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Optional &&
 								iAccountService.StartDateTime <= Welririx.Core.ServerApplication.GetDateNow())
 							{
 								if((iAccountService.StopDateTime > Welririx.Core.ServerApplication.GetDateNow()) ||

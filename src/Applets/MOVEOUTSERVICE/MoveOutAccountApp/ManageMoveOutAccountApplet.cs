@@ -4,13 +4,7 @@ using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
-using Welririx.Bill;
-using Welririx.Bill.Base;
 using Welririx.CRM;
-using Welririx.CRM.Base;
-using Welririx.CRM.REM;
-using Welririx.RE;
-using Welririx.RE.Base;
 using Welririx.Billing;
 
 namespace Welririx.Billing

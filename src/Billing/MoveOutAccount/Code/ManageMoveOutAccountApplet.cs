@@ -9,8 +9,6 @@ using Welririx.UI.Web.Controls;
 using Welririx.Core.Business;
 
 using Welririx;
-using Welririx.PropertyGroup;
-using Welririx.PropertyGroup.Objects;
 
 namespace Welririx.Billing
 {   

@@ -529,7 +529,7 @@ namespace Welririx.Billing{
 				{
 					break;
 				}
-				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.OSO)
+				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.Optional)
 				{
 					object objCtrlValue = GetControlValueContaining("rbServiceSignup" + 
 						objAddressService.AddressServiceKey);
@@ -593,7 +593,7 @@ namespace Welririx.Billing{
 				{
 					break;
 				}
-				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.OSO)
+				if (objAddressService.ServiceOptions.Availability == ServiceAvailability.Optional)
 				{
 					object objCtrlValue = GetControlValueContaining("rbServiceSignup" + 
 						objAddressService.AddressServiceKey);
@@ -652,7 +652,7 @@ namespace Welririx.Billing{
 			{
 				foreach (IAccountService objAccountService in objAccountServices)
 				{
-					if (objAccountService.ServiceOptions.Availability == ServiceAvailability.OSO)
+					if (objAccountService.ServiceOptions.Availability == ServiceAvailability.Optional)
 					{
 						object objCtrlValue = GetControlValueContaining("rbBTServiceSignup" + 
 							objAccountService.AccountServiceKey);

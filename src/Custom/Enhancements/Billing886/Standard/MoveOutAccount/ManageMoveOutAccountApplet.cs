@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 #region welririx custom namespace
-using Welririx.Common.BusinessComponents;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Resources;
@@ -409,7 +408,7 @@ namespace Welririx.Billing
 					{
 						if ( ret.IsSuccess )
 						{
-							ret += objMoveToAccount.Address.AsString(out s);
+							ret += objMoveToAccount.Address.AsString(ref s);
 						}
 						
 						if ( ret.IsSuccess )

@@ -77,7 +77,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -93,12 +93,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
                                             }
                                             else
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, true);
                                             }
                                             iQtyIndex++;
                                         }
@@ -133,7 +133,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQuantityCounter, false);
                                 }
                             }
                         }
@@ -158,7 +158,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -174,12 +174,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);                                                
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);                                                
                                             }
                                             else
                                             {
                                                 p_dgQuantityService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, true);                                                
                                             }
                                             iQtyIndex ++;
                                         }
@@ -214,7 +214,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgQuantityService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objQuantityField, p_iServiceOptionKey, p_dgQuantityService, ref iQtyCounter, false);
                                 }
                             }
                         }
@@ -297,7 +297,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);
 
                                     if (objResult.IsSuccess == true)
                                     {
@@ -314,12 +314,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);                                                
                                             }
                                             else
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, true);                                                
                                             }
                                             iQtyIndex++;
                                         }
@@ -355,7 +355,7 @@ namespace Welririx.Billing
                                     }
 
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQuantityCounter, false);
                                 }
                             }
                         }
@@ -382,7 +382,7 @@ namespace Welririx.Billing
                                 if (drAdditional.Length > 0)
                                 {
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);
                                     if (objResult.IsSuccess == true)
                                     {
                                         int iQtyIndex = Welririx.Core.Business.NullDefault.IntDefault;
@@ -398,12 +398,12 @@ namespace Welririx.Billing
                                             if (iQtyIndex == drAdditional.Length - 1)
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
                                             }
                                             else
                                             {
                                                 p_dgGarbageService.SetToDefaultParent();
-                                                objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);                                                
+                                                objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, true);                                                
                                             }
                                             iQtyIndex ++;
                                         }
@@ -438,7 +438,7 @@ namespace Welririx.Billing
                                         }
                                     }
                                     p_dgGarbageService.SetToDefaultParent();
-                                    objResult += LoadAdditionalLinks((IServiceField)p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
+                                    objResult += LoadAdditionalLinks(p_objGarbageField, p_iServiceOptionKey, p_dgGarbageService, ref iQtyCounter, false);
                                 }
                             }
                         }
