@@ -34,8 +34,10 @@ namespace Welririx.Billing.Tests
 
 			Assert.DoesNotContain("1001004", l_Browser.Html);
 			Assert.DoesNotContain("1001005", l_Browser.Html);
+			Assert.Contains("1001006", l_Browser.Html);
 			Assert.NotEqual("A/3", Status(104));
 			Assert.NotEqual("A/3", Status(105));
+			Assert.Equal("A/3", Status(106));
 		}
 	}
 }

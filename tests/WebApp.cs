@@ -120,8 +120,11 @@ namespace Welririx.Billing.Tests
 		// Clicks a button of the page by its text.
 		public Browser Press(string p_ButtonText)
 		{
-			Match l_Button = Regex.Match(Html, "<input [^>]*type=\"submit\"[^>]*value=\"" + Regex.Escape(p_ButtonText) + "\"[^>]*>");
+			Match l_Button = Regex.Match(Html, "<input [^>]*type=\"(submit|button)\"[^>]*value=\"" + Regex.Escape(p_ButtonText) + "\"[^>]*>");
 			Assert.True(l_Button.Success, "no button '" + p_ButtonText + "' on " + Url + "\n" + Html);
+			Match l_PostBack = Regex.Match(WebUtility.HtmlDecode(l_Button.Value), @"__doPostBack\('([^']*)','([^']*)'\)");
+			if (l_PostBack.Success)
+				return PostBack(l_PostBack.Groups[1].Value, l_PostBack.Groups[2].Value, null);
 			return PostBack(null, null, new Dictionary<string, string> { { Attribute(l_Button.Value, "name"), p_ButtonText } });
 		}
 
