@@ -381,8 +381,11 @@ namespace Welririx.UI.Web.Controls
 		public Button() { UseSubmitBehavior = false; CausesValidation = false; }
 
 		// An image button of the real framework (no text): it shows "Learn more" or its tool tip as text here.
+		// A button that calls nothing (no rule, no handler: a page button its applet has not wired) is not offered.
 		protected override void Render(HtmlTextWriter writer)
 		{
+			if (string.IsNullOrEmpty(ClickRuleId) && Events[typeof(System.Web.UI.WebControls.Button).GetField("ClickEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)] == null)
+				return;
 			if (!string.IsNullOrEmpty(Text))
 			{
 				base.Render(writer);
