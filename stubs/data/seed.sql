@@ -183,11 +183,11 @@ INSERT INTO ADDRESSALERT (ADDRESSALERTKEY, ADDRESSKEY, TEXT, EFFECTIVEDATE, EXPI
 	(1602, 20, 'Meter is inside the basement.', '2023-06-01', NULL),
 	(1603, 20, 'Road work on Willow Way.', '2025-03-01', '2025-05-01');
 
--- Requests of the pending move-outs: 102's water stop is open (service request) and its old cart delivery done
+-- Requests of the pending move-outs: 102's water stop is open (service request, scheduled in the past) and its old cart delivery done
 -- (work order completed); its refuse cart collection is open (work order). 103's final read is open.
 INSERT INTO SERVICEREQUEST (SERVICEREQUESTNUMBER, ACCOUNTKEY, ADDRESSKEY, ASSETKEY, ACCOUNTSERVICEKEY, REQUESTTYPEKEY, KIND, DESCRIPTION, ASSIGNEDTO, STATUS,
 		SCHEDULEDSTARTDATETIME, RESOLVEDDATETIME, ISRESOLVED) VALUES
-	(5001, 102, 11, 1002, 911, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', '2027-01-15', NULL, 0),
+	(5001, 102, 11, 1002, 911, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', '2026-12-01', NULL, 0),
 	(5002, 102, 11, 1002, 911, 10, 'STOP', 'Meter read for billing review', 'Meter crew 1', 'RESOLVED', '2026-06-10', '2026-06-10', 1),
 	(5003, 103, 12, 1003, 921, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', '2027-01-20', NULL, 0);
 
