@@ -370,6 +370,7 @@ namespace Welririx.Billing
 				contact.SeasonalState = NullDefault.StringDefault;
 				contact.SeasonalPostalCode = NullDefault.StringDefault;
 				contact.SeasonalCountry = NullDefault.StringDefault;
+				contact.SeasonalDayPhone = NullDefault.StringDefault;
 				contact.SeasonalEveningPhone = NullDefault.StringDefault;
 				contact.SeasonalFaxNumber = NullDefault.StringDefault;
 				contact.SeasonalEffectiveFrom = NullDefault.DateTimeDefault;
