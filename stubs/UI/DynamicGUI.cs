@@ -86,12 +86,12 @@ namespace Welririx.UI.Web
 			return p_Width;
 		}
 
-		// A label; one with a rule method is a link that calls that applet method.
+		// A label; one with a rule method is a link that calls that applet method (the modify and cancel applets pass false for their links).
 		public Result AddLabel(string p_Id, string p_Text, string p_ClickRule, bool p_Enabled, ControlAlignment p_Alignment, bool p_NewLine, int p_Width, string p_ToolTip, bool p_Visible)
 		{
 			return Add(p_Id, () =>
 			{
-				Controls.Label l_Label = new Controls.Label { ID = p_Id, Text = p_Text ?? "", ClickRuleId = p_ClickRule, Enabled = p_Enabled, Visible = p_Visible, NewLine = p_NewLine };
+				Controls.Label l_Label = new Controls.Label { ID = p_Id, Text = p_Text ?? "", ClickRuleId = p_ClickRule, Enabled = p_Enabled || !string.IsNullOrEmpty(p_ClickRule), Visible = p_Visible, NewLine = p_NewLine };
 				if (!string.IsNullOrEmpty(p_ToolTip)) l_Label.ToolTip = p_ToolTip;
 				Width(l_Label, p_Width);
 				return l_Label;
