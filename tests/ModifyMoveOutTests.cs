@@ -56,7 +56,7 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("will be rescheduled for " + Short(l_Date), l_Browser.Html);
 			Assert.Contains("is still pending", l_Browser.Html);
 
-			// Reschedule the overdue cart collection; the water request's details; a new day phone.
+			// Reschedule the water stop still pending from the past; its details; a new day phone.
 			l_Browser.Click("Yes").Click("Final water meter read");
 			Assert.Contains("Service request 5001", l_Browser.Html);
 			l_Browser.Click("Back").PostBack(null, null, new Dictionary<string, string> { { DAYPHONE, "217-555-0199" } }).Press("Done");
