@@ -662,7 +662,7 @@ namespace Welririx.Billing {
               }
             } else {
               result += LoadConfirmForwardingInformationForFirstOptionSelected(
-                         ref sName, Converter.CastToInt(arSelectedValuesStatus[(int)LinksClicked.OccupantType]));
+                         ref sName, Converter.CastToInt(arSelectedValuesStatus[(int)LinksClicked.ForwardingAddress]));
             }
 
             if (result.IsSuccess) {

@@ -188,14 +188,14 @@ namespace Welririx.Billing
                                 if ( l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey > 1 )
                                 {
                                     l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey, ref l_dblServiceField1Val );
-                                    l_objAccountService.ServiceField1Value = l_dblServiceField1Val;
+                                    l_objAccountService.ServiceField2Value = l_dblServiceField1Val;
                                 }
 
                                 //Sets third field to Value specified on the Screen
                                 if ( l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey > 1 )
                                 {
                                     l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey, ref l_dblServiceField1Val );
-                                    l_objAccountService.ServiceField1Value = l_dblServiceField1Val;
+                                    l_objAccountService.ServiceField3Value = l_dblServiceField1Val;
                                 }
                             }
                             if ( l_enmResult.IsSuccess )

@@ -383,7 +383,7 @@ namespace Welririx.Billing
                             if (flag == NullDefault.BoolDefault)
                             {
                                 UserControlContainer control = null;
-                                control = base.CreateUserControl("uccGarbageField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
+                                control = CreateUserControl("uccGarbageField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
                                 result += p_dgServices.AddUserContrlContainer(control);
                                 result += base.SwapView(base.GetDecoratedName(control.ClientID), base.PagePath + "/MoveOutAccountDynamicServices.ascx");
                                 if (result.IsSuccess)
@@ -431,7 +431,7 @@ namespace Welririx.Billing
                             if (flag == NullDefault.BoolDefault)
                             {
                                 UserControlContainer control = null;
-                                control = base.CreateUserControl("uccQuantityField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
+                                control = CreateUserControl("uccQuantityField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
                                 result += p_dgServices.AddUserContrlContainer(control);
                                 result += base.SwapView(base.GetDecoratedName(control.ClientID), base.PagePath + "/MoveOutAccountDynamicServices.ascx");
                                 if (result.IsSuccess)
