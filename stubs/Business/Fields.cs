@@ -271,7 +271,7 @@ namespace Welririx.Billing
 		IQuantityItemHelpCollection, IGarbageFieldHelpCollection, IGarbageFieldMoveOutHelpCollection, IGarbageItemHelpCollection
 	{
 		private int m_Owner = NullDefault.IntDefault;
-		private int m_Line = NullDefault.IntDefault;
+		private int m_Line = -1;
 
 		public string Kind { get; private set; }
 
@@ -293,7 +293,7 @@ namespace Welririx.Billing
 			p_Conditions.Add("KIND = @p" + p_Parameters.Count);
 			p_Parameters.Add(Kind);
 			Filter(p_Conditions, p_Parameters, "OWNERKEY", m_Owner);
-			Filter(p_Conditions, p_Parameters, "HELPLINE", m_Line);
+			if (m_Line >= 0) { p_Conditions.Add("HELPLINE = @p" + p_Parameters.Count); p_Parameters.Add(m_Line); }
 		}
 
 		private Result LoadLine(int p_Owner, int p_Line)

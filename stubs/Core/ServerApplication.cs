@@ -84,7 +84,7 @@ namespace Welririx.Core.Business
 	public static class NullDefault
 	{
 		public const string StringDefault = null;
-		public const int IntDefault = int.MinValue;
+		public const int IntDefault = 0;
 		public static readonly DateTime DateDefault = DateTime.MinValue;
 		public static readonly DateTime DateTimeDefault = DateTime.MinValue;
 		public const decimal DecimalDefault = decimal.MinValue;

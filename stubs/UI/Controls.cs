@@ -670,7 +670,7 @@ namespace Welririx.UI.Web.Controls
 			else if (l_Type == typeof(int))
 			{
 				l_Value = l_Text.Length == 0 ? Core.Business.NullDefault.IntDefault : Core.Converter.CastToInt(l_Text);
-				if ((int)l_Value == Core.Business.NullDefault.IntDefault && l_Text.Length > 0) { BindingFailed = true; return; }
+				if ((int)l_Value == Core.Business.NullDefault.IntDefault && l_Text.Length > 0 && l_Text != "0") { BindingFailed = true; return; }
 			}
 			else
 			{
