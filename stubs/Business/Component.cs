@@ -49,7 +49,7 @@ namespace Welririx.Business
 		}
 
 		public static int Int(object p_Value) { return IsNull(p_Value) ? NullDefault.IntDefault : Convert.ToInt32(p_Value, CultureInfo.InvariantCulture); }
-		public static string Str(object p_Value) { return IsNull(p_Value) ? NullDefault.StringDefault : Convert.ToString(p_Value, CultureInfo.InvariantCulture); }
+		public static string Str(object p_Value) { return IsNull(p_Value) ? null : Convert.ToString(p_Value, CultureInfo.InvariantCulture); }
 		public static double Dbl(object p_Value) { return IsNull(p_Value) ? double.MinValue : Convert.ToDouble(p_Value, CultureInfo.InvariantCulture); }
 		public static decimal Dec(object p_Value) { return IsNull(p_Value) ? NullDefault.DecimalDefault : Convert.ToDecimal(p_Value, CultureInfo.InvariantCulture); }
 
@@ -105,7 +105,7 @@ namespace Welririx.Business
 		public static object DefaultOf(Type p_Type)
 		{
 			if (p_Type == typeof(int)) return NullDefault.IntDefault;
-			if (p_Type == typeof(string)) return NullDefault.StringDefault;
+			if (p_Type == typeof(string)) return null;
 			if (p_Type == typeof(DateTime)) return DateTime.MinValue;
 			if (p_Type == typeof(double)) return double.MinValue;
 			if (p_Type == typeof(decimal)) return NullDefault.DecimalDefault;

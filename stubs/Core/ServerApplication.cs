@@ -83,7 +83,7 @@ namespace Welririx.Core.Business
 {
 	public static class NullDefault
 	{
-		public const string StringDefault = null;
+		public const string StringDefault = "";
 		public const int IntDefault = 0;
 		public static readonly DateTime DateDefault = DateTime.MinValue;
 		public static readonly DateTime DateTimeDefault = DateTime.MinValue;
