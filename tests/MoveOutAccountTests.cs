@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Welririx.Billing.Tests
+{
+	// Job 1: move out an account (ManageMoveOutAccountApplet), from the start page, on the seed data.
+	public class MoveOutAccountTests : IClassFixture<WebAppFixture>
+	{
+		private readonly WebApp m_App;
+
+		public MoveOutAccountTests(WebAppFixture p_Fixture) { m_App = p_Fixture.App; }
+
+		private Browser OpenMoveOut(string p_Account)
+		{
+			Browser l_Browser = m_App.NewBrowser().Get("Default.aspx?open=moveout&account=" + p_Account);
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			return l_Browser;
+		}
+
+		[Fact]
+		public void MoveOutOfTheAreaIsConfirmedChangedAndSaved()
+		{
+			Browser l_Browser = OpenMoveOut("101");
+			Assert.Contains("120 Maple Ave", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
+				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ebFCIAddress", "9 Elm St" }, { "UCC2_view$ebFCICity", "Dayton" },
+				{ "UCC2_view$ebFCIState", "OH" }, { "UCC2_view$ebFCIZip", "45402" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.Contains("20 December 2026", l_Browser.Html);
+			Assert.Contains("120 Maple Ave, Springfield, IL 62701", l_Browser.Html);
+			Assert.Contains("9 Elm St", l_Browser.Html);
+
+			l_Browser.Click("Change");
+			Assert.Contains("MoveOutAccountModifyMoveOutDate.aspx", l_Browser.Url);
+			l_Browser.PostBack("Button3", "", new Dictionary<string, string> { { "ebChangeMoveOutDate", "12/22/2026" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.Contains("22 December 2026", l_Browser.Html);
+
+			l_Browser.Press("Continue");
+			Assert.Contains("Default.aspx", l_Browser.Url);
+			Assert.Equal("2026-12-22|1", m_App.Scalar("SELECT MOVEOUTDATE || '|' || MOVEOUTSTATUS FROM ACCOUNT WHERE ACCOUNTKEY = 101"));
+			Assert.Equal("Dayton", m_App.Scalar("SELECT C.CITY FROM CONTACT C JOIN ACCOUNTCONTACT A ON A.CONTACTKEY = C.CONTACTKEY WHERE A.ACCOUNTKEY = 101 AND C.CONTACTTYPE = 'FORWARDING'"));
+			Assert.Equal("9 Elm St", m_App.Scalar("SELECT ADDRESSLINE1 FROM SENDBILLTO WHERE ACCOUNTKEY = 101 AND ISCURRENT = 1"));
+		}
+
+		[Fact]
+		public void DoneNeedsTheMoveOutDateAndTheMoveToAddress()
+		{
+			Browser l_Browser = OpenMoveOut("101");
+			l_Browser.Press("Done");
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			Assert.Contains("A value is required: Move-out date", l_Browser.Html);
+
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "ebMoveOutDate", "12/20/2026" } });
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			Assert.Contains("Please enter the address the customer is moving to.", l_Browser.Html);
+		}
+
+		[Fact]
+		public void StayingInTheAreaCreatesAnAccountWithTheServicesChosen()
+		{
+			Browser l_Browser = OpenMoveOut("101");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
+				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+			Assert.Contains("Dog on premises", l_Browser.Html);
+			Assert.Contains("PROVIDED SERVICES", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
+				{ "UCC5_view$ebMoveInDate", "12/21/2026" }, { "UCC7_view$ServiceFiled863", "rbServiceSignup863" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.Contains("15 Willow Way", l_Browser.Html);
+
+			l_Browser.Press("Continue");
+			Assert.Contains("Default.aspx", l_Browser.Url);
+			string l_New = m_App.Scalar("SELECT ACCOUNTKEY FROM ACCOUNT WHERE ADDRESSKEY = 20 AND ACCOUNTKEY <> 110");
+			Assert.Equal("2026-12-21", m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = " + l_New));
+			Assert.Equal("701,702,704", m_App.Scalar("SELECT GROUP_CONCAT(SERVICEOPTIONSKEY) FROM (SELECT SERVICEOPTIONSKEY FROM ACCOUNTSERVICE WHERE ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
+		}
+	}
+}
