@@ -428,7 +428,7 @@ namespace Welririx.Billing
 		}
 
 		// The items chosen, by "Q|field|item" or "G|field|item": a numeric entry counts its total, a link or radio
-		// choice counts once per row.
+		// choice counts once per row (the default row, X, and each added one, Y).
 		private static Dictionary<string, int> SumQuantities(DataTable p_Quantities)
 		{
 			Dictionary<string, int> l_Sums = new Dictionary<string, int>();
@@ -443,7 +443,7 @@ namespace Welririx.Billing
 					continue;
 				string l_Increment = Str(l_Row["Increment"]);
 				int l_Count = 0;
-				if (l_Increment == "Y")
+				if (l_Increment == "Y" || l_Increment == "X")
 					l_Count = 1;
 				else if (p_Quantities.Columns.Contains("NumericTotal") && Int(l_Row["NumericTotal"]) > 0)
 					l_Count = Int(l_Row["NumericTotal"]);
