@@ -58,24 +58,49 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void StayingInTheAreaCreatesAnAccountWithTheServicesChosen()
+		public void StayingInTheAreaCreatesAnAccountWithTheServicesAndQuantitiesChosen()
 		{
+			const string l_Carts = "UCC7_view$uccQuantityField702_view$";
 			Browser l_Browser = OpenMoveOut("101");
 			l_Browser.Click("Yes");
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
 				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
 			Assert.Contains("Dog on premises", l_Browser.Html);
 			Assert.Contains("PROVIDED SERVICES", l_Browser.Html);
+			// A 96 gallon cart, one more cart, and that one a 96 gallon cart too: more than its maximum of 1.
+			l_Browser.PostBack(l_Carts + "lblQuantityItem,0,1212,1201,702", "", null);
+			l_Browser.PostBack(l_Carts + "lblIncrementTextLinks,1,1201,702", "", null);
+			l_Browser.PostBack(l_Carts + "lblQuantityItemAdditional,1,1212,1201,702", "", null);
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
 				{ "UCC5_view$ebMoveInDate", "12/21/2026" }, { "UCC7_view$ServiceFiled863", "rbServiceSignup863" } });
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			Assert.Contains("2 - &#39;96 gallon cart&#39;: the quantity is more than the maximum of 1.", l_Browser.Html);
+
+			l_Browser.PostBack(l_Carts + "lblQuantityItemAdditional,1,1211,1201,702", "", null);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC7_view$ServiceFiled863", "rbServiceSignup863" } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
-			Assert.Contains("15 Willow Way", l_Browser.Html);
+			Assert.Contains("creating a new account at <B>15 Willow Way, Springfield, IL 62703</B>", l_Browser.Html);
 
 			l_Browser.Press("Continue");
 			Assert.Contains("Default.aspx", l_Browser.Url);
 			string l_New = m_App.Scalar("SELECT ACCOUNTKEY FROM ACCOUNT WHERE ADDRESSKEY = 20 AND ACCOUNTKEY <> 110");
 			Assert.Equal("2026-12-21", m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = " + l_New));
 			Assert.Equal("701,702,704", m_App.Scalar("SELECT GROUP_CONCAT(SERVICEOPTIONSKEY) FROM (SELECT SERVICEOPTIONSKEY FROM ACCOUNTSERVICE WHERE ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
+			Assert.Equal("1211:1,1212:1,1221:1", m_App.Scalar("SELECT GROUP_CONCAT(ITEM) FROM (SELECT Q.QUANTITYITEMKEY || ':' || Q.QUANTITY AS ITEM FROM ACCOUNTQUANTITYFIELD Q "
+				+ "JOIN ACCOUNTSERVICE S ON S.ACCOUNTSERVICEKEY = Q.ACCOUNTSERVICEKEY WHERE S.ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
+		}
+
+		[Fact]
+		public void SeasonalDatesAreMonthAndDay()
+		{
+			Browser l_Browser = OpenMoveOut("102");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> { { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "21" } });
+			Assert.Contains("12 Gulf Blvd", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
+				{ "UCC5_view$ebMoveInDate", "01/16/2027" }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
 		}
 	}
 }

@@ -23,5 +23,6 @@ for i in $(seq 1 100); do [ -S "$RUN/fastcgi.sock" ] && break; sleep 0.1; done
 chmod 666 "$RUN/fastcgi.sock"  # nginx's workers run as another user
 nginx -c "$RUN/nginx.conf" -p "$RUN" &
 NGINX=$!
+for i in $(seq 1 100); do (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null && break; sleep 0.1; done  # nginx listens
 echo "Move Out applets: http://127.0.0.1:$PORT/Default.aspx"
 wait
