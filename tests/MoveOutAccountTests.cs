@@ -91,7 +91,7 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void SeasonalDatesAreMonthAndDay()
+		public void SeasonalDatesAreMonthAndDayAndAnAddressWithoutServicesHasNone()
 		{
 			Browser l_Browser = OpenMoveOut("102");
 			l_Browser.Click("Yes");
@@ -101,6 +101,11 @@ namespace Welririx.Billing.Tests
 				{ "UCC5_view$ebMoveInDate", "01/16/2027" }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
+
+			// A month and day pass; the address has no services: the account is made without any.
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
 		}
 	}
 }
