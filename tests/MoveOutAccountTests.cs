@@ -10,9 +10,9 @@ namespace Welririx.Billing.Tests
 
 		public MoveOutAccountTests(WebAppFixture p_Fixture) { m_App = p_Fixture.App; }
 
-		private Browser OpenMoveOut(string p_Account)
+		internal static Browser OpenMoveOut(WebApp p_App, string p_Account)
 		{
-			Browser l_Browser = m_App.NewBrowser().Get("Default.aspx?open=moveout&account=" + p_Account);
+			Browser l_Browser = p_App.NewBrowser().Get("Default.aspx?open=moveout&account=" + p_Account);
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			return l_Browser;
 		}
@@ -20,7 +20,7 @@ namespace Welririx.Billing.Tests
 		[Fact]
 		public void MoveOutOfTheAreaIsConfirmedChangedAndSaved()
 		{
-			Browser l_Browser = OpenMoveOut("101");
+			Browser l_Browser = OpenMoveOut(m_App, "101");
 			Assert.Contains("120 Maple Ave", l_Browser.Html);
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
 				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ebFCIAddress", "9 Elm St" }, { "UCC2_view$ebFCICity", "Dayton" },
@@ -46,8 +46,8 @@ namespace Welririx.Billing.Tests
 		[Fact]
 		public void DoneNeedsTheMoveOutDateAndTheMoveToAddress()
 		{
-			Browser l_Browser = OpenMoveOut("101");
-			l_Browser.Press("Done");
+			Browser l_Browser = OpenMoveOut(m_App, "101");
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "ebMoveOutDate", "" } });
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("A value is required: Move-out date", l_Browser.Html);
 
@@ -58,14 +58,41 @@ namespace Welririx.Billing.Tests
 		}
 
 		[Fact]
-		public void StayingInTheAreaCreatesAnAccountWithTheServicesAndQuantitiesChosen()
+		public void SeasonalDatesAreMonthAndDayAndAnAddressWithoutServicesHasNone()
+		{
+			Browser l_Browser = OpenMoveOut(m_App, "102");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> { { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "21" } });
+			Assert.Contains("12 Gulf Blvd", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
+				{ "UCC5_view$ebMoveInDate", "01/16/2027" }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
+			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
+			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
+
+			// A month and day pass; the address has no services: the account is made without any.
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
+		}
+	}
+
+	// Job 1, staying in the area: its own application and database, as it makes an account.
+	public class MoveOutStayingInAreaTests : IClassFixture<WebAppFixture>
+	{
+		private readonly WebApp m_App;
+
+		public MoveOutStayingInAreaTests(WebAppFixture p_Fixture) { m_App = p_Fixture.App; }
+
+		[Fact]
+		public void StayingInTheAreaCreatesATenantAccountWithTheServicesAndQuantitiesChosen()
 		{
 			const string l_Carts = "UCC7_view$uccQuantityField702_view$";
-			Browser l_Browser = OpenMoveOut("101");
+			Browser l_Browser = MoveOutAccountTests.OpenMoveOut(m_App, "101");
 			l_Browser.Click("Yes");
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
 				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
 			Assert.Contains("Dog on premises", l_Browser.Html);
+			l_Browser.Click("Tenant");
 			Assert.Contains("PROVIDED SERVICES", l_Browser.Html);
 			// A 96 gallon cart, one more cart, and that one a 96 gallon cart too: more than its maximum of 1.
 			l_Browser.PostBack(l_Carts + "lblQuantityItem,0,1212,1201,702", "", null);
@@ -83,29 +110,11 @@ namespace Welririx.Billing.Tests
 
 			l_Browser.Press("Continue");
 			Assert.Contains("Default.aspx", l_Browser.Url);
-			string l_New = m_App.Scalar("SELECT ACCOUNTKEY FROM ACCOUNT WHERE ADDRESSKEY = 20 AND ACCOUNTKEY <> 110");
+			string l_New = m_App.Scalar("SELECT ACCOUNTKEY FROM ACCOUNT WHERE ADDRESSKEY = 20 AND OCCUPANT = 'TENANT'");
 			Assert.Equal("2026-12-21", m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = " + l_New));
 			Assert.Equal("701,702,704", m_App.Scalar("SELECT GROUP_CONCAT(SERVICEOPTIONSKEY) FROM (SELECT SERVICEOPTIONSKEY FROM ACCOUNTSERVICE WHERE ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
 			Assert.Equal("1211:1,1212:1,1221:1", m_App.Scalar("SELECT GROUP_CONCAT(ITEM) FROM (SELECT Q.QUANTITYITEMKEY || ':' || Q.QUANTITY AS ITEM FROM ACCOUNTQUANTITYFIELD Q "
 				+ "JOIN ACCOUNTSERVICE S ON S.ACCOUNTSERVICEKEY = Q.ACCOUNTSERVICEKEY WHERE S.ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
-		}
-
-		[Fact]
-		public void SeasonalDatesAreMonthAndDayAndAnAddressWithoutServicesHasNone()
-		{
-			Browser l_Browser = OpenMoveOut("102");
-			l_Browser.Click("Yes");
-			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> { { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "21" } });
-			Assert.Contains("12 Gulf Blvd", l_Browser.Html);
-			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
-				{ "UCC5_view$ebMoveInDate", "01/16/2027" }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
-			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
-			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
-
-			// A month and day pass; the address has no services: the account is made without any.
-			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
-			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
-			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
 		}
 	}
 }

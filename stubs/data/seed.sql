@@ -2,7 +2,7 @@
 -- Account 101 moves out (Maple Ave: a metered water service, a refuse service with quantity and garbage items, a
 -- sewer service with a field); 102 has a pending move-out with open and resolved requests; 103 has a pending move-out
 -- on administrative hold; 104, 105 and 106 hit a move-out exception (the to-do list). Addresses 20 (with services
--- and alerts) and 21 (none) are in the area to move to.
+-- and alerts; Willow Lettings owns it, so a tenant may move in) and 21 (none) are in the area to move to.
 INSERT INTO ADDRESS (ADDRESSKEY, HOUSENUMBER, STREET, SUFFIX, SUBDESIGNATION, CITY, STATE, ZIP) VALUES
 	(1, '0', 'System', NULL, NULL, 'Springfield', 'IL', '62701'),
 	(10, '120', 'Maple Ave', NULL, NULL, 'Springfield', 'IL', '62701'),
@@ -16,7 +16,7 @@ INSERT INTO ADDRESS (ADDRESSKEY, HOUSENUMBER, STREET, SUFFIX, SUBDESIGNATION, CI
 
 INSERT INTO IDENTITY (IDENTITYKEY, FULLNAME) VALUES
 	(1, 'System'), (201, 'Jane Carter'), (202, 'Luis Moreno'), (203, 'Priya Shah'), (204, 'Tom Becker'), (205, 'Ana Silva'),
-	(206, 'Grace Lee'), (210, 'Helen Ortiz');
+	(206, 'Grace Lee'), (210, 'Helen Ortiz'), (211, 'Willow Lettings');
 
 INSERT INTO EMPLOYEE (EMPLOYEEID, NAME) VALUES (1, 'Billing Clerk'), (7, 'Dana Fields');
 
@@ -29,7 +29,8 @@ INSERT INTO ACCOUNT (ACCOUNTKEY, ACCOUNTNUMBER, NAME, ADDRESSKEY, ACCOUNTSTATUS,
 	(104, '1001004', 'Tom Becker', 13, 'A', 'TENANT', '2018-02-01', '2026-11-30', 3, 1, NULL, NULL, NULL, NULL, 204, 'Tom Becker', 'RES', 0),
 	(105, '1001005', 'Ana Silva', 14, 'A', 'OWNER', '2017-05-01', '2026-11-25', 3, 2, 'Unpaid deposit review', 'UDR', '2026-11-26', 7, 205, 'Ana Silva', 'RES', 0),
 	(106, '1001006', 'Grace Lee', 15, 'A', 'TENANT', '2021-04-01', '2026-12-02', 3, 3, NULL, NULL, NULL, NULL, 206, 'Grace Lee', 'RES', 0),
-	(110, '1001010', 'Helen Ortiz', 20, 'F', 'OWNER', '2012-01-10', '2026-10-31', 2, NULL, NULL, NULL, NULL, NULL, 210, 'Helen Ortiz', 'RES', 1);
+	(110, '1001010', 'Helen Ortiz', 20, 'F', 'OWNER', '2012-01-10', '2026-10-31', 2, NULL, NULL, NULL, NULL, NULL, 210, 'Helen Ortiz', 'RES', 1),
+	(111, '1001011', 'Willow Lettings', 20, 'A', 'OWNER', '2026-11-01', NULL, 0, NULL, NULL, NULL, NULL, NULL, 211, 'Willow Lettings', 'RES', 0);
 
 INSERT INTO CONTACT (CONTACTKEY, IDENTITYKEY, CONTACTTYPE, ADDRESSLINE1, ADDRESSLINE2, CITY, STATE, POSTALCODE, COUNTRY, DAYPHONE, EVENINGPHONE,
 		MOBILENUMBER, EMAILADDRESS, SEASONALADDRESSLINE1, SEASONALCITY, SEASONALSTATE, SEASONALPOSTALCODE, SEASONALDAYPHONE, SEASONALEFFECTIVEFROM, SEASONALEFFECTIVETO) VALUES
