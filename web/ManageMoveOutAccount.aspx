@@ -16,19 +16,7 @@
 		<wx:GroupArea id="gaMoveOutAddress" runat="server"></wx:GroupArea>
 		<wx:GroupArea id="gaMoveOutDate" runat="server"></wx:GroupArea>
 		<wx:GroupArea id="gaStayingInAreaPrompt" runat="server"></wx:GroupArea>
-		<wx:GroupArea id="gaUCCContainer" runat="server">
-			<wx:UserControlContainer id="UCC1" runat="server" />
-			<wx:UserControlContainer id="UCC2" runat="server" />
-			<wx:UserControlContainer id="UCC3" runat="server" />
-			<wx:UserControlContainer id="UCC4" runat="server" />
-			<wx:UserControlContainer id="UCC5" runat="server" />
-			<wx:UserControlContainer id="UCC6" runat="server" />
-			<wx:UserControlContainer id="UCC7" runat="server" />
-			<wx:UserControlContainer id="UCC8" runat="server" />
-			<wx:UserControlContainer id="UCC9" runat="server" />
-			<wx:UserControlContainer id="UCC10" runat="server" />
-			<wx:UserControlContainer id="UCC11" runat="server" />
-		</wx:GroupArea>
+		<wx:GroupArea id="gaUCCContainer" runat="server"></wx:GroupArea>
 		<wx:GroupArea id="gaMoveInOwner" runat="server"></wx:GroupArea>
 		<div class="wx-buttons">
 			<wx:Button id="btDone" runat="server" Text="Done" ClickRuleId="OnClickDoneMoveOutAccount" />
