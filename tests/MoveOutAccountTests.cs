@@ -69,10 +69,12 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
 
-			// A month and day pass; the address has no services: the account is made without any.
+			// A month and day pass; the address has no services: the account is made without any; the final bill goes to
+			// the current send-bill-to address (the first forwarding option).
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
 			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
+			Assert.Contains("<B>44 Oak St<BR>", l_Browser.Html);
 		}
 	}
 
