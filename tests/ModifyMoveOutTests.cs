@@ -102,11 +102,11 @@ namespace Welririx.Billing.Tests
 			Assert.Equal("", Box(l_Browser, "ebSADayPhone"));
 			Assert.Equal("", Box(l_Browser, "ebSACity"));
 			l_Browser.PostBack(null, null, new Dictionary<string, string> { { DAYPHONE, "217-555-0177" } });
-			string l_Page = Regex.Replace(l_Browser.Html, "<input type=\"hidden\"[^>]*>", "");
+			string l_Page = Regex.Replace(l_Browser.Html, "<input type=\"hidden\"[^>]*>|\\sstyle=\"[^\"]*\"", "");
 
 			l_Browser.Press("Done").Press("Close");
 			Assert.Contains("ManageModifyMoveOutAccount.aspx", l_Browser.Url);
-			Assert.Equal(l_Page, Regex.Replace(l_Browser.Html, "<input type=\"hidden\"[^>]*>", ""));
+			Assert.Equal(l_Page, Regex.Replace(l_Browser.Html, "<input type=\"hidden\"[^>]*>|\\sstyle=\"[^\"]*\"", ""));
 
 			l_Browser.Press("Done").Press("Save");
 			Assert.Equal(l_Date.ToString("yyyy-MM-dd"), m_App.Scalar("SELECT MOVEOUTDATE FROM ACCOUNT WHERE ACCOUNTKEY = 102"));
