@@ -17,11 +17,12 @@ namespace Welririx.Billing.Tests
 		private readonly Process m_Process;
 		public readonly string BaseUrl;
 		public readonly string DatabasePath;
+		private readonly string m_Run;
 
 		public WebApp()
 		{
 			string l_Root = FindRoot();
-			string l_Run = Path.Combine(Path.GetTempPath(), "moveout-test-" + Guid.NewGuid().ToString("N"));
+			string l_Run = m_Run = Path.Combine(Path.GetTempPath(), "moveout-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(l_Run);
 			DatabasePath = Path.Combine(l_Run, "moveout.db");
 			int l_Port = FreePort();
@@ -76,6 +77,8 @@ namespace Welririx.Billing.Tests
 			using (Process l_Kill = Process.Start("kill", "-TERM " + m_Process.Id))
 				l_Kill.WaitForExit();
 			m_Process.WaitForExit(10000);
+			try { Directory.Delete(m_Run, true); }
+			catch (IOException) { }
 		}
 	}
 
