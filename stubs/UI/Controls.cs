@@ -65,7 +65,7 @@ namespace Welririx.UI.Web.Controls
 				Forget(l_Child);
 			Page l_Page = Owner.Page as Page;
 			if (l_Page != null && l_Page.Store != null && !l_Page.Replaying && Owner.ID != null && Count > 0)
-				l_Page.Store.Cleared.Add(Owner.ID);
+				l_Page.Store.Cleared.Add(Owner.ClientID);
 			base.Clear();
 		}
 
@@ -81,7 +81,7 @@ namespace Welririx.UI.Web.Controls
 			if (l_Page == null || l_Page.Store == null || l_Page.Replaying || p_Child.ID == null)
 				return;
 			l_Page.Store.RemoveSpec(p_Child.ID);
-			l_Page.Store.DropArea(p_Child.ID);
+			l_Page.Store.DropArea(p_Child.ClientID);
 		}
 	}
 
@@ -108,7 +108,7 @@ namespace Welririx.UI.Web.Controls
 			Page l_Page = Page as Page;
 			if (l_Page == null || l_Page.Store == null || l_Page.Replaying || ID == null || p_Control.ID == null)
 				return;
-			l_Page.Store.AddSpec(ID, new ControlSpec { Id = p_Control.ID, Create = Remake(p_Control) });
+			l_Page.Store.AddSpec(ClientID, new ControlSpec { Id = p_Control.ID, Create = Remake(p_Control) });
 		}
 
 		// How to make a control again on the next request (a new object with what it had).

@@ -73,7 +73,7 @@ namespace Welririx.UI.Web
 				l_Old.Parent.Controls.Remove(l_Old);
 			PageStore l_Store = Store;
 			if (l_Store != null && RootId != null)
-				l_Store.AddSpec(RootId, new ControlSpec { Id = p_Id, ParentId = l_ParentId, Create = p_Create });
+				l_Store.AddSpec(m_Root.ClientID, new ControlSpec { Id = p_Id, ParentId = l_ParentId, Create = p_Create });
 			m_Parent.Controls.Add(p_Live ?? p_Create());
 			return Result.Success;
 		}

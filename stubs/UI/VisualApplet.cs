@@ -450,7 +450,7 @@ namespace Welririx.UI.Web
 			{
 				CurrentStore.DropArea(l_Container.ID + "_view");
 				foreach (Control l_Old in Controls.Page.All(l_Container).Where(c => c.ID != null).ToList())
-					CurrentStore.DropArea(l_Old.ID);
+					CurrentStore.DropArea(l_Old.ClientID);
 				CurrentStore.SetSwap(l_Container.ID, p_Url);
 			}
 			CurrentPage.Replaying = true;
