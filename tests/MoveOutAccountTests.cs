@@ -76,6 +76,22 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
 			Assert.Contains("<B>44 Oak St<BR>", l_Browser.Html);
 		}
+
+		[Fact]
+		public void TheBulkPickupsBoxKeepsItsOwnSectionAndSaysWhenAboveItsMaximum()
+		{
+			const string l_Box = "UCC7_view$uccGarbageField702_view$ebRange1_702_1_1";
+			Browser l_Browser = OpenMoveOut(m_App, "101");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
+				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+			l_Browser.Click("Tenant");
+			// 5 bulk pickups, one more than the maximum of 4: the box posts back, the pickups stay out of the carts' section.
+			l_Browser.PostBack(l_Box, "", new Dictionary<string, string> { { l_Box, "5" } });
+			Assert.Contains("The quantity entered is more than the maximum allowed.", l_Browser.Html);
+			Assert.Contains("id=\"UCC7_view_uccGarbageField702_view_ebRange1_702_1_1\"", l_Browser.Html);
+			Assert.DoesNotContain("uccQuantityField702_view_ttGarbageField1301", l_Browser.Html);
+		}
 	}
 
 	// Job 1, staying in the area: its own application and database, as it makes an account.
