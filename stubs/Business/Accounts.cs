@@ -109,16 +109,7 @@ namespace Welririx.Billing
 		// The account's contacts, loaded when first asked for.
 		public IAccountContactCollection Contacts
 		{
-			get
-			{
-				if (m_Contacts == null)
-				{
-					m_Contacts = new AccountContactCollection(this) { User = m_User };
-					if (AccountKey != NullDefault.IntDefault)
-						m_Contacts.Load();
-				}
-				return m_Contacts;
-			}
+			get { return Children(ref m_Contacts, () => new AccountContactCollection(this) { User = m_User }, AccountKey); }
 		}
 
 		public IDepositChargeCollection DepositCharges

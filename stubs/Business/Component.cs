@@ -187,6 +187,18 @@ namespace Welririx.Business
 
 		protected RowComponent() { ClearValues(this); }
 
+		// A collection of the row's children, made when first asked for and read when the row has a key.
+		protected T Children<T>(ref T p_Collection, Func<T> p_Create, int p_Key) where T : class, IComponentCollection
+		{
+			if (p_Collection == null)
+			{
+				p_Collection = p_Create();
+				if (p_Key != NullDefault.IntDefault)
+					p_Collection.Load();
+			}
+			return p_Collection;
+		}
+
 		// The column of a property, when it is not the property's name in upper case (null: not stored).
 		protected virtual string ColumnOf(string p_Property) { return p_Property.ToUpperInvariant(); }
 

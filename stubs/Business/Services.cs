@@ -361,44 +361,17 @@ namespace Welririx.Billing
 
 		public IAccountServicePositionCollection AccountServicePositions
 		{
-			get
-			{
-				if (m_Positions == null)
-				{
-					m_Positions = new AccountServicePositionCollection { User = m_User, AccountService = AccountServiceKey };
-					if (AccountServiceKey != NullDefault.IntDefault)
-						m_Positions.Load();
-				}
-				return m_Positions;
-			}
+			get { return Children(ref m_Positions, () => new AccountServicePositionCollection { User = m_User, AccountService = AccountServiceKey }, AccountServiceKey); }
 		}
 
 		public IAccountQuantityFieldCollection AccountQuantityFields
 		{
-			get
-			{
-				if (m_QuantityFields == null)
-				{
-					m_QuantityFields = new AccountQuantityFieldCollection { User = m_User, AccountService = AccountServiceKey };
-					if (AccountServiceKey != NullDefault.IntDefault)
-						m_QuantityFields.Load();
-				}
-				return m_QuantityFields;
-			}
+			get { return Children(ref m_QuantityFields, () => new AccountQuantityFieldCollection { User = m_User, AccountService = AccountServiceKey }, AccountServiceKey); }
 		}
 
 		public IAccountGarbageFieldCollection AccountGarbageFields
 		{
-			get
-			{
-				if (m_GarbageFields == null)
-				{
-					m_GarbageFields = new AccountGarbageFieldCollection { User = m_User, AccountService = AccountServiceKey };
-					if (AccountServiceKey != NullDefault.IntDefault)
-						m_GarbageFields.Load();
-				}
-				return m_GarbageFields;
-			}
+			get { return Children(ref m_GarbageFields, () => new AccountGarbageFieldCollection { User = m_User, AccountService = AccountServiceKey }, AccountServiceKey); }
 		}
 
 		// The account the service belongs to (shared by the services of one account).
