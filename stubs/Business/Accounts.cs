@@ -149,7 +149,7 @@ namespace Welririx.Billing
 			m_HoldBy.Name = Str(Scalar("SELECT NAME FROM EMPLOYEE WHERE EMPLOYEEID = @p0", DbInt(m_HoldBy.EmployeeID))) ?? "";
 			m_Identity.IdentityKey = Int(p_Row["IDENTITYKEY"]);
 			m_Identity.FullName = Str(Scalar("SELECT FULLNAME FROM IDENTITY WHERE IDENTITYKEY = @p0", DbInt(m_Identity.IdentityKey)));
-			if (Customer == null)
+			if (string.IsNullOrEmpty(Customer))
 				Customer = Name;
 			MovedOutAccount.AccountKey = Int(p_Row["MOVEDOUTACCOUNTKEY"]);
 			m_SendBillTo = null;
@@ -170,7 +170,7 @@ namespace Welririx.Billing
 			p_Values["IDENTITYKEY"] = DbInt(m_Identity.IdentityKey);
 			p_Values["MOVEDOUTACCOUNTKEY"] = m_MovedOutAccount == null ? null : DbInt(m_MovedOutAccount.AccountKey);
 			p_Values["MOVEOUTEXCEPTION"] = MoveOutException == MoveOutExceptionType.None ? null : (object)(int)MoveOutException;
-			if (Number == null)
+			if (string.IsNullOrEmpty(Number))
 				p_Values["ACCOUNTNUMBER"] = NextNumber();
 		}
 
@@ -183,7 +183,7 @@ namespace Welririx.Billing
 		public override Result Save()
 		{
 			Result l_Result = base.Save();
-			if (Number == null)
+			if (string.IsNullOrEmpty(Number))
 				Number = Str(Scalar("SELECT ACCOUNTNUMBER FROM ACCOUNT WHERE ACCOUNTKEY = @p0", AccountKey));
 			return l_Result;
 		}
@@ -216,7 +216,7 @@ namespace Welririx.Billing
 
 		private Result LoadNthOnAddress(int p_AddressKey, string p_Occupant, int p_Skip)
 		{
-			DataRow l_Row = Row("SELECT * FROM ACCOUNT WHERE ADDRESSKEY = @p0 AND ACCOUNTKEY <> 1 AND (@p1 IS NULL OR UPPER(OCCUPANT) = UPPER(@p1))"
+			DataRow l_Row = Row("SELECT * FROM ACCOUNT WHERE ADDRESSKEY = @p0 AND ACCOUNTKEY <> 1 AND (COALESCE(@p1, '') = '' OR UPPER(OCCUPANT) = UPPER(@p1))"
 				+ " ORDER BY MOVEINDATE DESC, ACCOUNTKEY DESC LIMIT 1 OFFSET " + p_Skip, p_AddressKey, p_Occupant);
 			if (l_Row == null)
 			{
@@ -375,9 +375,9 @@ namespace Welririx.Billing
 			MoveOutException = MoveOutExceptionType.None;
 			if (m_Identity.IdentityKey == NullDefault.IntDefault)
 				m_Identity.IdentityKey = p_Moving.m_Identity.IdentityKey;
-			if (Name == null)
+			if (string.IsNullOrEmpty(Name))
 				Name = p_Moving.Name;
-			if (Customer == null)
+			if (string.IsNullOrEmpty(Customer))
 				Customer = p_Moving.Customer;
 			MovedOutAccount.AccountKey = p_Moving.AccountKey;
 			Result l_Result = Save();
@@ -430,7 +430,7 @@ namespace Welririx.Billing
 				string l_Type = Str(l_Row["FieldType"]);
 				int l_Field = Int(l_Row["FieldKey"]);
 				int l_Item = Int(l_Row["ItemKey"]);
-				if (l_Type == null || l_Field == NullDefault.IntDefault || l_Item == NullDefault.IntDefault)
+				if (l_Type == NullDefault.StringDefault || l_Field == NullDefault.IntDefault || l_Item == NullDefault.IntDefault)
 					continue;
 				string l_Increment = Str(l_Row["Increment"]);
 				int l_Count = 0;

@@ -2,6 +2,7 @@
 // is one row of a table in the SQLite database (Database.Provider): its simple properties are the columns of the
 // same name (upper case, or as ColumnOf maps them), LoadByKey reads the row, Save writes it back, Clear and
 // CopyFrom do what they say. A collection loads its rows with the filters its properties hold, in the order set.
+// An unset string (a NULL column) reads as NullDefault.StringDefault, as the applets compare it, and is saved as NULL.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,7 +50,7 @@ namespace Welririx.Business
 		}
 
 		public static int Int(object p_Value) { return IsNull(p_Value) ? NullDefault.IntDefault : Convert.ToInt32(p_Value, CultureInfo.InvariantCulture); }
-		public static string Str(object p_Value) { return IsNull(p_Value) ? null : Convert.ToString(p_Value, CultureInfo.InvariantCulture); }
+		public static string Str(object p_Value) { return IsNull(p_Value) ? NullDefault.StringDefault : Convert.ToString(p_Value, CultureInfo.InvariantCulture); }
 		public static double Dbl(object p_Value) { return IsNull(p_Value) ? double.MinValue : Convert.ToDouble(p_Value, CultureInfo.InvariantCulture); }
 		public static decimal Dec(object p_Value) { return IsNull(p_Value) ? NullDefault.DecimalDefault : Convert.ToDecimal(p_Value, CultureInfo.InvariantCulture); }
 
@@ -79,7 +80,7 @@ namespace Welririx.Business
 		// A property value as the database stores it.
 		public static object ToDb(object p_Value)
 		{
-			if (p_Value == null) return null;
+			if (p_Value == null || NullDefault.StringDefault.Equals(p_Value)) return null;
 			if (p_Value is int) return DbInt((int)p_Value);
 			if (p_Value is DateTime) return DbDate((DateTime)p_Value);
 			if (p_Value is double) return (double)p_Value == double.MinValue ? null : p_Value;
@@ -105,7 +106,7 @@ namespace Welririx.Business
 		public static object DefaultOf(Type p_Type)
 		{
 			if (p_Type == typeof(int)) return NullDefault.IntDefault;
-			if (p_Type == typeof(string)) return null;
+			if (p_Type == typeof(string)) return NullDefault.StringDefault;
 			if (p_Type == typeof(DateTime)) return DateTime.MinValue;
 			if (p_Type == typeof(double)) return double.MinValue;
 			if (p_Type == typeof(decimal)) return NullDefault.DecimalDefault;
@@ -168,6 +169,8 @@ namespace Welririx.Business
 	// A plain value part of a component (a code, a text, a key): copied and cleared with it.
 	public abstract class Part
 	{
+		protected Part() { Component.ClearValues(this); }
+
 		public override string ToString()
 		{
 			PropertyInfo l_Property = GetType().GetProperties().FirstOrDefault(p => p.PropertyType == typeof(string));

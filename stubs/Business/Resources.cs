@@ -55,7 +55,7 @@ namespace Welririx.Resources
 		protected override void OnSave(Dictionary<string, object> p_Values)
 		{
 			p_Values["IDENTITYKEY"] = DbInt(m_Identity.IdentityKey);
-			p_Values["CONTACTTYPE"] = m_ContactType.Code ?? "PRIMARY";
+			p_Values["CONTACTTYPE"] = string.IsNullOrEmpty(m_ContactType.Code) ? "PRIMARY" : m_ContactType.Code;
 		}
 	}
 
@@ -65,6 +65,8 @@ namespace Welririx.Resources
 		public string BankRoutingNumber { get; set; }
 		public string BankAccountNumber { get; set; }
 		public string AccountHolder { get; set; }
+
+		public IdentityBanking() { ClearValues(this); }
 
 		public Result Clear()
 		{
