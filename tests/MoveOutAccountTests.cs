@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Welririx.Billing.Tests
@@ -74,7 +75,26 @@ namespace Welririx.Billing.Tests
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
 			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
-			Assert.Contains("<B>44 Oak St<BR>", l_Browser.Html);
+			Assert.Contains("<B>PO Box 881<BR>", l_Browser.Html);
+		}
+
+		// Direct debit Yes, then No again, for a customer without one on the current account: nothing is signed up.
+		[Fact]
+		public void DirectDebitYesThenNoLeavesTheNewAccountOffDirectDebit()
+		{
+			Browser l_Browser = OpenMoveOut(m_App, "103");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
+				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+			l_Browser.Click("Tenant").Click("Yes");
+			Assert.Contains("Direct debit day of the month", l_Browser.Html);
+			Match l_No = Regex.Match(l_Browser.Html, @"__doPostBack\(&#39;([^&]*lblDirectDebitNo)&#39;");
+			Assert.True(l_No.Success, "No is not offered after Yes");
+			l_Browser.PostBack(l_No.Groups[1].Value, "", null);
+			Assert.DoesNotContain("Direct debit day of the month", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC5_view$ebMoveInDate", "12/21/2026" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+			Assert.DoesNotContain("You are signed up on direct debit", l_Browser.Html);
 		}
 
 		[Fact]

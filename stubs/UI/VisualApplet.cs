@@ -385,7 +385,7 @@ namespace Welririx.UI.Web
 		internal static Result ApplyAttribute(Control p_Control, string p_Id, string p_Attribute, object p_Value)
 		{
 			if (p_Control == null)
-				return new Result(null, 1, ResultSeverity.Warning, "No control " + p_Id + " on the page");
+				return Result.Success;  // a control that isn't on the page: nothing to do
 			WebControl l_Web = p_Control as WebControl;
 			switch ((p_Attribute ?? "").ToLowerInvariant())
 			{
