@@ -19,10 +19,10 @@ namespace Welririx.Billing.Tests
 			l_Browser.Get("Default.aspx?open=cancel&account=102");
 
 			Assert.Contains("44 Oak St, Springfield", l_Browser.Html);
-			Assert.Contains("scheduled to move out: <b>Friday, 15 January 2027</b>", l_Browser.Html);
+			Assert.Contains("scheduled to move out: <b>" + WebApp.Day(36, "dddd, dd MMMM yyyy") + "</b>", l_Browser.Html);
 			Assert.Contains("luis.moreno@example.com", l_Browser.Html);
 			Assert.Contains("is still pending; it was scheduled", l_Browser.Html);
-			Assert.Contains("scheduled for 01/15/2027 will be cancelled.", l_Browser.Html);
+			Assert.Contains("scheduled for " + WebApp.Day(36) + " will be cancelled.", l_Browser.Html);
 
 			l_Browser.Click("Yes");
 			Assert.Contains("will be cancelled and no further action will be taken for this service.", l_Browser.Html);
@@ -67,7 +67,7 @@ namespace Welririx.Billing.Tests
 			Browser l_Browser = m_App.NewBrowser().Get("Default.aspx?open=cancel&account=103");
 
 			Assert.Contains("7 Birch Ln, Springfield", l_Browser.Html);
-			Assert.Contains("administrative hold on 12/01/2026 by Dana Fields (reason: Meter access dispute)", l_Browser.Html);
+			Assert.Contains("administrative hold on " + WebApp.Day(-9) + " by Dana Fields (reason: Meter access dispute)", l_Browser.Html);
 			Assert.DoesNotContain("value=\"Done\"", l_Browser.Html);
 			Assert.DoesNotContain("Final water meter read", l_Browser.Html);
 		}
@@ -87,7 +87,7 @@ namespace Welririx.Billing.Tests
 			l_Browser.Press("Cancel");
 			Assert.Contains("Default.aspx", l_Browser.Url);
 			Assert.Equal(l_Before, State());
-			Assert.StartsWith("1/2027-01-15/OPEN", l_Before);
+			Assert.StartsWith("1/" + WebApp.Day(36, "yyyy-MM-dd") + "/OPEN", l_Before);
 		}
 	}
 }

@@ -23,22 +23,22 @@ namespace Welririx.Billing.Tests
 			Browser l_Browser = OpenMoveOut(m_App, "101");
 			Assert.Contains("120 Maple Ave", l_Browser.Html);
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
-				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ebFCIAddress", "9 Elm St" }, { "UCC2_view$ebFCICity", "Dayton" },
+				{ "ebMoveOutDate", WebApp.Day(10) }, { "UCC2_view$ebFCIAddress", "9 Elm St" }, { "UCC2_view$ebFCICity", "Dayton" },
 				{ "UCC2_view$ebFCIState", "OH" }, { "UCC2_view$ebFCIZip", "45402" } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
-			Assert.Contains("20 December 2026", l_Browser.Html);
+			Assert.Contains(WebApp.Day(10, "dd MMMM yyyy"), l_Browser.Html);
 			Assert.Contains("120 Maple Ave, Springfield, IL 62701", l_Browser.Html);
 			Assert.Contains("9 Elm St", l_Browser.Html);
 
 			l_Browser.Click("Change");
 			Assert.Contains("MoveOutAccountModifyMoveOutDate.aspx", l_Browser.Url);
-			l_Browser.PostBack("Button3", "", new Dictionary<string, string> { { "ebChangeMoveOutDate", "12/22/2026" } });
+			l_Browser.PostBack("Button3", "", new Dictionary<string, string> { { "ebChangeMoveOutDate", WebApp.Day(12) } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
-			Assert.Contains("22 December 2026", l_Browser.Html);
+			Assert.Contains(WebApp.Day(12, "dd MMMM yyyy"), l_Browser.Html);
 
 			l_Browser.Press("Continue");
 			Assert.Contains("Default.aspx", l_Browser.Url);
-			Assert.Equal("2026-12-22|1", m_App.Scalar("SELECT MOVEOUTDATE || '|' || MOVEOUTSTATUS FROM ACCOUNT WHERE ACCOUNTKEY = 101"));
+			Assert.Equal(WebApp.Day(12, "yyyy-MM-dd") + "|1", m_App.Scalar("SELECT MOVEOUTDATE || '|' || MOVEOUTSTATUS FROM ACCOUNT WHERE ACCOUNTKEY = 101"));
 			Assert.Equal("Dayton", m_App.Scalar("SELECT C.CITY FROM CONTACT C JOIN ACCOUNTCONTACT A ON A.CONTACTKEY = C.CONTACTKEY WHERE A.ACCOUNTKEY = 101 AND C.CONTACTTYPE = 'FORWARDING'"));
 			Assert.Equal("9 Elm St", m_App.Scalar("SELECT ADDRESSLINE1 FROM SENDBILLTO WHERE ACCOUNTKEY = 101 AND ISCURRENT = 1"));
 		}
@@ -52,7 +52,7 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("A value is required: Move-out date", l_Browser.Html);
 
 			l_Browser.Click("Yes");
-			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "ebMoveOutDate", "12/20/2026" } });
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "ebMoveOutDate", WebApp.Day(10) } });
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("Please enter the address the customer is moving to.", l_Browser.Html);
 		}
@@ -65,13 +65,13 @@ namespace Welririx.Billing.Tests
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> { { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "21" } });
 			Assert.Contains("12 Gulf Blvd", l_Browser.Html);
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
-				{ "UCC5_view$ebMoveInDate", "01/16/2027" }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
+				{ "UCC5_view$ebMoveInDate", WebApp.Day(37) }, { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "13/45" } });
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("Please enter a valid date as month/day.", l_Browser.Html);
 
 			// A month and day pass; the address has no services: the account is made without any; the final bill goes to
 			// the current send-bill-to address (the first forwarding option).
-			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", "01/05" } });
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC10_view$UCCSeasonalAddress_view$ebSAEffectiveFrom", WebApp.Day(26, "MM/dd") } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
 			Assert.Contains("There are no billable services for an owner at this move in address.", l_Browser.Html);
 			Assert.Contains("<B>44 Oak St<BR>", l_Browser.Html);
@@ -84,7 +84,7 @@ namespace Welririx.Billing.Tests
 			Browser l_Browser = OpenMoveOut(m_App, "101");
 			l_Browser.Click("Yes");
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
-				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+				{ "ebMoveOutDate", WebApp.Day(10) }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
 			l_Browser.Click("Tenant");
 			// 5 bulk pickups, one more than the maximum of 4: the box posts back, the pickups stay out of the carts' section.
 			l_Browser.PostBack(l_Box, "", new Dictionary<string, string> { { l_Box, "5" } });
@@ -108,7 +108,7 @@ namespace Welririx.Billing.Tests
 			Browser l_Browser = MoveOutAccountTests.OpenMoveOut(m_App, "101");
 			l_Browser.Click("Yes");
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
-				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+				{ "ebMoveOutDate", WebApp.Day(10) }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
 			Assert.Contains("Dog on premises", l_Browser.Html);
 			l_Browser.Click("Tenant");
 			Assert.Contains("PROVIDED SERVICES", l_Browser.Html);
@@ -117,7 +117,7 @@ namespace Welririx.Billing.Tests
 			l_Browser.PostBack(l_Carts + "lblIncrementTextLinks,1,1201,702", "", null);
 			l_Browser.PostBack(l_Carts + "lblQuantityItemAdditional,1,1212,1201,702", "", null);
 			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
-				{ "UCC5_view$ebMoveInDate", "12/21/2026" }, { "UCC7_view$ServiceFiled863", "rbServiceSignup863" } });
+				{ "UCC5_view$ebMoveInDate", WebApp.Day(11) }, { "UCC7_view$ServiceFiled863", "rbServiceSignup863" } });
 			Assert.Contains("ManageMoveOutAccount.aspx", l_Browser.Url);
 			Assert.Contains("2 - &#39;96 gallon cart&#39;: the quantity is more than the maximum of 1.", l_Browser.Html);
 
@@ -129,7 +129,7 @@ namespace Welririx.Billing.Tests
 			l_Browser.Press("Continue");
 			Assert.Contains("Default.aspx", l_Browser.Url);
 			string l_New = m_App.Scalar("SELECT ACCOUNTKEY FROM ACCOUNT WHERE ADDRESSKEY = 20 AND OCCUPANT = 'TENANT'");
-			Assert.Equal("2026-12-21", m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = " + l_New));
+			Assert.Equal(WebApp.Day(11, "yyyy-MM-dd"), m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = " + l_New));
 			Assert.Equal("701,702,704", m_App.Scalar("SELECT GROUP_CONCAT(SERVICEOPTIONSKEY) FROM (SELECT SERVICEOPTIONSKEY FROM ACCOUNTSERVICE WHERE ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
 			Assert.Equal("1211:1,1212:1,1221:1", m_App.Scalar("SELECT GROUP_CONCAT(ITEM) FROM (SELECT Q.QUANTITYITEMKEY || ':' || Q.QUANTITY AS ITEM FROM ACCOUNTQUANTITYFIELD Q "
 				+ "JOIN ACCOUNTSERVICE S ON S.ACCOUNTSERVICEKEY = Q.ACCOUNTSERVICEKEY WHERE S.ACCOUNTKEY = " + l_New + " ORDER BY 1)"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -60,6 +61,13 @@ namespace Welririx.Billing.Tests
 		}
 
 		public Browser NewBrowser() { return new Browser(BaseUrl); }
+
+		// A day p_Days from today, as the seed counts its dates from the day the database is made (as a date box takes it,
+		// or in p_Format).
+		public static string Day(int p_Days, string p_Format = "MM/dd/yyyy")
+		{
+			return DateTime.Today.AddDays(p_Days).ToString(p_Format, CultureInfo.InvariantCulture);
+		}
 
 		// One value from the application's database.
 		public string Scalar(string p_Sql)

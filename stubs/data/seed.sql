@@ -1,4 +1,5 @@
--- Stand-in seed data: just enough for every job in shared/jobs.md (today on the machine is late 2026).
+-- Stand-in seed data: just enough for every job in shared/jobs.md. Dates the jobs compare with today count from the day
+-- the database is made (spaced as when written, on 2026-12-10); dates that need only lie far in the past are fixed.
 -- Account 101 moves out (Maple Ave: a metered water service, a refuse service with quantity and garbage items, a
 -- sewer service with a field); 102 has a pending move-out with open and resolved requests; 103 has a pending move-out
 -- on administrative hold; 104, 105 and 106 hit a move-out exception (the to-do list). Addresses 20 (with services
@@ -24,18 +25,18 @@ INSERT INTO ACCOUNT (ACCOUNTKEY, ACCOUNTNUMBER, NAME, ADDRESSKEY, ACCOUNTSTATUS,
 		MOVEOUTHOLDREASON, MOVEOUTHOLDCODE, MOVEOUTHOLDDATE, MOVEOUTHOLDBY, IDENTITYKEY, CUSTOMER, BUSINESSTYPE, HASFINALBILL) VALUES
 	(1, '0000000', 'System account', 1, 'A', 'OWNER', NULL, NULL, 0, NULL, NULL, NULL, NULL, NULL, 1, 'System', NULL, 0),
 	(101, '1001001', 'Jane Carter', 10, 'A', 'TENANT', '2019-03-01', NULL, 0, NULL, NULL, NULL, NULL, NULL, 201, 'Jane Carter', 'RES', 0),
-	(102, '1001002', 'Luis Moreno', 11, 'A', 'OWNER', '2015-06-15', '2027-01-15', 1, NULL, NULL, NULL, NULL, NULL, 202, 'Luis Moreno', 'RES', 0),
-	(103, '1001003', 'Priya Shah', 12, 'A', 'TENANT', '2020-09-01', '2027-01-20', 1, 2, 'Meter access dispute', 'MAD', '2026-12-01', 7, 203, 'Priya Shah', 'RES', 0),
-	(104, '1001004', 'Tom Becker', 13, 'A', 'TENANT', '2018-02-01', '2026-11-30', 3, 1, NULL, NULL, NULL, NULL, 204, 'Tom Becker', 'RES', 0),
-	(105, '1001005', 'Ana Silva', 14, 'A', 'OWNER', '2017-05-01', '2026-11-25', 3, 2, 'Unpaid deposit review', 'UDR', '2026-11-26', 7, 205, 'Ana Silva', 'RES', 0),
-	(106, '1001006', 'Grace Lee', 15, 'A', 'TENANT', '2021-04-01', '2026-12-02', 3, 3, NULL, NULL, NULL, NULL, 206, 'Grace Lee', 'RES', 0),
+	(102, '1001002', 'Luis Moreno', 11, 'A', 'OWNER', '2015-06-15', date('now', 'localtime', '+36 days'), 1, NULL, NULL, NULL, NULL, NULL, 202, 'Luis Moreno', 'RES', 0),
+	(103, '1001003', 'Priya Shah', 12, 'A', 'TENANT', '2020-09-01', date('now', 'localtime', '+41 days'), 1, 2, 'Meter access dispute', 'MAD', date('now', 'localtime', '-9 days'), 7, 203, 'Priya Shah', 'RES', 0),
+	(104, '1001004', 'Tom Becker', 13, 'A', 'TENANT', '2018-02-01', date('now', 'localtime', '-10 days'), 3, 1, NULL, NULL, NULL, NULL, 204, 'Tom Becker', 'RES', 0),
+	(105, '1001005', 'Ana Silva', 14, 'A', 'OWNER', '2017-05-01', date('now', 'localtime', '-15 days'), 3, 2, 'Unpaid deposit review', 'UDR', date('now', 'localtime', '-14 days'), 7, 205, 'Ana Silva', 'RES', 0),
+	(106, '1001006', 'Grace Lee', 15, 'A', 'TENANT', '2021-04-01', date('now', 'localtime', '-8 days'), 3, 3, NULL, NULL, NULL, NULL, 206, 'Grace Lee', 'RES', 0),
 	(110, '1001010', 'Helen Ortiz', 20, 'F', 'OWNER', '2012-01-10', '2026-10-31', 2, NULL, NULL, NULL, NULL, NULL, 210, 'Helen Ortiz', 'RES', 1),
 	(111, '1001011', 'Willow Lettings', 20, 'A', 'OWNER', '2026-11-01', NULL, 0, NULL, NULL, NULL, NULL, NULL, 211, 'Willow Lettings', 'RES', 0);
 
 INSERT INTO CONTACT (CONTACTKEY, IDENTITYKEY, CONTACTTYPE, ADDRESSLINE1, ADDRESSLINE2, CITY, STATE, POSTALCODE, COUNTRY, DAYPHONE, EVENINGPHONE,
 		MOBILENUMBER, EMAILADDRESS, SEASONALADDRESSLINE1, SEASONALCITY, SEASONALSTATE, SEASONALPOSTALCODE, SEASONALDAYPHONE, SEASONALEFFECTIVEFROM, SEASONALEFFECTIVETO) VALUES
 	(301, 201, 'PRIMARY', '120 Maple Ave', NULL, 'Springfield', 'IL', '62701', 'USA', '217-555-0101', '217-555-0111', '217-555-0121', 'jane.carter@example.com', NULL, NULL, NULL, NULL, NULL, NULL, NULL),
-	(302, 202, 'PRIMARY', '44 Oak St', NULL, 'Springfield', 'IL', '62702', 'USA', '217-555-0102', '217-555-0112', NULL, 'luis.moreno@example.com', '12 Gulf Blvd', 'Naples', 'FL', '34102', '239-555-0102', '2027-01-05', '2027-03-31'),
+	(302, 202, 'PRIMARY', '44 Oak St', NULL, 'Springfield', 'IL', '62702', 'USA', '217-555-0102', '217-555-0112', NULL, 'luis.moreno@example.com', '12 Gulf Blvd', 'Naples', 'FL', '34102', '239-555-0102', date('now', 'localtime', '+26 days'), date('now', 'localtime', '+111 days')),
 	(303, 203, 'PRIMARY', '7 Birch Ln', NULL, 'Springfield', 'IL', '62703', 'USA', '217-555-0103', NULL, NULL, 'priya.shah@example.com', NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 	(304, 204, 'PRIMARY', '310 Cedar Rd', NULL, 'Springfield', 'IL', '62704', 'USA', '217-555-0104', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 	(305, 205, 'PRIMARY', '58 Elm Ct', NULL, 'Springfield', 'IL', '62704', 'USA', '217-555-0105', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
@@ -94,9 +95,9 @@ INSERT INTO ACCOUNTSERVICE (ACCOUNTSERVICEKEY, ACCOUNTKEY, ADDRESSSERVICEKEY, SE
 	(901, 101, 801, 701, '2019-03-01', NULL, NULL),
 	(902, 101, 802, 702, '2019-03-01', NULL, NULL),
 	(903, 101, 803, 703, '2019-03-01', NULL, 1),
-	(911, 102, 811, 701, '2015-06-15', '2027-01-15', NULL),
-	(912, 102, 812, 702, '2015-06-15', '2027-01-15', NULL),
-	(921, 103, 821, 701, '2020-09-01', '2027-01-20', NULL),
+	(911, 102, 811, 701, '2015-06-15', date('now', 'localtime', '+36 days'), NULL),
+	(912, 102, 812, 702, '2015-06-15', date('now', 'localtime', '+36 days'), NULL),
+	(921, 103, 821, 701, '2020-09-01', date('now', 'localtime', '+41 days'), NULL),
 	(931, 104, 831, 701, '2018-02-01', NULL, NULL),
 	(941, 105, 841, 701, '2017-05-01', NULL, NULL),
 	(951, 106, 851, 701, '2021-04-01', NULL, NULL),
@@ -188,13 +189,13 @@ INSERT INTO ADDRESSALERT (ADDRESSALERTKEY, ADDRESSKEY, TEXT, EFFECTIVEDATE, EXPI
 -- (work order completed); its refuse cart collection is open (work order). 103's final read is open.
 INSERT INTO SERVICEREQUEST (SERVICEREQUESTNUMBER, ACCOUNTKEY, ADDRESSKEY, ASSETKEY, ACCOUNTSERVICEKEY, REQUESTTYPEKEY, KIND, DESCRIPTION, ASSIGNEDTO, STATUS,
 		SCHEDULEDSTARTDATETIME, RESOLVEDDATETIME, ISRESOLVED) VALUES
-	(5001, 102, 11, 1002, 911, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', '2026-12-01', NULL, 0),
+	(5001, 102, 11, 1002, 911, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', date('now', 'localtime', '-9 days'), NULL, 0),
 	(5002, 102, 11, 1002, 911, 10, 'STOP', 'Meter read for billing review', 'Meter crew 1', 'RESOLVED', '2026-06-10', '2026-06-10', 1),
-	(5003, 103, 12, 1003, 921, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', '2027-01-20', NULL, 0);
+	(5003, 103, 12, 1003, 921, 10, 'STOP', 'Final water meter read', 'Meter crew 2', 'OPEN', date('now', 'localtime', '+41 days'), NULL, 0);
 
 INSERT INTO WORKORDER (WORKORDERNUMBER, ACCOUNTKEY, ADDRESSKEY, ASSETKEY, ACCOUNTSERVICEKEY, ACTIVITYDEFINITIONKEY, KIND, DESCRIPTION, ASSIGNEDTO, STATUS,
 		SCHEDULEDDATETIME, COMPLETEDDATETIME, ISCOMPLETED) VALUES
-	(6001, 102, 11, NULL, 912, 20, 'STOP', 'Collect refuse carts', 'Sanitation route 1', 'OPEN', '2027-01-15', NULL, 0),
+	(6001, 102, 11, NULL, 912, 20, 'STOP', 'Collect refuse carts', 'Sanitation route 1', 'OPEN', date('now', 'localtime', '+36 days'), NULL, 0),
 	(6002, 102, 11, NULL, 912, 20, 'STOP', 'Swap damaged cart', 'Sanitation route 1', 'RESOLVED', '2025-09-02', '2025-09-03', 1);
 
 INSERT INTO SENDBILLTO (SENDBILLTOKEY, ACCOUNTKEY, CONTACTKEY, SENDTOLINE1, SENDTOLINE2, ADDRESSLINE1, ADDRESSLINE2, CITY, STATE, POSTALCODE, COUNTRY, ISCURRENT) VALUES
