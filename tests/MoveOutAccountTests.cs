@@ -85,14 +85,14 @@ namespace Welririx.Billing.Tests
 			Browser l_Browser = OpenMoveOut(m_App, "103");
 			l_Browser.Click("Yes");
 			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
-				{ "ebMoveOutDate", "12/20/2026" }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+				{ "ebMoveOutDate", WebApp.Day(10) }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
 			l_Browser.Click("Tenant").Click("Yes");
 			Assert.Contains("Direct debit day of the month", l_Browser.Html);
 			Match l_No = Regex.Match(l_Browser.Html, @"__doPostBack\(&#39;([^&]*lblDirectDebitNo)&#39;");
 			Assert.True(l_No.Success, "No is not offered after Yes");
 			l_Browser.PostBack(l_No.Groups[1].Value, "", null);
 			Assert.DoesNotContain("Direct debit day of the month", l_Browser.Html);
-			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC5_view$ebMoveInDate", "12/21/2026" } });
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> { { "UCC5_view$ebMoveInDate", WebApp.Day(11) } });
 			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
 			Assert.DoesNotContain("You are signed up on direct debit", l_Browser.Html);
 		}
