@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -14,8 +13,6 @@ namespace Welririx.Billing.Tests
 		private readonly WebApp m_App;
 
 		public ModifyMoveOutTests(WebAppFixture p_Fixture) { m_App = p_Fixture.App; }
-
-		private static string Short(DateTime p_Date) { return p_Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture); }
 
 		// The modify page of an account: its "Modify move-out" link on the start page.
 		private Browser Open(int p_Account)
@@ -44,16 +41,16 @@ namespace Welririx.Billing.Tests
 		[Fact]
 		public void ModifyThePendingMoveOut()
 		{
-			DateTime l_Date = DateTime.Today.AddDays(60);
+			string l_Date = WebApp.Day(60);
 			Browser l_Browser = Open(102);
 			Assert.Contains("44 Oak St", l_Browser.Html);
 			Assert.Contains("scheduled to move out on", l_Browser.Html);
 
-			Load(l_Browser, Short(l_Date));
+			Load(l_Browser, l_Date);
 			Assert.Equal("217-555-0102", Box(l_Browser, "ebCIDayPhone"));
 			Assert.Contains("Confirm Contact Information", l_Browser.Html);
 			Assert.Contains(">Final water meter read</a>", l_Browser.Html);
-			Assert.Contains("will be rescheduled for " + Short(l_Date), l_Browser.Html);
+			Assert.Contains("will be rescheduled for " + l_Date, l_Browser.Html);
 			Assert.Contains("is still pending", l_Browser.Html);
 
 			// Reschedule the water stop still pending from the past; its details; a new day phone.
@@ -62,12 +59,12 @@ namespace Welririx.Billing.Tests
 			l_Browser.Click("Back").PostBack(null, null, new Dictionary<string, string> { { DAYPHONE, "217-555-0199" } }).Press("Done");
 
 			Assert.Contains("will change from", l_Browser.Html);
-			Assert.Contains("Water: the Final water meter read will be rescheduled for " + Short(l_Date), l_Browser.Html);
-			Assert.Contains("Refuse: the Collect refuse carts will be rescheduled for " + Short(l_Date), l_Browser.Html);
+			Assert.Contains("Water: the Final water meter read will be rescheduled for " + l_Date, l_Browser.Html);
+			Assert.Contains("Refuse: the Collect refuse carts will be rescheduled for " + l_Date, l_Browser.Html);
 
 			l_Browser.Press("Save");
 			Assert.EndsWith("Default.aspx", l_Browser.Url);
-			string l_Db = l_Date.ToString("yyyy-MM-dd");
+			string l_Db = WebApp.Day(60, "yyyy-MM-dd");
 			Assert.Equal(l_Db, m_App.Scalar("SELECT MOVEOUTDATE FROM ACCOUNT WHERE ACCOUNTKEY = 102"));
 			Assert.Equal(l_Db, m_App.Scalar("SELECT SCHEDULEDSTARTDATETIME FROM SERVICEREQUEST WHERE SERVICEREQUESTNUMBER = 5001"));
 			Assert.Equal(l_Db, m_App.Scalar("SELECT SCHEDULEDDATETIME FROM WORKORDER WHERE WORKORDERNUMBER = 6001"));
@@ -95,8 +92,8 @@ namespace Welririx.Billing.Tests
 		[Fact]
 		public void CloseAndClearSeasonalAddress()
 		{
-			DateTime l_Date = DateTime.Today.AddDays(75);
-			Browser l_Browser = Load(Open(102), Short(l_Date));
+			string l_Date = WebApp.Day(75);
+			Browser l_Browser = Load(Open(102), l_Date);
 			Assert.Equal("239-555-0102", Box(l_Browser, "ebSADayPhone"));
 			l_Browser.Click("Clear");
 			Assert.Equal("", Box(l_Browser, "ebSADayPhone"));
@@ -109,7 +106,7 @@ namespace Welririx.Billing.Tests
 			Assert.Equal(l_Page, Regex.Replace(l_Browser.Html, "<input type=\"hidden\"[^>]*>|\\sstyle=\"[^\"]*\"", ""));
 
 			l_Browser.Press("Done").Press("Save");
-			Assert.Equal(l_Date.ToString("yyyy-MM-dd"), m_App.Scalar("SELECT MOVEOUTDATE FROM ACCOUNT WHERE ACCOUNTKEY = 102"));
+			Assert.Equal(WebApp.Day(75, "yyyy-MM-dd"), m_App.Scalar("SELECT MOVEOUTDATE FROM ACCOUNT WHERE ACCOUNTKEY = 102"));
 			Assert.Equal("|217-555-0177", m_App.Scalar("SELECT IFNULL(SEASONALDAYPHONE, '') || '|' || DAYPHONE FROM CONTACT WHERE CONTACTKEY = 302"));
 		}
 	}
