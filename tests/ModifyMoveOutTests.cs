@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -78,6 +79,19 @@ namespace Welririx.Billing.Tests
 			Assert.Contains("administrative hold", l_Browser.Html);
 			Assert.Contains("Meter access dispute", l_Browser.Html);
 			Assert.DoesNotContain("ebModifyMoveOutDate", l_Browser.Html);
+		}
+
+		// 1001010 moved out of 15 Willow Way before 1001011 moved in: its move-out may move up to that day, not past it.
+		[Fact]
+		public void AFinalMoveOutMayMoveUpToTheNextOccupantsMoveIn()
+		{
+			Browser l_Browser = Open(110);
+			DateTime l_MoveIn = DateTime.Parse(m_App.Scalar("SELECT MOVEINDATE FROM ACCOUNT WHERE ACCOUNTKEY = 111"), CultureInfo.InvariantCulture);
+			Load(l_Browser, l_MoveIn.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+			Assert.DoesNotContain("is already active at this address", l_Browser.Html);
+
+			l_Browser = Load(Open(110), l_MoveIn.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+			Assert.Contains("Another owner account (1001011) is already active at this address", l_Browser.Html);
 		}
 
 		[Fact]

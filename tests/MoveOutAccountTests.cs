@@ -97,6 +97,20 @@ namespace Welririx.Billing.Tests
 			Assert.DoesNotContain("You are signed up on direct debit", l_Browser.Html);
 		}
 
+		// An ampersand in the service address or in the name of the occupant at the move-to address shows as written.
+		[Fact]
+		public void AddressesAndNamesShowAsWritten()
+		{
+			m_App.NewBrowser().Get("Default.aspx");
+			m_App.Execute("UPDATE ADDRESS SET STREET = 'Birch & Elm Ln' WHERE ADDRESSKEY = 12");
+			m_App.Execute("UPDATE IDENTITY SET FULLNAME = 'Willow & Co Lettings' WHERE IDENTITYKEY = 211");
+			Browser l_Browser = OpenMoveOut(m_App, "103");
+			Assert.Contains("Service address is <B> 7 Birch &amp; Elm Ln, Springfield", l_Browser.Html);
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> { { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "20" } });
+			Assert.Contains("Willow &amp; Co Lettings is the current", l_Browser.Html);
+		}
+
 		[Fact]
 		public void TheBulkPickupsBoxKeepsItsOwnSectionAndSaysWhenAboveItsMaximum()
 		{
@@ -153,6 +167,39 @@ namespace Welririx.Billing.Tests
 			Assert.Equal("701,702,704", m_App.Scalar("SELECT GROUP_CONCAT(SERVICEOPTIONSKEY) FROM (SELECT SERVICEOPTIONSKEY FROM ACCOUNTSERVICE WHERE ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
 			Assert.Equal("1211:1,1212:1,1221:1", m_App.Scalar("SELECT GROUP_CONCAT(ITEM) FROM (SELECT Q.QUANTITYITEMKEY || ':' || Q.QUANTITY AS ITEM FROM ACCOUNTQUANTITYFIELD Q "
 				+ "JOIN ACCOUNTSERVICE S ON S.ACCOUNTSERVICEKEY = Q.ACCOUNTSERVICEKEY WHERE S.ACCOUNTKEY = " + l_New + " ORDER BY 1)"));
+		}
+	}
+
+	// Job 1 at a business address: the services of its business type come to the new account. Its own application, as
+	// it makes the address a business one.
+	public class MoveOutBusinessTypeTests : IClassFixture<WebAppFixture>
+	{
+		private readonly WebApp m_App;
+
+		public MoveOutBusinessTypeTests(WebAppFixture p_Fixture) { m_App = p_Fixture.App; }
+
+		// Trade waste has two service fields: the sewer billing basis, chosen on the page, and a second one with no prompt.
+		[Fact]
+		public void EachFieldOfABusinessTypeServiceKeepsItsOwnValue()
+		{
+			m_App.NewBrowser().Get("Default.aspx");
+			m_App.Execute("UPDATE ADDRESS SET ISBUSINESS = 1 WHERE ADDRESSKEY = 21; INSERT INTO SERVICEFIELD VALUES (602, NULL, NULL); "
+				+ "INSERT INTO SERVICEOPTIONS (SERVICEOPTIONSKEY, SERVICE, SERVICEFIELD1, SERVICEFIELD2, SERVICEFIELD3) VALUES (706, 'Trade waste', 601, 602, 1); "
+				+ "INSERT INTO ACCOUNT (ACCOUNTKEY, ACCOUNTNUMBER, ADDRESSKEY, OCCUPANT, BUSINESSTYPE) VALUES (120, '1001020', 21, 'OWNER', 'CAFE'); "
+				+ "INSERT INTO ACCOUNTSERVICE (ACCOUNTSERVICEKEY, ACCOUNTKEY, SERVICEOPTIONSKEY, SERVICEFIELD1VALUE, SERVICEFIELD2VALUE) VALUES (1020, 120, 706, 1, 5)");
+			Browser l_Browser = MoveOutAccountTests.OpenMoveOut(m_App, "103");
+			l_Browser.Click("Yes");
+			l_Browser.PostBack("UCC2_view$lblLoad", "", new Dictionary<string, string> {
+				{ "ebMoveOutDate", WebApp.Day(10) }, { "UCC2_view$ctlSearchMoveInAddress$ddlAddressSearchEdit", "21" } });
+			Assert.Contains("What is your Business Type?", l_Browser.Html);
+			l_Browser.PostBack("UCC4_view$lblOccupantPromptTenant", "", new Dictionary<string, string> { { "UCC4_view$ebBusinessType", "CAFE" } });
+			Assert.Contains("Trade waste", l_Browser.Html);
+			l_Browser.PostBack("btDone", "", new Dictionary<string, string> {
+				{ "UCC5_view$ebMoveInDate", WebApp.Day(11) }, { "UCC7_view$ServiceField1RBOption601", "rbServiceField612" } });
+			Assert.Contains("MoveOutAccountConfirmation.aspx", l_Browser.Url);
+
+			l_Browser.Press("Continue");
+			Assert.Equal("2.0|5.0", m_App.Scalar("SELECT SERVICEFIELD1VALUE || '|' || SERVICEFIELD2VALUE FROM ACCOUNTSERVICE WHERE SERVICEOPTIONSKEY = 706 AND ACCOUNTKEY <> 120"));
 		}
 	}
 }

@@ -80,6 +80,12 @@ namespace Welririx.Billing.Tests
 			}
 		}
 
+		// A change to the application's database, as another part of the billing system would make it.
+		public void Execute(string p_Sql)
+		{
+			Scalar(p_Sql);
+		}
+
 		public void Dispose()
 		{
 			using (Process l_Kill = Process.Start("kill", "-TERM " + m_Process.Id))

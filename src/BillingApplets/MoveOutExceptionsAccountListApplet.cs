@@ -217,13 +217,14 @@ namespace Welririx.Billing
 									if (objAccount != null)
 									{
 										objAccount.AccountKey = Converter.CastToInt(row.Cells["gcAccountKey"].Value);
-										result += objAccount.LoadByKey();
-										if (result.IsSuccess)
+										Result accountResult = objAccount.LoadByKey();
+										if (accountResult.IsSuccess)
 										{
 											//Set the current employee as the starter of the run.
 											objFinalizeMoveOutRun.StartBy = CurrentUser.Employee;
-											result += objFinalizeMoveOutRun.FinalizeMoveOut(objAccount, objMoveOutSetup);
+											accountResult += objFinalizeMoveOutRun.FinalizeMoveOut(objAccount, objMoveOutSetup);
 										}
+										result += accountResult;
 									}
 									else
 									{

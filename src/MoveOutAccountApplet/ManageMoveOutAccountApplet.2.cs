@@ -483,7 +483,7 @@ namespace Welririx.Billing
                                         IAccountServiceCollection accountServices = CompList.GetByID(m_ACCOUNTSERVICES) as IAccountServiceCollection;
                                         if (accountServices != null)
                                             objResult += accountServices.GetAccountBasedServices(businessTypeAccount, occupantType);
-                                        if (objResult.IsSuccess)
+                                        if (objResult.IsSuccess && accountServices != null)
                                         {
                                             if (accountServices.Count > 0)
                                                 objResult += RenderBusinessTypeServices(accountServices, p_iGroupAreaCount);
@@ -537,9 +537,12 @@ namespace Welririx.Billing
                                     "Learn More Help Link on this Service",
                                     out btnArea
                                 );
-                                btnArea.ServerRuleParameter = Converter.CastToString(objAccountService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                                cgaArea.PositionedControls.Add(btnArea);
-                                cgaArea.HeaderButtons.Add("btBusinessTypeServicesLearnMore" + objAccountService.AccountServiceKey);
+                                if (objResult.IsSuccess)
+                                {
+                                    btnArea.ServerRuleParameter = Converter.CastToString(objAccountService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                                    cgaArea.PositionedControls.Add(btnArea);
+                                    cgaArea.HeaderButtons.Add("btBusinessTypeServicesLearnMore" + objAccountService.AccountServiceKey);
+                                }
                             }
                             if (objResult.IsSuccess)
                             {

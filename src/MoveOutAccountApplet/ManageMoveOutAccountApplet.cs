@@ -157,7 +157,7 @@ namespace Welririx.Billing
 						//Display the label of the address
 						if (resReturn.IsSuccess)
 						{
-							resReturn += objDynamicGUI.AddLabel(m_MOVEOUTADDRESSLabel, "Service address is <B> " + sCombinedAddress + " </B>", true, "Address", NullDefault.StringDefault, true, 0, 0, 0);
+							resReturn += objDynamicGUI.AddLabel(m_MOVEOUTADDRESSLabel, "Service address is <B> " + System.Web.HttpUtility.HtmlEncode(sCombinedAddress) + " </B>", true, "Address", NullDefault.StringDefault, true, 0, 0, 0);
 						}
 					}
 					else

@@ -484,7 +484,7 @@ namespace Welririx.Billing
 										if (l_result.IsSuccess) 
 										{
 											int m_iMoveTextCount = NullDefault.IntDefault;
-											foreach (IAddressAlert alertCollectionItem in l_iAccount.Address.Alerts) 
+											foreach (IAddressAlert alertCollectionItem in l_iAddressAlertCollection) 
 											{
 												DateTime effectivedate=alertCollectionItem.EffectiveDate;
 												if (effectivedate.Date <= ServerApplication.GetDateToday().Date && alertCollectionItem.EffectiveDate != NullDefault.DateTimeDefault) 

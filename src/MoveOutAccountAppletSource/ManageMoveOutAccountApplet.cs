@@ -556,6 +556,7 @@ namespace Welririx.Billing
 													NullDefault.StringDefault, true);
 											}
                                         }
+                                    }
 
 
                                         // Add the help links, after the increment link.
@@ -603,7 +604,6 @@ namespace Welririx.Billing
                                                 Welririx.Core.ResultSeverity.Failure,
                                                 "QuantityItemHelp Collection component is null in LoadAdditionalQuantityTextLinks().");
                                         }
-                                    }
 								} // If Result.IsSuccess
 							} // If Result.IsSuccess
 						}

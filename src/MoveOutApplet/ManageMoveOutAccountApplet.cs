@@ -251,7 +251,7 @@ namespace Welririx.Billing
         /// <param name="accountServices">A comma-separated list of service names that need to be converted to an arry for processing</param>
         private StringBuilder GetMoveinSummaryServiceString(StringBuilder accountServices)
         {
-            IList<string> services = accountServices.ToString().Replace(" ", string.Empty).Split(',').ToList();
+            IList<string> services = accountServices.ToString().Split(',').Select(service => service.Trim()).ToList();
 
             var resultant = from service in services
                             group service by service.ToString() into grp
@@ -351,12 +351,15 @@ namespace Welririx.Billing
                                                     "Billing\\Account\\Move Out Account\\LearnMore_mouseover.gif",
                                                     "Billing\\Account\\Move Out Account\\LearnMore.gif", @"Learn More Help Link on this Service", out l_btLearnMore);
 
-                        l_btLearnMore.ServerRuleParameter = Converter.CastToString(
-                            l_objAccountService.AddressService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                        // sets the key value
-                        l_cgaColorGroupArea.PositionedControls.Add(l_btLearnMore);
-                        l_cgaColorGroupArea.HeaderButtons.Add("btOwnerOnlyServiceLearnMore" +
-                                                              l_objAccountService.AccountServiceKey);
+                        if (l_objResult.IsSuccess)
+                        {
+                            l_btLearnMore.ServerRuleParameter = Converter.CastToString(
+                                l_objAccountService.AddressService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                            // sets the key value
+                            l_cgaColorGroupArea.PositionedControls.Add(l_btLearnMore);
+                            l_cgaColorGroupArea.HeaderButtons.Add("btOwnerOnlyServiceLearnMore" +
+                                                                  l_objAccountService.AccountServiceKey);
+                        }
                     }
 
                     if (l_objResult.IsSuccess)
@@ -459,7 +462,7 @@ namespace Welririx.Billing
                                             if (l_dgGUI != null)
                                             {
                                                 l_dgGUI.SetToDefaultParent();
-                                                if (l_sbOwnerProvidedServices.ToString().Contains("and"))
+                                                if (l_sbOwnerProvidedServices.ToString().Contains("</B> and <B>"))
                                                 {
                                                     l_sbOwnerProvidedServices.AppendFormat(" </B > services.");
 
@@ -491,6 +494,14 @@ namespace Welririx.Billing
                                     {
                                         l_sbOwnerProvidedServices = new StringBuilder();
                                         l_sbOwnerProvidedServices.Append("You will receive no service.");
+                                        GroupArea l_gaTenantMessage = base.FindControl("gaTenantMessage") as GroupArea;
+                                        if (l_gaTenantMessage != null)
+                                        {
+                                            DynamicGUI l_dgGUI = new DynamicGUI(l_gaTenantMessage);
+                                            l_dgGUI.SetToDefaultParent();
+                                            l_objResult += l_dgGUI.AddLabel(m_OWNERPROVIDEDSERVICES, l_sbOwnerProvidedServices.ToString(), NullDefault.StringDefault, true
+                                                            , DynamicGUI.ControlAlignment.Left, true, 0, NullDefault.StringDefault, true);
+                                        }
                                     }
                                 }
                             }

@@ -401,7 +401,8 @@ namespace Welririx.Billing
 			UserControlContainer l_UCC = new UserControlContainer
 			{
 				ID = p_ID,
-				Width=760,
+				Width = p_Width,
+				Height = p_Height,
 				ResizesToContent = p_ResizeToContent
 			};
 			return l_UCC;

@@ -102,15 +102,15 @@ namespace Welririx.Billing {
             // show the selected garbage field item and the entered number - for error display purpose only
             if (objGarbageField.PromptType == MoveInItemPromptType.Text)
             {
-              sbErrorListField.AppendFormat(objGarbageItem.Description + "(" + drFieldType.Length + ")");
+              sbErrorListField.Append(objGarbageItem.Description + "(" + drFieldType.Length + ")");
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Radio)
             {
-              sbErrorListField.AppendFormat(objGarbageItem.RadioButtonText + "(" + drFieldType.Length + ")");
+              sbErrorListField.Append(objGarbageItem.RadioButtonText + "(" + drFieldType.Length + ")");
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric)
             {
-              sbErrorListField.AppendFormat(objGarbageItem.NumericFieldText + "(" +
+              sbErrorListField.Append(objGarbageItem.NumericFieldText + "(" +
                                             Converter.CastToInt(drFieldType[0]["NumericTotal"]) + ")");
               iFieldQuantity += Converter.CastToInt(drFieldType[0]["NumericTotal"]);
             }
@@ -505,7 +505,7 @@ namespace Welririx.Billing {
                                               HttpUtility.HtmlEncode(sStreetForLine2) + "<BR>") +
                              "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
                              HttpUtility.HtmlEncode(sMoveOutStreet) + ", " + HttpUtility.HtmlEncode(sPostalCityState) + " " +
-                             HttpUtility.HtmlEncode(sPostalCode);
+                             HttpUtility.HtmlEncode(sPostalCode) + "</B>";
               }
             } else if (objAccountContact.Account.CurrentSendBillTo.AddressContact.Identity.IdentityKey ==
                        objAccountContact.Account.ResponsibleParty.IdentityKey) {

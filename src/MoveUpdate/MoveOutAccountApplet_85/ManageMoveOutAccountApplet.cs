@@ -247,7 +247,7 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
 
     public Welririx.Core.Result OnSearchAccounts() {
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
-      if (GetControlValue(this.GetDecoratedName("lblLoad")).Equals("Load")) {
+      if (GetControlValue(this.GetDecoratedName("lblLoad")).Equals(Welririx.Core.ServerApplication.Strings.LoadLocalString("Load", this))) {
         objResult += this.ValidateChildApplets();
         if (objResult.IsSuccess && objResult.Severity != Welririx.Core.ResultSeverity.Error) {
           Welririx.Billing.IAccount objAccount = this.CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;

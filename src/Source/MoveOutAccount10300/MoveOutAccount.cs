@@ -558,15 +558,15 @@ namespace Welririx.Billing
                             }
                             if (objQuantityField.PromptType == MoveInItemPromptType.Text)
                             {
-                                sbHeading.AppendFormat(objQuantityItem.Title + "(" + Convert.ToString(dr.Length) + ")");
+                                sbHeading.Append(objQuantityItem.Title + "(" + Convert.ToString(dr.Length) + ")");
                             }
                             else if (objQuantityField.PromptType == MoveInItemPromptType.Radio)
                             {
-                                sbHeading.AppendFormat(objQuantityItem.RadioButtonText + "(" + Convert.ToString(dr.Length) + ")");
+                                sbHeading.Append(objQuantityItem.RadioButtonText + "(" + Convert.ToString(dr.Length) + ")");
                             }
                             else if (objQuantityField.PromptType == MoveInItemPromptType.Numeric)
                             {
-                                sbHeading.AppendFormat(objQuantityItem.NumericFieldText + "(" + 
+                                sbHeading.Append(objQuantityItem.NumericFieldText + "(" + 
                                     Converter.CastToInt(dr[0]["NumericTotal"]) + ")");
                                 iQTYTotal = iQTYTotal + Converter.CastToInt(dr[0]["NumericTotal"]);
                             }

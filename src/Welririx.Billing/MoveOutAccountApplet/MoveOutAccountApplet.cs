@@ -86,7 +86,7 @@ namespace Welririx.Billing
 							// This string returned will have the name of the service, along with 
 							// its minimum and maximum, if appropriate
 							sMessage = string.Format(sMessage, p_sService, p_MinMaxQty);
-							p_sItemsErrorMessage.AppendFormat(sMessage);
+							p_sItemsErrorMessage.Append(sMessage);
 							p_sItemsErrorMessage.AppendFormat("<BR>");
 						}
 					}

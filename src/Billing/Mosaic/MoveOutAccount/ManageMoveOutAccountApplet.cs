@@ -155,6 +155,7 @@ namespace Welririx.Billing
 
                 foreach ( IAccountService l_objAccountService in l_clnAccountServices )
                 {
+                    l_bValue = NullDefault.BoolDefault;
                     IServiceFieldRBOptionCollection l_clnServiceFieldRBOption = NewComponent( m_SERVICEFIELDRBOPTIONSMoniker, CurrentUser ) as IServiceFieldRBOptionCollection;
 
                     if ( l_clnServiceFieldRBOption != null )
@@ -187,6 +188,7 @@ namespace Welririx.Billing
                                 //Sets second field to Value specified on the Screen
                                 if ( l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey > 1 )
                                 {
+                                    l_dblServiceField1Val = l_objAccountService.ServiceField2Value;
                                     l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey, ref l_dblServiceField1Val );
                                     l_objAccountService.ServiceField2Value = l_dblServiceField1Val;
                                 }
@@ -194,6 +196,7 @@ namespace Welririx.Billing
                                 //Sets third field to Value specified on the Screen
                                 if ( l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey > 1 )
                                 {
+                                    l_dblServiceField1Val = l_objAccountService.ServiceField3Value;
                                     l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey, ref l_dblServiceField1Val );
                                     l_objAccountService.ServiceField3Value = l_dblServiceField1Val;
                                 }

@@ -221,19 +221,26 @@ namespace Welririx.Billing{
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField1.ServiceFieldKey;
 					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
+					result += objRBOptionResult;
 
 					#endregion
 				}
+				else
+				{
+					result += new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.Error,
+					"ServiceFieldRBOption collection component is null in SetAccountServiceField1().");
+				}
 
 				//Get value of last selected rb option
-				foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
-				{
-				   object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
-					if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+				if (result.IsSuccess)
+					foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
 					{
-						dServiceFieldValue = objRBOption.Value; 
+					   object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
+						if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+						{
+							dServiceFieldValue = objRBOption.Value; 
+						}
 					}
-				}
 			}
 
 
@@ -301,19 +308,26 @@ namespace Welririx.Billing{
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField2.ServiceFieldKey;
 					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
+					result += objRBOptionResult;
 
 					#endregion
 				}
+				else
+				{
+					result += new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.Error,
+					"ServiceFieldRBOption collection component is null in SetAccountServiceField2().");
+				}
 
 				//Get value of last selected rb option
-				foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
-				{
-					object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
-					if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+				if (result.IsSuccess)
+					foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
 					{
-						dServiceFieldValue = objRBOption.Value; 
+						object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
+						if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+						{
+							dServiceFieldValue = objRBOption.Value; 
+						}
 					}
-				}
 			}
 
 			//Set the account Service address value, optionvalue, servicefieldvalue
@@ -380,19 +394,26 @@ namespace Welririx.Billing{
 					objServiceFieldRBOption.ServiceField = p_objAddressService.ServiceOptions.ServiceField3.ServiceFieldKey;
 					objServiceFieldRBOption.SetOrderBy("DisplayOrder", Welririx.Core.Data.OrderByDirection.Ascending);
 					objRBOptionResult += objServiceFieldRBOption.Load();
+					result += objRBOptionResult;
 
 					#endregion
 				}
+				else
+				{
+					result += new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.Error,
+					"ServiceFieldRBOption collection component is null in SetAccountServiceField3().");
+				}
 
 				//Get value of last selected rb option
-				foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
-				{
-					object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
-					if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+				if (result.IsSuccess)
+					foreach (IServiceFieldRBOption objRBOption in objServiceFieldRBOption)
 					{
-						dServiceFieldValue = objRBOption.Value; 
+						object objCtrlValueRB = GetControlValueContaining(GetDecoratedName("rbServiceField" + objRBOption.ServiceFieldRBOptionKey));
+						if (objCtrlValueRB != null && Welririx.Core.Converter.StringToBoolean(Welririx.Core.Converter.CastToString(objCtrlValueRB)))
+						{
+							dServiceFieldValue = objRBOption.Value; 
+						}
 					}
-				}
 			}
 
 			//Set the account Service address value, optionvalue, servicefieldvalue
@@ -516,9 +537,9 @@ namespace Welririx.Billing{
 			System.Text.StringBuilder sbOwnerServices  = new System.Text.StringBuilder();
 
 			if(bMultipleOwnerServices)
-				sbOwnerServices.AppendFormat("<BR>" + p_sbServices.ToString() +  " are billed to the owner.");
+				sbOwnerServices.Append("<BR>" + p_sbServices.ToString() +  " are billed to the owner.");
 			else
-				sbOwnerServices.AppendFormat("<BR>" + p_sbServices.ToString() +  " is billed to the owner.");
+				sbOwnerServices.Append("<BR>" + p_sbServices.ToString() +  " is billed to the owner.");
 
 
 			System.Text.StringBuilder sbServices = new System.Text.StringBuilder();

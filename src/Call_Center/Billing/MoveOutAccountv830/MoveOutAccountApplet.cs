@@ -166,7 +166,7 @@ namespace Welririx.Billing
 												if(lobjCurAccount.Status == AccountStatus.Pending)
 												{												
 													lobjResult += ldoooccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
-														lsResponsibleParty + " is moving in as the next &nbsp;<B>" 
+														System.Web.HttpUtility.HtmlEncode(lsResponsibleParty) + " is moving in as the next &nbsp;<B>" 
 														+ lobjCurAccount.Occupant.ToLower() + "</B> on " + lobjCurAccount.MoveInDate.ToLongDateString() 
 														+ " - Account # ", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, 
 														false, 0, NullDefault.StringDefault, true);
@@ -174,7 +174,7 @@ namespace Welririx.Billing
 												else
 												{
 													lobjResult += ldoooccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
-														lsResponsibleParty + " is the current &nbsp;<B>" + lobjCurAccount.Occupant.ToLower() 
+														System.Web.HttpUtility.HtmlEncode(lsResponsibleParty) + " is the current &nbsp;<B>" + lobjCurAccount.Occupant.ToLower() 
 														+ "</B> - Account # ", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, 
 														false, 0, NullDefault.StringDefault, true);
 												}

@@ -2351,7 +2351,7 @@ namespace Welririx.Billing
                 result += account.Address.AsString(ref addressString);
                 if (result.IsSuccess)
                 {
-                    serviceAddress2Label.Text = "<b>" + addressString + "</b>";
+                    serviceAddress2Label.Text = "<b>" + HttpUtility.HtmlEncode(addressString) + "</b>";
                 }
             }
             else
@@ -2513,7 +2513,7 @@ namespace Welririx.Billing
                 else
                 {
                     // Display the error message when processing the cancel move out account
-                    result = OpenMessageBox(result.Description, CmdShowMessageBox.MessageBoxType.StandardType, "Cancel Move-Out Account", NullDefault.StringDefault, null, null);
+                    result += OpenMessageBox(result.Description, CmdShowMessageBox.MessageBoxType.StandardType, "Cancel Move-Out Account", NullDefault.StringDefault, null, null);
 
                     // Close the confirmation modal window including the parent modal window (Cancel Move Out Account)
                     result += CloseModalView("OnCloseCancelMoveOutAccount", result.Description);
@@ -2631,7 +2631,7 @@ namespace Welririx.Billing
             {
                 dynamicGUI.SetParent("ttConfirmationCancelMoveOutDate");
                 string templateText = ServerApplication.Strings.LoadLocalString("ConfirmationCancelMoveOutDate", this, new string[] {
-                "<b>" + account.MoveOutDate.ToLongDateString() + "</b>", addressString });
+                "<b>" + account.MoveOutDate.ToLongDateString() + "</b>", HttpUtility.HtmlEncode(addressString) });
 
                 result += dynamicGUI.AddLabel("lblConfirmationCancelMoveOutDate", templateText,
                                                NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);

@@ -1971,16 +1971,18 @@ namespace Welririx.Billing
 			foreach (IAccountServicePosition position in accountService.AccountServicePositions)
 			{
 				hasReading = NullDefault.BoolDefault;
+				bool canEstimate = NullDefault.BoolDefault;
 
 				// First determine if there is a meter reading on the modified move-out date, which is the effective date of the amended bill
 				res += position.FindMoveOutReading(modifiedMoveOutDate, ref hasReading);
 				if (res.IsSuccess && !hasReading && position.AssetType == ServiceDefinitionAssetType.Meter)
 				{
 					// Determine if the reading can be estimated based on the estimation criteria
-					res += position.CanEstimateReading(modifiedMoveOutDate, ref estimateReading);
+					res += position.CanEstimateReading(modifiedMoveOutDate, ref canEstimate);
+					estimateReading |= canEstimate;
 				}
 
-				if (res.IsSuccess && !hasReading && !estimateReading)
+				if (res.IsSuccess && !hasReading && !canEstimate)
 				{
 					if (position.AssetType == ServiceDefinitionAssetType.Meter ||
 						position.AssetType == ServiceDefinitionAssetType.DigitalMeter ||
@@ -1991,7 +1993,7 @@ namespace Welririx.Billing
 					}
 				}
 
-				if (res.IsSuccess && !hasReading && !estimateReading)
+				if (res.IsSuccess && !hasReading && !canEstimate)
 				{
 					noReading = true;
 				}
@@ -3318,7 +3320,7 @@ namespace Welririx.Billing
 				res += account.Address.AsString(ref strAddress);
 				if (res.IsSuccess)
 				{
-					uiServiceAddress.Text = @"<b>" + strAddress + @"</b>";
+					uiServiceAddress.Text = @"<b>" + System.Web.HttpUtility.HtmlEncode(strAddress) + @"</b>";
 				}
 			}
 			else
@@ -3433,7 +3435,7 @@ namespace Welririx.Billing
 			if (accountCollection != null)
 			{
 				res += accountCollection.LoadAccountOnAddress(account.Address.AddressKey, account.Occupant, AccountStatus.Active);
-				if (res.IsSuccess && accountCollection.Count > 0 && newMoveOutDate > account.MoveInDate)
+				if (res.IsSuccess && accountCollection.Count > 0 && newMoveOutDate > ((IAccount)accountCollection[0]).MoveInDate)
 				{
 					modifyMoveOutExceptionType = ModifyMoveOutExceptionType.AlreadyExistsAccount;
 					anotherAccountNumber = ((IAccount)accountCollection[0]).Number;
@@ -3485,7 +3487,7 @@ namespace Welririx.Billing
 				else
 				{
 					//display error
-					res = OpenMessageBox(res.Description, CmdShowMessageBox.MessageBoxType.YesNo, "Modify Move-Out Account", NullDefault.StringDefault);
+					res += OpenMessageBox(res.Description, CmdShowMessageBox.MessageBoxType.YesNo, "Modify Move-Out Account", NullDefault.StringDefault);
 					res += CloseModalView("OnCloseModifyMoveOutAccount", res.Description);
 				}
 			}
@@ -3662,7 +3664,7 @@ namespace Welririx.Billing
 												 new string[] {
 																 @"<b>" + account.MoveOutDate.ToLongDateString() + @"</b>",
 																 @"<b>" + modifyAccount.MoveOutDate.ToLongDateString() + @"</b>",
-																 strAddress
+																 System.Web.HttpUtility.HtmlEncode(strAddress)
 															 }
 					);
 

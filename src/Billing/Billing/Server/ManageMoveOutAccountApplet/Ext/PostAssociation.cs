@@ -152,7 +152,7 @@ namespace Welririx.Billing
                 Welririx.UI.Web.Controls.Label lblCustomaryUseForward = FindControl("lblConfirmationPart2") as Welririx.UI.Web.Controls.Label;
                 if (lblCustomaryUseForward != null)
                 {
-                    lblCustomaryUseForward.Text = m_ConfirmationString;
+                    lblCustomaryUseForward.Text = System.Web.HttpUtility.HtmlEncode(m_ConfirmationString);
                 }
             }
             return result;
@@ -190,7 +190,7 @@ namespace Welririx.Billing
                 if (result.IsSuccess)
                 {
                     p_dgMoveInConformationAddress.SetParent("ttMoveInAddress");
-                    result = result + p_dgMoveInConformationAddress.AddLabel("lblMoveInAddress", "You are creating a new account at <B>" + m_ConfirmationString + "</B>",
+                    result = result + p_dgMoveInConformationAddress.AddLabel("lblMoveInAddress", "You are creating a new account at <B>" + System.Web.HttpUtility.HtmlEncode(m_ConfirmationString) + "</B>",
                         Welririx.Core.Business.NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, Welririx.Core.Business.NullDefault.StringDefault, true);
 
                 }

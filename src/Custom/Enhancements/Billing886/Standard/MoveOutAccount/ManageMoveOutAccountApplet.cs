@@ -350,7 +350,7 @@ namespace Welririx.Billing
 		{
 		    
 			Result ret = Result.Success;
-			if (GetControlValue(GetDecoratedName("lblLoad")).Equals("Load"))
+			if (GetControlValue(GetDecoratedName("lblLoad")).Equals(ServerApplication.Strings.LoadLocalString("Load", this)))
 			{
 				ret += SetControlValue(GetDecoratedName("lblLoad"), ServerApplication.Strings.LoadLocalString("Edit", this));
 				if (ret.IsSuccess)
@@ -413,7 +413,7 @@ namespace Welririx.Billing
 						
 						if ( ret.IsSuccess )
 						{
-						    ret += objDynamicGUI.AddLabel(m_CREATEACCOUNTPROMPTLabel, p_objMoveOutSetup.CreateAccountPrompt.Replace("[ADDRESS]", " <B>" + s + "</B> "), NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Right, false, 0, "Move To Address Prompt", true);
+						    ret += objDynamicGUI.AddLabel(m_CREATEACCOUNTPROMPTLabel, p_objMoveOutSetup.CreateAccountPrompt.Replace("[ADDRESS]", " <B>" + System.Web.HttpUtility.HtmlEncode(s) + "</B> "), NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Right, false, 0, "Move To Address Prompt", true);
 						}
 						
 						if (p_objMoveOutSetup.CreateAccountDefault)

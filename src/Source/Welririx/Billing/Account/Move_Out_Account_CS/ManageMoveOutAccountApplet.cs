@@ -324,9 +324,12 @@ namespace Welririx.Billing
                         @"Billing\Account\Move Out Account\LearnMore.gif",
                         "Learn More Help Link on this Service",
                         out bButton);
-                      bButton.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                      cgaProvidedServices.PositionedControls.Add(bButton);
-                      cgaProvidedServices.HeaderButtons.Add("btOptionalServiceLearnMore" + addrService.AddressServiceKey);
+                      if(resReturn.IsSuccess)
+                      {
+                        bButton.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                        cgaProvidedServices.PositionedControls.Add(bButton);
+                        cgaProvidedServices.HeaderButtons.Add("btOptionalServiceLearnMore" + addrService.AddressServiceKey);
+                      }
                     }
                     // Initialize the laster variables
                     int iLabelcount = NullDefault.IntDefault;
