@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	// Job 3: cancel a pending move-out (account 102: its water stop request is still pending, its refuse work order is
-	// in the future). The job saves, so it has its own application; the branches change nothing and share another.
+	// Cancel a pending move-out (account 102: its water stop request is still pending, its refuse work order is
+	// in the future). The cancel saves, so it has its own application; the branches change nothing and share another.
 	public class CancelMoveOutTests : IClassFixture<WebAppFixture>
 	{
 		private readonly WebApp m_App;

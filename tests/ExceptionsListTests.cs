@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	// Job 4: the move-out exceptions to-do list and its Finalize command.
+	// The move-out exceptions to-do list and its Finalize command.
 	public class ExceptionsListTests : IClassFixture<WebAppFixture>
 	{
 		private readonly WebApp m_App;

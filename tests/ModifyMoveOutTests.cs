@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	// Job 2: modify a pending move-out (102 has one; 103 is on administrative hold).
+	// Modify a pending move-out (102 has one; 103 is on administrative hold).
 	public class ModifyMoveOutTests : IClassFixture<WebAppFixture>
 	{
 		private const string DATEBOX = "uccModifyMoveOutDate_view$ebModifyMoveOutDate";

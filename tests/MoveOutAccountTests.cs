@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	// Job 1: move out an account (ManageMoveOutAccountApplet), from the start page, on the seed data.
+	// Move out an account (ManageMoveOutAccountApplet), from the start page, on the seed data.
 	public class MoveOutAccountTests : IClassFixture<WebAppFixture>
 	{
 		private readonly WebApp m_App;
@@ -128,7 +128,7 @@ namespace Welririx.Billing.Tests
 		}
 	}
 
-	// Job 1, staying in the area: its own application and database, as it makes an account.
+	// Move out, staying in the area: its own application and database, as it makes an account.
 	public class MoveOutStayingInAreaTests : IClassFixture<WebAppFixture>
 	{
 		private readonly WebApp m_App;
@@ -170,7 +170,7 @@ namespace Welririx.Billing.Tests
 		}
 	}
 
-	// Job 1 at a business address: the services of its business type come to the new account. Its own application, as
+	// Move out to a business address: the services of its business type come to the new account. Its own application, as
 	// it makes the address a business one.
 	public class MoveOutBusinessTypeTests : IClassFixture<WebAppFixture>
 	{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	// Job 5: the finalize-move-out task settings, opened from the start page as the task manager would.
+	// The finalize-move-out task settings, opened from the start page as the task manager would.
 	public class TaskSettingsTests : IClassFixture<WebAppFixture>
 	{
 		private readonly WebApp m_App;

@@ -1,5 +1,5 @@
-// Stand-in for the Welririx business layer (not to be had): the business enumerations the applets use. Where the
-// applets spelled one concept several ways, there is one member and the odd callers were pointed at it.
+// Stand-in for the Welririx business layer (not to be had): the business enumerations the applets use, one member
+// for each concept.
 namespace Welririx.Billing
 {
 	// Stored in ACCOUNT.ACCOUNTSTATUS as A, P, F, R; All and Move are filters (Move: active or pending).

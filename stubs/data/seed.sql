@@ -1,4 +1,4 @@
--- Stand-in seed data: just enough for every job in shared/jobs.md. Dates the jobs compare with today count from the day
+-- Stand-in seed data: just enough to try every applet (README.md). Dates the applets compare with today count from the day
 -- the database is made (spaced as when written, on 2026-12-10); dates that need only lie far in the past are fixed.
 -- Account 101 moves out (Maple Ave: a metered water service, a refuse service with quantity and garbage items, a
 -- sewer service with a field); 102 has a pending move-out with open and resolved requests; 103 has a pending move-out
