@@ -450,19 +450,19 @@ namespace Welririx.Billing
 
 		private static void SaveItems(AccountService p_Service, Dictionary<string, int> p_Quantities)
 		{
-			int l_Options = p_Service.ServiceOptions.ServiceOptionsKey;
+			int l_OptionsKey = p_Service.ServiceOptions.ServiceOptionsKey;
 			foreach (KeyValuePair<string, int> l_Entry in p_Quantities)
 			{
 				string[] l_Parts = l_Entry.Key.Split('|');
 				int l_Field = int.Parse(l_Parts[1], CultureInfo.InvariantCulture);
 				int l_Item = int.Parse(l_Parts[2], CultureInfo.InvariantCulture);
-				if (l_Parts[0] == "Q" && Int(Scalar("SELECT SERVICEOPTIONSKEY FROM QUANTITYFIELD WHERE QUANTITYFIELDKEY = @p0", l_Field)) == l_Options)
+				if (l_Parts[0] == "Q" && Int(Scalar("SELECT SERVICEOPTIONSKEY FROM QUANTITYFIELD WHERE QUANTITYFIELDKEY = @p0", l_Field)) == l_OptionsKey)
 				{
 					AccountQuantityField l_Quantity = new AccountQuantityField();
 					l_Quantity.Set(p_Service.AccountServiceKey, l_Field, l_Item, l_Entry.Value);
 					l_Quantity.Save();
 				}
-				else if (l_Parts[0] == "G" && Int(Scalar("SELECT SERVICEOPTIONSKEY FROM GARBAGEFIELD WHERE GARBAGEFIELDKEY = @p0", l_Field)) == l_Options)
+				else if (l_Parts[0] == "G" && Int(Scalar("SELECT SERVICEOPTIONSKEY FROM GARBAGEFIELD WHERE GARBAGEFIELDKEY = @p0", l_Field)) == l_OptionsKey)
 				{
 					AccountGarbageField l_Garbage = new AccountGarbageField();
 					l_Garbage.Set(p_Service.AccountServiceKey, l_Field, l_Item, l_Entry.Value);

@@ -403,8 +403,8 @@ namespace Welririx.Billing
 		{
 			p_Values["ACCOUNTKEY"] = DbInt(Account.AccountKey);
 			p_Values["ADDRESSSERVICEKEY"] = DbInt(m_AddressService.AddressServiceKey);
-			int l_Options = m_ServiceOptions.ServiceOptionsKey != NullDefault.IntDefault ? m_ServiceOptions.ServiceOptionsKey : m_AddressService.ServiceOptions.ServiceOptionsKey;
-			p_Values["SERVICEOPTIONSKEY"] = DbInt(l_Options);
+			int l_OptionsKey = m_ServiceOptions.ServiceOptionsKey != NullDefault.IntDefault ? m_ServiceOptions.ServiceOptionsKey : m_AddressService.ServiceOptions.ServiceOptionsKey;
+			p_Values["SERVICEOPTIONSKEY"] = DbInt(l_OptionsKey);
 		}
 
 		// Makes this service the start of the address service on the account, from the given date.

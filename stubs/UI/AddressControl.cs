@@ -75,16 +75,16 @@ namespace Welririx.Property
 		private int GetKey()
 		{
 			object l_Address = Target;
-			PropertyInfo l_Key = l_Address == null ? null : l_Address.GetType().GetProperty("AddressKey");
-			return l_Key == null ? 0 : Convert.ToInt32(l_Key.GetValue(l_Address, null));
+			PropertyInfo l_KeyProperty = l_Address == null ? null : l_Address.GetType().GetProperty("AddressKey");
+			return l_KeyProperty == null ? 0 : Convert.ToInt32(l_KeyProperty.GetValue(l_Address, null));
 		}
 
 		private void SetKey(int p_Key)
 		{
 			object l_Address = Target;
-			PropertyInfo l_Key = l_Address == null ? null : l_Address.GetType().GetProperty("AddressKey");
-			if (l_Key != null && l_Key.CanWrite)
-				l_Key.SetValue(l_Address, p_Key, null);
+			PropertyInfo l_KeyProperty = l_Address == null ? null : l_Address.GetType().GetProperty("AddressKey");
+			if (l_KeyProperty != null && l_KeyProperty.CanWrite)
+				l_KeyProperty.SetValue(l_Address, p_Key, null);
 		}
 
 		// The addresses whose street or number holds the search text.

@@ -197,11 +197,7 @@ namespace Welririx.UI.Web
 			if (p_Rest.Length > 7) l_ToolTip = p_Rest[7] as string;
 			EditBox.TextFormats l_Format = p_Format;
 			if (l_Mask == "99/99/9999") l_Format = EditBox.TextFormats.Date;
-			return Add(p_Id, () =>
-			{
-				EditBox l_Box = new EditBox { ID = p_Id, Text = p_Text ?? "", Enabled = !p_ReadOnly, Required = l_Required, TextFormat = l_Format, ComponentPath = p_Path, ClickRuleId = l_ClickRule, Prompt = l_ToolTip };
-				return l_Box;
-			});
+			return Add(p_Id, () => new EditBox { ID = p_Id, Text = p_Text ?? "", Enabled = !p_ReadOnly, Required = l_Required, TextFormat = l_Format, ComponentPath = p_Path, ClickRuleId = l_ClickRule, Prompt = l_ToolTip });
 		}
 
 		// A group area inside the current parent.
@@ -213,8 +209,7 @@ namespace Welririx.UI.Web
 		// A color group area that the applet made (title, header buttons); it is made again from what it had.
 		public Result AddColorGroupArea(ColorGroupArea p_Area)
 		{
-			Func<Control> l_Create = p_Area.Clone;
-			return Add(p_Area.ID, l_Create, p_Area);
+			return Add(p_Area.ID, p_Area.Clone, p_Area);
 		}
 
 		// A user control container that the applet made (CreateUserControl); SwapView then shows a view in it.

@@ -100,8 +100,7 @@ namespace Welririx.UI.Web
 		// Shows the page over the current one: the browser is sent there.
 		protected Result OpenModalWindow(string p_Url, int p_Width, int p_Height, string p_Title)
 		{
-			PageStore l_Store = new PageStore(p_Url) { Title = p_Title };
-			m_Pages.Add(l_Store);
+			m_Pages.Add(new PageStore(p_Url) { Title = p_Title });
 			AppletHost.Navigate(AppletHost.UrlFor(p_Url, this));
 			return Result.Success;
 		}
@@ -149,8 +148,7 @@ namespace Welririx.UI.Web
 				object[] l_Call;
 				if (!Fits(l_Method.GetParameters(), l_Args, out l_Call))
 					continue;
-				object l_Return = l_Method.Invoke(this, l_Call);
-				return l_Return as Result ?? Result.Success;
+				return l_Method.Invoke(this, l_Call) as Result ?? Result.Success;
 			}
 			throw new MissingMethodException(GetType().Name, p_Method);
 		}
