@@ -44,17 +44,17 @@ namespace Welririx.Billing
 
 		public Result InitViewEx(object p_Key, string p_Id, string p_sConfig)
 		{
-			Result m_Result = Result.Success;
+			Result result = Result.Success;
 
-			m_Result += base.InitViewEx(p_Key, p_Id);
+			result += base.InitViewEx(p_Key, p_Id);
 
-			return m_Result;
+			return result;
 		}
 
 		protected override Result InitialLoad()
 		{
-			Result m_Result = Result.Success;
-			return m_Result;
+			Result result = Result.Success;
+			return result;
 		}
 	}
 }

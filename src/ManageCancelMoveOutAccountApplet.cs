@@ -29,7 +29,6 @@ using Label = Welririx.UI.Web.Controls.Label;
 
 namespace Welririx.Billing
 {
-	#region COMPLEDITED_APPLET
 	/// <summary>
 	/// Manage Cancel Move Out Account (ManageCancelMoveOutAccountApplet) used to configure the Cancel Move Out Account functionality of the applet.
 	/// </summary>
@@ -1099,16 +1098,16 @@ namespace Welririx.Billing
         /// <param name="moveOutRequestDataTable">The move out request data table.</param>
         /// <param name="accountServiceKey">The account service key.</param>
         /// <param name="serviceOptionKey">The service option key.</param>
-        /// <param name="requestTypeKey">The request type key.</param>
-        /// <param name="activityDefinitionKey">The activity definition key.</param>
+        /// <param name="serviceRequestNumber">The service request number.</param>
+        /// <param name="workOrderNumber">The work order number.</param>
         /// <param name="moveOutRequestType">Type of the move out request.</param>
         /// <returns>result.Success(), if the move-out request record is built successfully.
         /// Else, result.Failure().</returns>
         private Result BuildMoveOutRequest(ref DataTable moveOutRequestDataTable, 
                                             int accountServiceKey,
                                             int serviceOptionKey, 
-                                            int requestTypeKey, 
-                                            int activityDefinitionKey, 
+                                            int serviceRequestNumber, 
+                                            int workOrderNumber, 
                                             RequestType moveOutRequestType)
         {
             Result result = Result.Success;
@@ -1118,8 +1117,8 @@ namespace Welririx.Billing
                 DataRow newMoveOutRequest = moveOutRequestDataTable.NewRow();
                 newMoveOutRequest["AccountServiceKey"] = accountServiceKey;
                 newMoveOutRequest["ServiceOptionKey"] = serviceOptionKey;
-                newMoveOutRequest["ServiceRequestNumber"] = requestTypeKey;
-                newMoveOutRequest["WorkOrderNumber"] = activityDefinitionKey;
+                newMoveOutRequest["ServiceRequestNumber"] = serviceRequestNumber;
+                newMoveOutRequest["WorkOrderNumber"] = workOrderNumber;
                 newMoveOutRequest["MoveOutRequestType"] = moveOutRequestType.ToString();
 
                 moveOutRequestDataTable.Rows.Add(newMoveOutRequest);
@@ -2033,7 +2032,7 @@ namespace Welririx.Billing
             Result result = Result.Success;
 
             bool addService;
-            bool first_time = false;
+            bool isHeadingRendered = false;
             GroupArea cancelService = this.FindControl("gaModifyServices") as GroupArea;
 
             if (cancelService != null)
@@ -2053,12 +2052,12 @@ namespace Welririx.Billing
                     {
                         result += AddServiceOnPage(accountService, moveOutRequestDataRows[0], out addService);
 
-                        if (result.IsSuccess && !first_time)
+                        if (result.IsSuccess && !isHeadingRendered)
                         {
                             if (addService)
                             {
                                 result += RenderCancelServicesHeading();
-                                first_time = true;
+                                isHeadingRendered = true;
                             }
                         }
                     }
@@ -2720,8 +2719,7 @@ namespace Welririx.Billing
             Result result = Result.Success;
 
             // Get the button full ID to parse out the KnowledgeBaseKey
-            string sourceID = this.VContext.SourceID;
-            string[] ids = sourceID.Split('_');
+            string[] ids = this.VContext.SourceID.Split('_');
             int knowledgeBaseKey = Converter.CastToInt(ids[ids.Length - 1]);
 
             if (knowledgeBaseKey != 1 && knowledgeBaseKey != 0)
@@ -2846,5 +2844,4 @@ namespace Welririx.Billing
         }
         #endregion
 	}
-	#endregion
 }

@@ -1596,12 +1596,12 @@ namespace Welririx.Billing
 				true);
 			if (res.IsSuccess)
 			{
-				string noReadingMoveOutDate = modifiedMoveOutDate.ToShortDateString();
+				string estimateReadingMoveOutDate = modifiedMoveOutDate.ToShortDateString();
 
 				dynamicGUI.SetParent(ttServiceRequest);
 				res += dynamicGUI.AddLabel(
 					"lblServiceRequestG1_" + accountServiceKey,
-					ServerApplication.Strings.LoadLocalString("EstimateReading", this, new string[] { noReadingMoveOutDate }),
+					ServerApplication.Strings.LoadLocalString("EstimateReading", this, new string[] { estimateReadingMoveOutDate }),
 					NullDefault.StringDefault,
 					false,
 					DynamicGUI.ControlAlignment.Center,
@@ -1887,8 +1887,8 @@ namespace Welririx.Billing
 			ref DataTable moveOutRequestDataTable,
 			int accountServiceKey,
 			int serviceOptionKey,
-			int requestTypeKey,
-			int activityDefinitionKey,
+			int serviceRequestNumber,
+			int workOrderNumber,
 			bool noReading,
 			bool estimateReading,
 			RequestType moveOutRequestType)
@@ -1900,8 +1900,8 @@ namespace Welririx.Billing
 				DataRow newMoveOutRequest = moveOutRequestDataTable.NewRow();
 				newMoveOutRequest["AccountServiceKey"] = accountServiceKey;					// Int32
 				newMoveOutRequest["ServiceOptionKey"] = serviceOptionKey;					// Int32
-				newMoveOutRequest["ServiceRequestNumber"] = requestTypeKey;					// Int32
-				newMoveOutRequest["WorkOrderNumber"] = activityDefinitionKey;				// Int32
+				newMoveOutRequest["ServiceRequestNumber"] = serviceRequestNumber;			// Int32
+				newMoveOutRequest["WorkOrderNumber"] = workOrderNumber;						// Int32
 				newMoveOutRequest["MoveOutReading"] = noReading;							// Boolean
 				newMoveOutRequest["MoveOutEstimatedReading"] = estimateReading;				// Boolean
 				newMoveOutRequest["MoveOutRequestType"] = moveOutRequestType.ToString();	// String
@@ -3260,8 +3260,8 @@ namespace Welririx.Billing
 		{
 			Result res = Result.Success;
 
-			Label uiModifyMoveOutDate = FindControl("lblMoveOutDate1") as Label;
-			if (uiModifyMoveOutDate != null)
+			Label uiMoveOutDate = FindControl("lblMoveOutDate1") as Label;
+			if (uiMoveOutDate != null)
 			{
 				MoveOutDay moveOutDay = MoveOutDay.None;
 
@@ -3280,21 +3280,21 @@ namespace Welririx.Billing
 
 				if (account.Status == AccountStatus.Active)
 				{
-					uiModifyMoveOutDate.Text = ServerApplication.Strings.LoadLocalString("ToMoveOutDateText", this);
+					uiMoveOutDate.Text = ServerApplication.Strings.LoadLocalString("ToMoveOutDateText", this);
 				}
 				else
 				{
-					uiModifyMoveOutDate.Text = ServerApplication.Strings.LoadLocalString("MovedOutDateText", this);
+					uiMoveOutDate.Text = ServerApplication.Strings.LoadLocalString("MovedOutDateText", this);
 				}
 
 				if (moveOutDay == MoveOutDay.None)
 				{
-					uiModifyMoveOutDate.Text = uiModifyMoveOutDate.Text + ServerApplication.Strings.LoadLocalString("On", this);
-					uiModifyMoveOutDate.Text = uiModifyMoveOutDate.Text + @"<b>" + account.MoveOutDate.ToLongDateString() + @"</b>";
+					uiMoveOutDate.Text = uiMoveOutDate.Text + ServerApplication.Strings.LoadLocalString("On", this);
+					uiMoveOutDate.Text = uiMoveOutDate.Text + @"<b>" + account.MoveOutDate.ToLongDateString() + @"</b>";
 				}
 				else
 				{
-					uiModifyMoveOutDate.Text = uiModifyMoveOutDate.Text + @"<b>" +ServerApplication.Strings.LoadLocalString(moveOutDay.ToString(), this) + @"</b>";
+					uiMoveOutDate.Text = uiMoveOutDate.Text + @"<b>" +ServerApplication.Strings.LoadLocalString(moveOutDay.ToString(), this) + @"</b>";
 				}
 			}
 			else
@@ -3658,7 +3658,7 @@ namespace Welririx.Billing
 				dynamicGUI.SetParent("ttConfirmationModifyMoveOutDate");
 
 				//Display original and modified move-out date
-				string modifyMoveOutDate = ServerApplication.Strings.LoadLocalString(
+				string modifyMoveOutDateMessage = ServerApplication.Strings.LoadLocalString(
 					"ConfirmationModifyMoveOutDate",
 												 this,
 												 new string[] {
@@ -3670,7 +3670,7 @@ namespace Welririx.Billing
 
 				res += dynamicGUI.AddLabel(
 					"lblConfirmationModifyMoveOutDate",
-					modifyMoveOutDate + @"<br>",
+					modifyMoveOutDateMessage + @"<br>",
 					NullDefault.StringDefault,
 					true,
 					DynamicGUI.ControlAlignment.Left,
@@ -3833,8 +3833,7 @@ namespace Welririx.Billing
 		public Result OnClickHelpLink()
 		{
 			Result res = Result.Success;
-			string srcId = VContext.SourceID;
-			string[] splits = srcId.Split('_');
+			string[] splits = VContext.SourceID.Split('_');
 
 			int iID = Converter.CastToInt(splits[splits.Length - 1]);
 			if (iID != 1 && iID != 0)
