@@ -13,7 +13,6 @@ using Welririx.UI.Web.Events;
 
 namespace Welririx.Billing {
   public partial class ManageMoveOutAccountApplet : ChildVisualApplet {
-    #region Breeze Milestone 2 - Track 1
     #region Validate Garbage Fields and Items min and max number
     /// <summary>
     ///    method checks to see if Garbage Fields and Garbage Items that were selected meet the min and max number criteria.
@@ -33,7 +32,7 @@ namespace Welririx.Billing {
         result += p_objGarbageItems.Load();
         if (result.IsSuccess)
         {
-          StringBuilder sbErrorListGarabage = new StringBuilder();
+          StringBuilder sbErrorListGarbage = new StringBuilder();
           StringBuilder sbErrorListField = new StringBuilder();
           int iFieldQuantity = NullDefault.IntDefault;
           // loop through all the garbage items for a particular garbage field
@@ -49,7 +48,7 @@ namespace Welririx.Billing {
             {
               result += GetValidationMessage("InvalidGarbageItemMinQty", drFieldType.Length + " - '" + objGarbageItem.Description +
                                                                          "'", objGarbageItem.MinimumQuantity,
-                                             sbErrorListGarabage);
+                                             sbErrorListGarbage);
               p_bContinue = false;
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Radio &&
@@ -58,7 +57,7 @@ namespace Welririx.Billing {
               result += GetValidationMessage("InvalidGarbageItemMinQty", drFieldType.Length + " - '" +
                                                                          objGarbageItem.RadioButtonText +
                                                                          "'", objGarbageItem.MinimumQuantity,
-                                             sbErrorListGarabage);
+                                             sbErrorListGarbage);
               p_bContinue = false;
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric &&
@@ -68,7 +67,7 @@ namespace Welririx.Billing {
                                              Converter.CastToInt(drFieldType[0]["NumericTotal"]) + " - '" +
                                              objGarbageItem.NumericFieldText +
                                              "'", objGarbageItem.MinimumQuantity,
-                                             sbErrorListGarabage);
+                                             sbErrorListGarbage);
               p_bContinue = false;
             }
             // check to see if maximum Quantity is met - greater than 0
@@ -77,7 +76,7 @@ namespace Welririx.Billing {
             {
               result += GetValidationMessage("InvalidGarbageItemMaxQty", drFieldType.Length + " - '" + objGarbageItem.Description +
                                                                          "'", objGarbageItem.MaximumQuantity,
-                                             sbErrorListGarabage);
+                                             sbErrorListGarbage);
               p_bContinue = false;
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Radio &&
@@ -85,7 +84,7 @@ namespace Welririx.Billing {
             {
               result += GetValidationMessage("InvalidGarbageItemMaxQty", drFieldType.Length + " - '" +
                                                                          objGarbageItem.RadioButtonText + "'",
-                                             objGarbageItem.MaximumQuantity, sbErrorListGarabage);
+                                             objGarbageItem.MaximumQuantity, sbErrorListGarbage);
               p_bContinue = false;
             }
             else if (objGarbageField.PromptType == MoveInItemPromptType.Numeric &&
@@ -95,7 +94,7 @@ namespace Welririx.Billing {
               result += GetValidationMessage("InvalidGarbageItemMaxQty",
                                              Converter.CastToInt(drFieldType[0]["NumericTotal"]) + " - '" +
                                              objGarbageItem.NumericFieldText + "'", objGarbageItem.MaximumQuantity,
-                                             sbErrorListGarabage);
+                                             sbErrorListGarbage);
               p_bContinue = false;
             }
 
@@ -118,7 +117,7 @@ namespace Welririx.Billing {
           }
           if (p_bContinue == false)
           {
-            result += OpenMessageBox(sbErrorListGarabage.ToString(), CmdShowMessageBox.MessageBoxType.YesNo, "Move Out Account");
+            result += OpenMessageBox(sbErrorListGarbage.ToString(), CmdShowMessageBox.MessageBoxType.YesNo, "Move Out Account");
             break;
           }
           else
@@ -175,7 +174,6 @@ namespace Welririx.Billing {
       return result;
     }
 
-    #endregion
     #endregion
 
     #region Request Handlers
@@ -318,7 +316,7 @@ namespace Welririx.Billing {
     #endregion
     #endregion
 
-    #region Confirmation Page Breeze Impl.
+    #region Confirmation Page
 
     #region RenderConfirmationPageDetails 
     /// <summary>
@@ -338,7 +336,7 @@ namespace Welririx.Billing {
 
           // If selection Link's - I am staying in one of Citys service areas and  Requiested service move-in date
           // are both clicked - all selection links have been clicked
-          if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == 1 && arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == 1) {
+          if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == m_YesLinkClicked && arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == m_YesLinkClicked) {
             result += RenderMoveInAccountConfirmationDetails();
 
             // at least one of these two checkboxes is unchecked - show no new account message
@@ -455,8 +453,8 @@ namespace Welririx.Billing {
         }
 
         if (result.IsSuccess &&
-            arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CopyContacts)] == 1 && 
-            arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == 1) {
+            arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CopyContacts)] == m_YesLinkClicked && 
+            arSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == m_YesLinkClicked) {
           result += p_dgMoveInConformationAddress.AddLabel("lblBringForwardConfirmation",
                                                     "&nbsp;All contacts from your current account are brought forward to the new account.", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left
                                                     , true, 0, NullDefault.StringDefault, true);
@@ -478,8 +476,8 @@ namespace Welririx.Billing {
       Result result = Result.Success;
 
       p_sAddress = NullDefault.StringDefault;
-      string sMoveOutStreet = NullDefault.StringDefault;
-      string sPostalCityState = NullDefault.StringDefault;
+      string sCity = NullDefault.StringDefault;
+      string sState = NullDefault.StringDefault;
       string sPostalCode = NullDefault.StringDefault;
 
       IAccountContact objAccountContact = CompList.GetByID(m_ACCOUNTCONTACT) as IAccountContact;
@@ -494,7 +492,7 @@ namespace Welririx.Billing {
 
             // if customer(Copy Contacts) is not copying over his responsible party we will do the same
             if (p_iCopyContacts == 0) {
-              result += GetAddressAttributes(objMoveToAccount.Address, out sMoveOutStreet, out sPostalCityState,
+              result += GetAddressAttributes(objMoveToAccount.Address, out sCity, out sState,
                                              out sPostalCode);
               if (result.IsSuccess) {
                 p_sAddress = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<B>" +
@@ -504,7 +502,7 @@ namespace Welririx.Billing {
                                               "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
                                               HttpUtility.HtmlEncode(sStreetForLine2) + "<BR>") +
                              "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
-                             HttpUtility.HtmlEncode(sMoveOutStreet) + ", " + HttpUtility.HtmlEncode(sPostalCityState) + " " +
+                             HttpUtility.HtmlEncode(sCity) + ", " + HttpUtility.HtmlEncode(sState) + " " +
                              HttpUtility.HtmlEncode(sPostalCode) + "</B>";
               }
             } else if (objAccountContact.Account.CurrentSendBillTo.AddressContact.Identity.IdentityKey ==
@@ -518,7 +516,7 @@ namespace Welririx.Billing {
                                 HttpUtility.HtmlEncode(objAccountContact.Account.CurrentSendBillTo.SendToLine2) + "<BR>");
 
               if (p_iForwardingInformation == 0) {
-                result += GetAddressAttributes(objMoveToAccount.Address, out sMoveOutStreet, out sPostalCityState
+                result += GetAddressAttributes(objMoveToAccount.Address, out sCity, out sState
                                                , out sPostalCode);
                 p_sAddress += "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<B>" +
                               HttpUtility.HtmlEncode(sStreetForContacts) + "<BR>" +
@@ -527,7 +525,7 @@ namespace Welririx.Billing {
                                  : "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
                                    HttpUtility.HtmlEncode(sStreetForLine2) + "<BR>") +
                               "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
-                              HttpUtility.HtmlEncode(sMoveOutStreet) + ", " + HttpUtility.HtmlEncode(sPostalCityState) + " " +
+                              HttpUtility.HtmlEncode(sCity) + ", " + HttpUtility.HtmlEncode(sState) + " " +
                               HttpUtility.HtmlEncode(sPostalCode) + "</B>";
               } else {
                 p_sAddress += "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" +
@@ -655,7 +653,7 @@ namespace Welririx.Billing {
             if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.ForwardingAddress)] == 1) {
               result += LoadConfirmForwardingInformationForSecondOption(ref sName);
             } else if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.ForwardingAddress)] == 0) {
-              if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == 1) {
+              if (arSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == m_YesLinkClicked) {
                 result += LoadConfirmForwardingInformationForNoLinkClicked(ref sName, true);
               } else {
                 result += LoadConfirmForwardingInformationForNoLinkClicked(ref sName, false);
@@ -682,6 +680,6 @@ namespace Welririx.Billing {
       return result;
     }
     #endregion  // RenderConfirmationMoveOutCustomerAddress()
-    #endregion  // Confimation Page Breeze Impl.
+    #endregion  // Confimation Page
   }
 }

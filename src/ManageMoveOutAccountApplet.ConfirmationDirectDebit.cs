@@ -17,25 +17,25 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;            // The result object.
 
-            string m_HouseNumber = Welririx.Core.Business.NullDefault.StringDefault;
-            string m_Street = Welririx.Core.Business.NullDefault.StringDefault; 
-            string m_Suffix = Welririx.Core.Business.NullDefault.StringDefault;
+            string sCity = Welririx.Core.Business.NullDefault.StringDefault;
+            string sState = Welririx.Core.Business.NullDefault.StringDefault; 
+            string sPostalCode = Welririx.Core.Business.NullDefault.StringDefault;
 
-            Welririx.Billing.IAccount MofveToAccountComponent = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
-            if (MofveToAccountComponent != null)
+            Welririx.Billing.IAccount MoveToAccountComponent = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
+            if (MoveToAccountComponent != null)
             {
-                string m_HouseLine = Welririx.Core.Business.NullDefault.StringDefault;
-                string m_StreetLine = Welririx.Core.Business.NullDefault.StringDefault;
-                result = result + MofveToAccountComponent.Address.ConvertStreetToContactStrings(ref m_HouseLine, ref m_StreetLine);
+                string sStreetLine1 = Welririx.Core.Business.NullDefault.StringDefault;
+                string sStreetLine2 = Welririx.Core.Business.NullDefault.StringDefault;
+                result = result + MoveToAccountComponent.Address.ConvertStreetToContactStrings(ref sStreetLine1, ref sStreetLine2);
 
                 if (result.IsSuccess)
                 {
-                    result = result + GetAddressAttributes(MofveToAccountComponent.Address, out m_HouseNumber, out m_Street, out m_Suffix);
+                    result = result + GetAddressAttributes(MoveToAccountComponent.Address, out sCity, out sState, out sPostalCode);
                 }
 
                 if (result.IsSuccess)
                 {
-                    p_sForwardingInformation = m_HouseLine + m_StreetLine + "<BR> &nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" + m_HouseNumber + ", " + m_Street + "&nbsp;" + m_Suffix;
+                    p_sForwardingInformation = sStreetLine1 + sStreetLine2 + "<BR> &nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" + sCity + ", " + sState + "&nbsp;" + sPostalCode;
                 }
             }
 
@@ -64,7 +64,7 @@ namespace Welririx.Billing
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
                     Welririx.Core.ResultSeverity.FatalError, "Null AccountContact object in RenderConfirmationMoveOutDate().");
             }
             return result;
@@ -117,7 +117,7 @@ namespace Welririx.Billing
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
                     Welririx.Core.ResultSeverity.FatalError, "Null Account object in RenderConfirmationMoveToDate().");
             }
             return result;
@@ -131,28 +131,28 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;            // The result object.
 
-            string m_ConfirmationString = Welririx.Core.Business.NullDefault.StringDefault;
+            string sConfirmationString = Welririx.Core.Business.NullDefault.StringDefault;
 
             //Get Floor, Unit, Cluster, House Number, Street and Suffix information of Move Out Account
             Welririx.Billing.IAccountContact AccountContactComponent = CompList.GetByID(m_ACCOUNTCONTACT) as Welririx.Billing.IAccountContact;
             if (AccountContactComponent != null)
             {
                 //Acquire the AccountContact Address
-                result = result + AccountContactComponent.Account.Address.AsString(ref m_ConfirmationString);
+                result = result + AccountContactComponent.Account.Address.AsString(ref sConfirmationString);
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
                     Welririx.Core.ResultSeverity.FatalError, "Null AccountContact object in RenderConfirmationMoveOutAddress().");
             }
 
             //Set Confirmation Label
             if (result.IsSuccess)
             {
-                Welririx.UI.Web.Controls.Label lblCustomaryUseForward = FindControl("lblConfirmationPart2") as Welririx.UI.Web.Controls.Label;
-                if (lblCustomaryUseForward != null)
+                Welririx.UI.Web.Controls.Label lblConfirmationPart2 = FindControl("lblConfirmationPart2") as Welririx.UI.Web.Controls.Label;
+                if (lblConfirmationPart2 != null)
                 {
-                    lblCustomaryUseForward.Text = System.Web.HttpUtility.HtmlEncode(m_ConfirmationString);
+                    lblConfirmationPart2.Text = System.Web.HttpUtility.HtmlEncode(sConfirmationString);
                 }
             }
             return result;
@@ -166,18 +166,18 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;            // The result object.
 
-            string m_ConfirmationString = Welririx.Core.Business.NullDefault.StringDefault;
+            string sConfirmationString = Welririx.Core.Business.NullDefault.StringDefault;
 
             //Get Floor, Unit, Cluster, House Number, Street and Suffix information of Move To Account
             Welririx.Billing.IAccount AccountComponent = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
             if (AccountComponent != null)
             {
                 //Acquire the Account Address
-                result = result + AccountComponent.Address.AsString(ref m_ConfirmationString);
+                result = result + AccountComponent.Address.AsString(ref sConfirmationString);
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
                     Welririx.Core.ResultSeverity.FatalError, "Null AccountContact object in RenderConfirmationMoveToAddress().");
             }
 
@@ -190,7 +190,7 @@ namespace Welririx.Billing
                 if (result.IsSuccess)
                 {
                     p_dgMoveInConformationAddress.SetParent("ttMoveInAddress");
-                    result = result + p_dgMoveInConformationAddress.AddLabel("lblMoveInAddress", "You are creating a new account at <B>" + System.Web.HttpUtility.HtmlEncode(m_ConfirmationString) + "</B>",
+                    result = result + p_dgMoveInConformationAddress.AddLabel("lblMoveInAddress", "You are creating a new account at <B>" + System.Web.HttpUtility.HtmlEncode(sConfirmationString) + "</B>",
                         Welririx.Core.Business.NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, Welririx.Core.Business.NullDefault.StringDefault, true);
 
                 }
@@ -208,21 +208,21 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;            // The result object.
 
             //Retrieve the state Services
-            object p_AddedSVObject = GetStateValue(m_SVServices);
+            object objAddedServices = GetStateValue(m_SVServices);
 
-            if (p_AddedSVObject != null)
+            if (objAddedServices != null)
             {
-                string p_AddedServices = Welririx.Core.Converter.CastToString(p_AddedSVObject);
-                if (p_AddedServices != Welririx.Core.Business.NullDefault.StringDefault)
+                string sAddedServices = Welririx.Core.Converter.CastToString(objAddedServices);
+                if (sAddedServices != Welririx.Core.Business.NullDefault.StringDefault)
                 {
                     p_dgMoveInConformationAddress.SetToDefaultParent();
-                    result = result + p_dgMoveInConformationAddress.AddLabel("lblServices", "&nbsp;" + p_AddedServices, Welririx.Core.Business.NullDefault.StringDefault,
+                    result = result + p_dgMoveInConformationAddress.AddLabel("lblServices", "&nbsp;" + sAddedServices, Welririx.Core.Business.NullDefault.StringDefault,
                           true, DynamicGUI.ControlAlignment.Left, true, 0, Welririx.Core.Business.NullDefault.StringDefault, true);
                 }
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.FAILEDOperation,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.FAILEDOperation,
                   Welririx.Core.ResultSeverity.FatalError, "State value not found RenderAddedServices().");
             }
             return result;
@@ -235,8 +235,8 @@ namespace Welririx.Billing
         private Welririx.Core.Result RenderDepositChargeMessage(out string p_sDepositChargeMessage)
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;            // The result object.
-            string m_DepositChargeMessage = Welririx.Core.Business.NullDefault.StringDefault;
-            decimal m_itotDepositDemand = Welririx.Core.Business.NullDefault.DecimalDefault;
+            string sDepositChargeMessage = Welririx.Core.Business.NullDefault.StringDefault;
+            decimal dcmTotalDepositDemand = Welririx.Core.Business.NullDefault.DecimalDefault;
 
             Welririx.Billing.IAccount MoveToAccountComp = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
             Welririx.Billing.IAccount currentAccountComp = NewComponent(m_ACCOUNTMoniker, CurrentUser) as Welririx.Billing.IAccount;
@@ -248,20 +248,20 @@ namespace Welririx.Billing
                 {
                     currentAccountComp.AccountKey = MoveToAccountComp.MovedOutAccount.AccountKey;
                     result = result + currentAccountComp.LoadByKey();
-                    m_itotDepositDemand = currentAccountComp.DepositDemand;
+                    dcmTotalDepositDemand = currentAccountComp.DepositDemand;
                 }
 
-                if (result.IsSuccess && m_itotDepositDemand != Welririx.Core.Business.NullDefault.DecimalDefault)
+                if (result.IsSuccess && dcmTotalDepositDemand != Welririx.Core.Business.NullDefault.DecimalDefault)
                 {
-                    result = result + Welririx.Core.ServerApplication.Strings.LoadLocalString(ref m_DepositChargeMessage, this, "DepositChargeMessage", m_itotDepositDemand.ToString("C"));
+                    result = result + Welririx.Core.ServerApplication.Strings.LoadLocalString(ref sDepositChargeMessage, this, "DepositChargeMessage", dcmTotalDepositDemand.ToString("C"));
                 }
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
+                result = result + new Welririx.Core.Result(this, Welririx.Billing.ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent,
                   Welririx.Core.ResultSeverity.FatalError, "Account component is NULL in RenderDepositChargeMessage().");
             }
-            p_sDepositChargeMessage = m_DepositChargeMessage;
+            p_sDepositChargeMessage = sDepositChargeMessage;
             return result;
         }
         #endregion RenderConfirm Methods
@@ -276,33 +276,33 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
             //Clear Input
-            Welririx.Billing.IAccountDirectDebit m_AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
-            if (m_AccountDDComponent != null)
+            Welririx.Billing.IAccountDirectDebit AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
+            if (AccountDDComponent != null)
             {
-                result = result + m_AccountDDComponent.Clear();
+                result = result + AccountDDComponent.Clear();
             }
 
             //Clear up the identity banking component
             if (result.IsSuccess)
             {
-                Welririx.Resources.IIdentityBanking m_IdentityBanking = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
-                if (m_IdentityBanking != null)
+                Welririx.Resources.IIdentityBanking IdentityBankingComponent = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
+                if (IdentityBankingComponent != null)
                 {
-                    result = result + m_IdentityBanking.Clear();
+                    result = result + IdentityBankingComponent.Clear();
                 }
             }
 
             //Retrive the decorator ID
 
-            string p_sDecorator = Welririx.Core.Business.NullDefault.StringDefault;
+            string sDecoratorID = Welririx.Core.Business.NullDefault.StringDefault;
             if (result.IsSuccess)
             {
-                result = result + GetDecoratorID(m_DirectDebitYes, out p_sDecorator);
+                result = result + GetDecoratorID(m_DirectDebitYes, out sDecoratorID);
             }
 
             if (result.IsSuccess)
             {
-                result = result + SwapView(p_sDecorator + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountDirectDebitPageDetail.ascx");
+                result = result + SwapView(sDecoratorID + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountDirectDebitPageDetail.ascx");
             }
 
             if (result.IsSuccess)
@@ -347,32 +347,32 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
             //Clear Input
-            Welririx.Billing.IAccountDirectDebit m_AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
-            if (m_AccountDDComponent != null)
+            Welririx.Billing.IAccountDirectDebit AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
+            if (AccountDDComponent != null)
             {
-                result = result + m_AccountDDComponent.Clear();
+                result = result + AccountDDComponent.Clear();
             }
 
             //Clear up the identity banking component
             if (result.IsSuccess)
             {
-                Welririx.Resources.IIdentityBanking m_IdentityBanking = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
-                if (m_IdentityBanking != null)
+                Welririx.Resources.IIdentityBanking IdentityBankingComponent = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
+                if (IdentityBankingComponent != null)
                 {
-                    result = result + m_IdentityBanking.Clear();
+                    result = result + IdentityBankingComponent.Clear();
                 }
             }
 
             //Retrive the decorator ID
-            string p_sDecorator = Welririx.Core.Business.NullDefault.StringDefault;
+            string sDecoratorID = Welririx.Core.Business.NullDefault.StringDefault;
             if (result.IsSuccess)
             {
-                result = result + GetDecoratorID(m_DirectDebitYes, out p_sDecorator);
+                result = result + GetDecoratorID(m_DirectDebitYes, out sDecoratorID);
             }
 
             if (result.IsSuccess)
             {
-                result = result + SwapView(p_sDecorator + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountBlank.ascx");
+                result = result + SwapView(sDecoratorID + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountBlank.ascx");
             }
 
             if (result.IsSuccess)
@@ -406,38 +406,38 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
             //Get the AccountDirectDebitCollection and Copy the First 
-            Welririx.Billing.IAccountContact m_AccountContactComponent = CompList.GetByID(m_ACCOUNTCONTACT) as Welririx.Billing.IAccountContact;
-            if (m_AccountContactComponent != null)
+            Welririx.Billing.IAccountContact AccountContactComponent = CompList.GetByID(m_ACCOUNTCONTACT) as Welririx.Billing.IAccountContact;
+            if (AccountContactComponent != null)
             {
-                Welririx.Billing.IAccountDirectDebit m_AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
-                if (m_AccountDDComponent != null)
+                Welririx.Billing.IAccountDirectDebit AccountDDComponent = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as Welririx.Billing.IAccountDirectDebit;
+                if (AccountDDComponent != null)
                 {
-                    Welririx.Billing.IAccountDirectDebitCollection m_AccountDDCollectionComponent = Welririx.Core.ServerApplication.NewComponent(m_ACCOUNTDIRECTDEBITSMoniker, CurrentUser.UserInfo)
+                    Welririx.Billing.IAccountDirectDebitCollection AccountDDCollectionComponent = Welririx.Core.ServerApplication.NewComponent(m_ACCOUNTDIRECTDEBITSMoniker, CurrentUser.UserInfo)
                         as Welririx.Billing.IAccountDirectDebitCollection;
-                    if (m_AccountDDCollectionComponent != null)
+                    if (AccountDDCollectionComponent != null)
                     {
-                        result = result + m_AccountDDCollectionComponent.LoadAccountDirectDebit(m_AccountContactComponent.Account.AccountKey);
+                        result = result + AccountDDCollectionComponent.LoadAccountDirectDebit(AccountContactComponent.Account.AccountKey);
                         if (result.IsSuccess)
                         {
-                            if (m_AccountDDCollectionComponent.Count > 0)
+                            if (AccountDDCollectionComponent.Count > 0)
                             {
-                                DateTime p_dtTransmitDate = m_AccountDDComponent.TransmitDate;
-                                result = result + m_AccountDDComponent.Clear();
+                                DateTime dtTransmitDate = AccountDDComponent.TransmitDate;
+                                result = result + AccountDDComponent.Clear();
 
                                 if (result.IsSuccess)
                                 {
-                                    result = result + m_AccountDDComponent.CopyFrom((Welririx.Core.Business.IComponent)m_AccountDDCollectionComponent[0]);
+                                    result = result + AccountDDComponent.CopyFrom((Welririx.Core.Business.IComponent)AccountDDCollectionComponent[0]);
                                 }
 
                                 if (result.IsSuccess)
                                 {
-                                    Welririx.Resources.IIdentityBanking m_IdentityBanking = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
-                                    if (m_IdentityBanking != null)
+                                    Welririx.Resources.IIdentityBanking IdentityBankingComponent = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
+                                    if (IdentityBankingComponent != null)
                                     {
-                                        result = result + m_IdentityBanking.Clear();
+                                        result = result + IdentityBankingComponent.Clear();
                                         if (result.IsSuccess)
                                         {
-                                            result = result + m_IdentityBanking.CopyFrom(m_AccountDDComponent.IdentityBankingInformation);
+                                            result = result + IdentityBankingComponent.CopyFrom(AccountDDComponent.IdentityBankingInformation);
                                         }
                                     }
                                 }
@@ -450,20 +450,20 @@ namespace Welririx.Billing
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)2517999, Welririx.Core.ResultSeverity.FatalError,
+                result = result + new Welririx.Core.Result(this, 2517999, Welririx.Core.ResultSeverity.FatalError,
                     "Account Contact is null in OnClickSelectContact().");
             }
 
             //Retrieve the decorator ID
-            string p_sDecorator = Welririx.Core.Business.NullDefault.StringDefault;
+            string sDecoratorID = Welririx.Core.Business.NullDefault.StringDefault;
             if (result.IsSuccess)
             {
-                result = result + GetDecoratorID(m_DirectDebitYes, out p_sDecorator);
+                result = result + GetDecoratorID(m_DirectDebitYes, out sDecoratorID);
             }
 
             if (result.IsSuccess)
             {
-                result = result + SwapView(p_sDecorator + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountDirectDebitPageDetail.ascx");
+                result = result + SwapView(sDecoratorID + "UCCDirectDebitDetails", PagePath + "/MoveOutAccountDirectDebitPageDetail.ascx");
             }
 
             if (result.IsSuccess)
@@ -514,40 +514,40 @@ namespace Welririx.Billing
             try
             {
                 //get the select value of the Radio Button 
-                int p_iDirectDebitCycleValue = Welririx.Core.Converter.CastToInt(GetControlValueContaining("ddbDirectDebitCycle"));
+                int iDirectDebitCycleValue = Welririx.Core.Converter.CastToInt(GetControlValueContaining("ddbDirectDebitCycle"));
 
-                string m_sDayofMonth = Welririx.Core.Business.NullDefault.StringDefault;
-                string m_sEDDString = Welririx.Core.Business.NullDefault.StringDefault;
+                string sDayOfMonth = Welririx.Core.Business.NullDefault.StringDefault;
+                string sDirectDebitRunText = Welririx.Core.Business.NullDefault.StringDefault;
 
-                if (p_iDirectDebitCycleValue != Welririx.Core.Business.NullDefault.IntDefault)
+                if (iDirectDebitCycleValue != Welririx.Core.Business.NullDefault.IntDefault)
                 {
-                    if (p_iDirectDebitCycleValue == 1 || p_iDirectDebitCycleValue == 21)
+                    if (iDirectDebitCycleValue == 1 || iDirectDebitCycleValue == 21)
                     {
-                        m_sDayofMonth = p_iDirectDebitCycleValue.ToString() + "st";
+                        sDayOfMonth = iDirectDebitCycleValue.ToString() + "st";
                     }
-                    else if (p_iDirectDebitCycleValue == 2 || p_iDirectDebitCycleValue == 22)
+                    else if (iDirectDebitCycleValue == 2 || iDirectDebitCycleValue == 22)
                     {
-                        m_sDayofMonth = p_iDirectDebitCycleValue.ToString() + "nd";
+                        sDayOfMonth = iDirectDebitCycleValue.ToString() + "nd";
                     }
 
-                    else if (p_iDirectDebitCycleValue == 3 || p_iDirectDebitCycleValue == 23)
+                    else if (iDirectDebitCycleValue == 3 || iDirectDebitCycleValue == 23)
                     {
-                        m_sDayofMonth = p_iDirectDebitCycleValue.ToString() + "rd";
+                        sDayOfMonth = iDirectDebitCycleValue.ToString() + "rd";
                     }
 
                     else
                     {
-                        m_sDayofMonth = p_iDirectDebitCycleValue.ToString() + "th";
+                        sDayOfMonth = iDirectDebitCycleValue.ToString() + "th";
                     }
 
-                    m_sEDDString = Welririx.Core.ServerApplication.Strings.LoadLocalString("DirectDebitRunDayofMonth", this, m_sDayofMonth);
+                    sDirectDebitRunText = Welririx.Core.ServerApplication.Strings.LoadLocalString("DirectDebitRunDayofMonth", this, sDayOfMonth);
 
-                    result = result + Page.AddCommand(new Welririx.UI.Web.Controls.CmdSetControlAttribute(GetDecoratedName("lblDirectDebitRun"), "TextValue", m_sEDDString));
+                    result = result + Page.AddCommand(new Welririx.UI.Web.Controls.CmdSetControlAttribute(GetDecoratedName("lblDirectDebitRun"), "TextValue", sDirectDebitRunText));
                 }
                 else
                 {
-                    m_sEDDString = Welririx.Core.ServerApplication.Strings.LoadLocalString("DirectDebitOnBillDueDate", this);
-                    result = result + Page.AddCommand(new Welririx.UI.Web.Controls.CmdSetControlAttribute(GetDecoratedName("lblDirectDebitRun"), "TextValue", m_sEDDString));
+                    sDirectDebitRunText = Welririx.Core.ServerApplication.Strings.LoadLocalString("DirectDebitOnBillDueDate", this);
+                    result = result + Page.AddCommand(new Welririx.UI.Web.Controls.CmdSetControlAttribute(GetDecoratedName("lblDirectDebitRun"), "TextValue", sDirectDebitRunText));
                 }
             }
             catch (Exception oEx)
@@ -567,21 +567,21 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
             //Get the AccountContact Info
-            Welririx.Billing.IAccountContact m_AccountContactComponent = CompList.GetByID(m_ACCOUNTCONTACT) as Welririx.Billing.IAccountContact;
-            if (m_AccountContactComponent != null && m_AccountContactComponent.Account.AccountKey > 1)
+            Welririx.Billing.IAccountContact AccountContactComponent = CompList.GetByID(m_ACCOUNTCONTACT) as Welririx.Billing.IAccountContact;
+            if (AccountContactComponent != null && AccountContactComponent.Account.AccountKey > 1)
             {
-                Welririx.Billing.IAccountDirectDebitCollection m_AccountDDCollectionComponent = NewComponent(m_ACCOUNTDIRECTDEBITSMoniker, CurrentUser) as Welririx.Billing.IAccountDirectDebitCollection;
-                if (m_AccountDDCollectionComponent != null)
+                Welririx.Billing.IAccountDirectDebitCollection AccountDDCollectionComponent = NewComponent(m_ACCOUNTDIRECTDEBITSMoniker, CurrentUser) as Welririx.Billing.IAccountDirectDebitCollection;
+                if (AccountDDCollectionComponent != null)
                 {
-                    result = result + m_AccountDDCollectionComponent.LoadAccountDirectDebit(m_AccountContactComponent.Account.AccountKey);
-                    if (result.IsSuccess && m_AccountDDCollectionComponent.Count > Welririx.Core.Business.NullDefault.IntDefault)
+                    result = result + AccountDDCollectionComponent.LoadAccountDirectDebit(AccountContactComponent.Account.AccountKey);
+                    if (result.IsSuccess && AccountDDCollectionComponent.Count > Welririx.Core.Business.NullDefault.IntDefault)
                     {
                         p_bAlreadyOnDirectDebit = true;
                     }
                 }
                 else
                 {
-                    result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.FAILEDOperation, Welririx.Core.ResultSeverity.FatalError,
+                    result = result + new Welririx.Core.Result(this, ResultCodesApplet.FAILEDOperation, Welririx.Core.ResultSeverity.FatalError,
                         "Unable to create AccountDirectDebit Collection component in CheckExistingDirectDebit().");
                 }
             }
@@ -650,23 +650,23 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;     // The result object.
 
-            IFeatureSwitches p_IFSComp = (IFeatureSwitches)Welririx.Core.ServerApplication.NewComponent("Welririx.Billing.FeatureSwitches", CurrentUser);
+            IFeatureSwitches FeatureSwitchesComp = (IFeatureSwitches)Welririx.Core.ServerApplication.NewComponent("Welririx.Billing.FeatureSwitches", CurrentUser);
 
-            if (p_IFSComp != null)
+            if (FeatureSwitchesComp != null)
             {
 
-                result = result + p_IFSComp.LoadBySwitchType(BillingFeatureSwitches.DonationEnabled);
-                if (p_IFSComp.IsActivated)
+                result = result + FeatureSwitchesComp.LoadBySwitchType(BillingFeatureSwitches.DonationEnabled);
+                if (FeatureSwitchesComp.IsActivated)
                 {
-                    Welririx.UI.Web.Controls.CheckBox p_CheckBoxIncludeDonation = FindControl("includeDonation") as Welririx.UI.Web.Controls.CheckBox;
-                    if (p_CheckBoxIncludeDonation != null)
+                    Welririx.UI.Web.Controls.CheckBox CheckBoxIncludeDonation = FindControl("includeDonation") as Welririx.UI.Web.Controls.CheckBox;
+                    if (CheckBoxIncludeDonation != null)
                     {
-                        p_CheckBoxIncludeDonation.IsVisible = true;
+                        CheckBoxIncludeDonation.IsVisible = true;
                     }
-                    Welririx.UI.Web.Controls.EditBox p_EditBoxDonationAmt = FindControl("donationAmount") as Welririx.UI.Web.Controls.EditBox;
-                    if (p_EditBoxDonationAmt != null)
+                    Welririx.UI.Web.Controls.EditBox EditBoxDonationAmt = FindControl("donationAmount") as Welririx.UI.Web.Controls.EditBox;
+                    if (EditBoxDonationAmt != null)
                     {
-                        p_EditBoxDonationAmt.Visible = true;
+                        EditBoxDonationAmt.Visible = true;
                     }
                 }
             }
@@ -680,45 +680,45 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
-            Welririx.UI.Web.Controls.DropDownBox p_DropDownBoxDDCycle = (Welririx.UI.Web.Controls.DropDownBox)FindControl("ddbDirectDebitCycle");
+            Welririx.UI.Web.Controls.DropDownBox DropDownBoxDDCycle = (Welririx.UI.Web.Controls.DropDownBox)FindControl("ddbDirectDebitCycle");
 
-            if (p_DropDownBoxDDCycle != null)
+            if (DropDownBoxDDCycle != null)
             {
-                IDirectDebitSetup p_iDDComp = (IDirectDebitSetup)Welririx.Core.ServerApplication.NewComponent("Welririx.Billing.DirectDebitSetup", CurrentUser);
+                IDirectDebitSetup DDSetupComp = (IDirectDebitSetup)Welririx.Core.ServerApplication.NewComponent("Welririx.Billing.DirectDebitSetup", CurrentUser);
 
-                if (p_iDDComp != null)
+                if (DDSetupComp != null)
                 {
                     //Setup One Operative to  Find DirectDebit Setup
-                    Welririx.Core.Data.DBOperativeCollection p_IDBOpColl = new Welririx.Core.Data.DBOperativeCollection();
-                    p_IDBOpColl.Add(new Welririx.Core.Data.IDOperativeByCommonID("Billing",
+                    Welririx.Core.Data.DBOperativeCollection DBOperatives = new Welririx.Core.Data.DBOperativeCollection();
+                    DBOperatives.Add(new Welririx.Core.Data.IDOperativeByCommonID("Billing",
                         "DirectDebitSetup.DirectDebitSetupKey",
                         Welririx.Core.Data.ComparisonOperator.Equals, 1));
 
-                    result = result + p_iDDComp.Load(p_IDBOpColl);
+                    result = result + DDSetupComp.Load(DBOperatives);
                     if (result.IsSuccess && !result.IsNoDataFound)
                     {
-                        if (p_iDDComp.DirectDebitCycle1Day > 0)
+                        if (DDSetupComp.DirectDebitCycle1Day > 0)
                         {
-                            p_DropDownBoxDDCycle.Visible = true;
-                            p_DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem("0", "0", ""));
-                            p_DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(p_iDDComp.DirectDebitCycle1Day.ToString(), p_iDDComp.DirectDebitCycle1Day.ToString(), ""));
-                            if (p_iDDComp.DirectDebitCycle2Day > 0)
+                            DropDownBoxDDCycle.Visible = true;
+                            DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem("0", "0", ""));
+                            DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(DDSetupComp.DirectDebitCycle1Day.ToString(), DDSetupComp.DirectDebitCycle1Day.ToString(), ""));
+                            if (DDSetupComp.DirectDebitCycle2Day > 0)
                             {
-                                p_DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(p_iDDComp.DirectDebitCycle2Day.ToString(), p_iDDComp.DirectDebitCycle2Day.ToString(), ""));
-                                if (p_iDDComp.DirectDebitCycle3Day > 0)
+                                DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(DDSetupComp.DirectDebitCycle2Day.ToString(), DDSetupComp.DirectDebitCycle2Day.ToString(), ""));
+                                if (DDSetupComp.DirectDebitCycle3Day > 0)
                                 {
-                                    p_DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(p_iDDComp.DirectDebitCycle3Day.ToString(), p_iDDComp.DirectDebitCycle3Day.ToString(), ""));
-                                    if (p_iDDComp.DirectDebitCycle4Day > 0)
+                                    DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(DDSetupComp.DirectDebitCycle3Day.ToString(), DDSetupComp.DirectDebitCycle3Day.ToString(), ""));
+                                    if (DDSetupComp.DirectDebitCycle4Day > 0)
                                     {
-                                        p_DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(p_iDDComp.DirectDebitCycle4Day.ToString(), p_iDDComp.DirectDebitCycle4Day.ToString(), ""));
+                                        DropDownBoxDDCycle.Items.Add(new Welririx.UI.Web.Controls.DropDownItem(DDSetupComp.DirectDebitCycle4Day.ToString(), DDSetupComp.DirectDebitCycle4Day.ToString(), ""));
                                     }
                                 }
                             }
-                            p_DropDownBoxDDCycle.SelectedValue = "0";
+                            DropDownBoxDDCycle.SelectedValue = "0";
                         }
                         else
                         {
-                            p_DropDownBoxDDCycle.Visible = false;
+                            DropDownBoxDDCycle.Visible = false;
                             Welririx.UI.Web.Controls.EditBox l_lblDDRunCycle = FindControl("lblDirectDebitRun") as Welririx.UI.Web.Controls.EditBox;
                             if (l_lblDDRunCycle != null)
                             {
@@ -735,13 +735,13 @@ namespace Welririx.Billing
                 }
                 else
                 {
-                    result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.FatalError,
+                    result = result + new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.FatalError,
                         "DirectDebitSetup component is null in LoadDDCycle().");
                 }
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.FAILEDOperation, Welririx.Core.ResultSeverity.FatalError,
+                result = result + new Welririx.Core.Result(this, ResultCodesApplet.FAILEDOperation, Welririx.Core.ResultSeverity.FatalError,
                     "ddbDDCycle drop-down box is not found in LoadDDCycle().");
             }
             return result;
@@ -754,10 +754,10 @@ namespace Welririx.Billing
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
-            Welririx.Resources.IIdentityBanking m_IdentityBanking = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
-            if (m_IdentityBanking != null)
+            Welririx.Resources.IIdentityBanking IdentityBankingComponent = CompList.GetByID(m_IDENTITYBANKING) as Welririx.Resources.IIdentityBanking;
+            if (IdentityBankingComponent != null)
             {
-                if (m_IdentityBanking.BankRoutingNumber != Welririx.Core.Business.NullDefault.StringDefault)
+                if (IdentityBankingComponent.BankRoutingNumber != Welririx.Core.Business.NullDefault.StringDefault)
                 {
                     result = result + p_dgConfirmation.AddLabel("lblDirectDebitConfirmation", "You are signed up on direct debit", Welririx.Core.Business.NullDefault.StringDefault,
                         true, DynamicGUI.ControlAlignment.Left, true, 0, Welririx.Core.Business.NullDefault.StringDefault, true);
@@ -765,7 +765,7 @@ namespace Welririx.Billing
             }
             else
             {
-                result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.FAILEDOperation,
+                result = result + new Welririx.Core.Result(this, ResultCodesApplet.FAILEDOperation,
                    Welririx.Core.ResultSeverity.FatalError, "Unable To Retrieve component in LoadDDCycle().");
             }
             return result;
@@ -777,35 +777,35 @@ namespace Welririx.Billing
         private Welririx.Core.Result DisableControls(string p_sGroupArea, bool p_bEnable)
         {
             Welririx.Core.Result result = Welririx.Core.Result.Success;
-            Welririx.UI.Web.Controls.GroupArea m_GA = FindControl(p_sGroupArea) as Welririx.UI.Web.Controls.GroupArea;
+            Welririx.UI.Web.Controls.GroupArea objGroupArea = FindControl(p_sGroupArea) as Welririx.UI.Web.Controls.GroupArea;
 
-            if (m_GA != null)
+            if (objGroupArea != null)
             {
-                foreach (System.Web.UI.Control m_Ctrl in m_GA.Controls)
+                foreach (System.Web.UI.Control objControl in objGroupArea.Controls)
                 {
-                    if (m_Ctrl is Welririx.UI.Web.Controls.GroupArea)
+                    if (objControl is Welririx.UI.Web.Controls.GroupArea)
                     {
-                        result = result + DisableControls(m_Ctrl.ID, p_bEnable);
+                        result = result + DisableControls(objControl.ID, p_bEnable);
                     }
-                    else if (m_Ctrl is Welririx.UI.Web.Controls.EditBox)
+                    else if (objControl is Welririx.UI.Web.Controls.EditBox)
                     {
-                        Welririx.UI.Web.Controls.EditBox m_A = (Welririx.UI.Web.Controls.EditBox)m_Ctrl;
-                        m_A.Enabled = p_bEnable;
+                        Welririx.UI.Web.Controls.EditBox objEditBox = (Welririx.UI.Web.Controls.EditBox)objControl;
+                        objEditBox.Enabled = p_bEnable;
                     }
-                    else if (m_Ctrl is Welririx.UI.Web.Controls.DropDownBox)
+                    else if (objControl is Welririx.UI.Web.Controls.DropDownBox)
                     {
-                        Welririx.UI.Web.Controls.DropDownBox m_DropDownBox = (Welririx.UI.Web.Controls.DropDownBox)m_Ctrl;
-                        m_DropDownBox.Enabled = p_bEnable;
+                        Welririx.UI.Web.Controls.DropDownBox objDropDownBox = (Welririx.UI.Web.Controls.DropDownBox)objControl;
+                        objDropDownBox.Enabled = p_bEnable;
                     }
-                    else if (m_Ctrl is Welririx.UI.Web.Controls.CheckBox)
+                    else if (objControl is Welririx.UI.Web.Controls.CheckBox)
                     {
-                        Welririx.UI.Web.Controls.CheckBox m_CheckBox = (Welririx.UI.Web.Controls.CheckBox)m_Ctrl;
-                        m_CheckBox.Enabled = p_bEnable;
+                        Welririx.UI.Web.Controls.CheckBox objCheckBox = (Welririx.UI.Web.Controls.CheckBox)objControl;
+                        objCheckBox.Enabled = p_bEnable;
                     }
-                    else if (m_Ctrl is Welririx.UI.Web.Controls.Grid)
+                    else if (objControl is Welririx.UI.Web.Controls.Grid)
                     {
-                        Welririx.UI.Web.Controls.Grid m_Grid = (Welririx.UI.Web.Controls.Grid)m_Ctrl;
-                        m_Grid.Enabled = p_bEnable;
+                        Welririx.UI.Web.Controls.Grid objGrid = (Welririx.UI.Web.Controls.Grid)objControl;
+                        objGrid.Enabled = p_bEnable;
                     }
 
                 }
@@ -822,15 +822,15 @@ namespace Welririx.Billing
             Welririx.Core.Result result = Welririx.Core.Result.Success;
 
             //Get the MoveToAccountComponent Info
-            Welririx.Billing.IAccount m_MovetoAccount = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
+            Welririx.Billing.IAccount MoveToAccountComponent = CompList.GetByID(m_MOVETOACCOUNT) as Welririx.Billing.IAccount;
             isAddrAcctFldsExist = true;
 
-            if (m_MovetoAccount != null)
+            if (MoveToAccountComponent != null)
             {
-                Welririx.Billing.IAddressAccountFields m_AddrAcctFldsComp = NewComponent(m_ADDRESSACCOUNTFIELDSMoniker, CurrentUser) as Welririx.Billing.IAddressAccountFields;
-                if (m_AddrAcctFldsComp != null)
+                Welririx.Billing.IAddressAccountFields AddrAcctFldsComp = NewComponent(m_ADDRESSACCOUNTFIELDSMoniker, CurrentUser) as Welririx.Billing.IAddressAccountFields;
+                if (AddrAcctFldsComp != null)
                 {
-                    result = result + m_AddrAcctFldsComp.LoadAddressAccountFields(m_MovetoAccount.Address.AddressKey);
+                    result = result + AddrAcctFldsComp.LoadAddressAccountFields(MoveToAccountComponent.Address.AddressKey);
 
                     if (result.IsSuccess)
                     {
@@ -843,13 +843,13 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.FAILEDLoad,
+                        result = result + new Welririx.Core.Result(this, ResultCodesApplet.FAILEDLoad,
                             Welririx.Core.ResultSeverity.FatalError, "Unable to load AddressAccountFields Collection in CheckAddressAccountFieldsExist().");
                     }
                 }
                 else
                 {
-                    result = result + new Welririx.Core.Result(this, (long)ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.FatalError,
+                    result = result + new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.FatalError,
                         "AddressAccountFields component is null in CheckAddressAccountFieldsExist().");
                 }
             }

@@ -38,10 +38,10 @@ namespace Welririx.Billing
 
                             if (l_enmResult.IsSuccess == true)
                             {
-                                string l_sPostalCode = NullDefault.StringDefault;
                                 string l_sCity = NullDefault.StringDefault;
                                 string l_sState = NullDefault.StringDefault;
-                                l_enmResult += GetAddressAttributes(l_objAccount.Address, out l_sPostalCode, out l_sCity, out l_sState);
+                                string l_sPostalCode = NullDefault.StringDefault;
+                                l_enmResult += GetAddressAttributes(l_objAccount.Address, out l_sCity, out l_sState, out l_sPostalCode);
 
                                 if (l_enmResult.IsSuccess == true)
                                 {
@@ -49,11 +49,11 @@ namespace Welririx.Billing
                                                  + "<BR>"
                                                  + (l_sStreetLine2 == NullDefault.StringDefault ? NullDefault.StringDefault : "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" + l_sStreetLine2 + "<BR>")
                                                  + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;"
-                                                 + l_sPostalCode
-                                                 + ", "
                                                  + l_sCity
+                                                 + ", "
+                                                 + l_sState
                                                  + " "
-                                                 + l_sState;
+                                                 + l_sPostalCode;
                                 }
                             }
                         }
@@ -196,21 +196,21 @@ namespace Welririx.Billing
 
                                 if (l_enmResult.IsSuccess == true)
                                 {
-                                    string l_sPostalCode = NullDefault.StringDefault;
                                     string l_sCity = NullDefault.StringDefault;
                                     string l_sState = NullDefault.StringDefault;
-                                    l_enmResult += GetAddressAttributes(l_objAccount.Address, out l_sPostalCode, out l_sCity, out l_sState);
+                                    string l_sPostalCode = NullDefault.StringDefault;
+                                    l_enmResult += GetAddressAttributes(l_objAccount.Address, out l_sCity, out l_sState, out l_sPostalCode);
 
                                     if (l_enmResult.IsSuccess == true)
                                     {
                                     p_sAddress2 =   l_sStreetLine1
                                                   + (l_sStreetLine2 == NullDefault.StringDefault ? NullDefault.StringDefault : " " + l_sStreetLine2)
                                                   + "   "
-                                                  + l_sPostalCode
-                                                  + ", "
                                                   + l_sCity
+                                                  + ", "
+                                                  + l_sState
                                                   + " "
-                                                  + l_sState;
+                                                  + l_sPostalCode;
                                     }
                                 }     
                             }
@@ -253,7 +253,7 @@ namespace Welririx.Billing
                         string l_sState = NullDefault.StringDefault;
                         l_enmResult += GetAddressAttributes(l_objAddress, out l_sCity, out l_sState, out l_sPostalCode);
 
-                        int l_iIndex = string.Compare(p_objSendBillTo.PostalCode,0, l_sPostalCode, 0, 5);
+                        int l_iPostalCodeCompare = string.Compare(p_objSendBillTo.PostalCode,0, l_sPostalCode, 0, 5);
 
                         if(l_enmResult.IsSuccess == true)
                         {
@@ -261,7 +261,7 @@ namespace Welririx.Billing
                                 &&
                                 p_objSendBillTo.State == l_sState
                                 &&
-                                l_iIndex == 0
+                                l_iPostalCodeCompare == 0
                                 &&
                                 p_objSendBillTo.AddressLine1 == l_sStreetLine1
                                 &&
@@ -330,7 +330,7 @@ namespace Welririx.Billing
             string l_sCompleteLine = l_sbAddress.ToString().Trim();
             if (l_sCompleteLine.Length > 40)
             {
-                string l_sTest = l_sCompleteLine.Substring(0, 39);
+                string l_sFirst39Chars = l_sCompleteLine.Substring(0, 39);
 
                 if (l_sCompleteLine.Substring(39,1) == " ")
                 {
@@ -340,7 +340,7 @@ namespace Welririx.Billing
                 else
                 {
                     int l_iIndex = NullDefault.IntDefault;
-                    l_iIndex = l_sTest.LastIndexOf(' ');
+                    l_iIndex = l_sFirst39Chars.LastIndexOf(' ');
                     l_sAddressLine1 = l_sCompleteLine.Substring(0, l_iIndex);
                     l_sAddressLine2 = l_sCompleteLine.Substring(l_iIndex);
                 }

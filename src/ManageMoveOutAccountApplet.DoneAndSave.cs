@@ -64,37 +64,37 @@ namespace Welririx.Billing
 
             if ( ValidatePageControls() )
             {
-                bool l_bMoveOutDate = NullDefault.BoolDefault;
+                bool l_bIsValid = NullDefault.BoolDefault;
                 bool l_bContinue = true;
-                l_enmResult += ValidateMoveOutDate( ref l_bMoveOutDate );
+                l_enmResult += ValidateMoveOutDate( ref l_bIsValid );
 
                 if ( l_enmResult.IsSuccess )
                 {
-                    if ( l_bMoveOutDate )
+                    if ( l_bIsValid )
                     {
-                        l_enmResult += ValidateMoveInDate( ref  l_bMoveOutDate );
+                        l_enmResult += ValidateMoveInDate( ref  l_bIsValid );
                     }
                 }
 
                 if ( l_enmResult.IsSuccess )
                 {
-                    if ( l_bMoveOutDate )
+                    if ( l_bIsValid )
                     {
-                        l_enmResult += ValidateMoveInAddress( ref l_bMoveOutDate );
+                        l_enmResult += ValidateMoveInAddress( ref l_bIsValid );
                     }
                 }
 
                 if ( l_enmResult.IsSuccess )
                 {
-                    if ( l_bMoveOutDate )
+                    if ( l_bIsValid )
                     {
-                        l_enmResult += GetEffectiveDate( ref  l_bMoveOutDate );
+                        l_enmResult += GetEffectiveDate( ref  l_bIsValid );
                     }
                 }
 
                 if ( l_enmResult.IsSuccess )
                 {
-                    if ( l_bMoveOutDate )
+                    if ( l_bIsValid )
                     {
                         this.SaveStateValue( m_SVPAGEType, m_CONFIRMATIONPageUrl );
                         
@@ -103,7 +103,7 @@ namespace Welririx.Billing
                         {
                             int[] l_arrSelectedValuesStatus = l_objSelectedValuesStatusArray as int[];
 
-                            if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == 1 )
+                            if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == m_YesLinkClicked )
                             {
                                 l_enmResult += SetAccountServiceField( l_arrSelectedValuesStatus, ref l_bContinue );
 
@@ -120,7 +120,7 @@ namespace Welririx.Billing
                             {
                                 if ( l_bContinue )
                                 {
-                                    if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == 1 )
+                                    if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == m_YesLinkClicked )
                                     {
                                         l_enmResult += OpenModalWindow( base.PagePath + "/" + m_CONFIRMATIONPageUrl, m_CONFIRMWidth, m_CONFIRMHeight, m_CONFIRMATIONPageTitle );
                                     }
@@ -173,32 +173,32 @@ namespace Welririx.Billing
                         if ( (l_bValue == true && l_objAccountService.ServiceOptions.Availability == ServiceAvailability.Optional) || l_objAccountService.ServiceOptions.Availability == ServiceAvailability.Provided )
                         {
                             p_bCreateAccountStatus = true;
-                            double l_dblServiceField1Val = NullDefault.DoubleDefault;
+                            double l_dblServiceFieldValue = NullDefault.DoubleDefault;
 
                             // Set Account Service Start Date to Move in Date
                             l_objAccountService.StartDateTime = p_objMoveToAccount.MoveInDate;
 
                             //Sets first field to Value specified on the Screen
-                            l_dblServiceField1Val = l_objAccountService.ServiceField1Value;
+                            l_dblServiceFieldValue = l_objAccountService.ServiceField1Value;
                             if ( l_objAccountService.ServiceOptions.ServiceField1.ServiceFieldKey > 1 )
                             {
-                                l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField1.ServiceFieldKey, ref l_dblServiceField1Val );
-                                l_objAccountService.ServiceField1Value = l_dblServiceField1Val;
+                                l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField1.ServiceFieldKey, ref l_dblServiceFieldValue );
+                                l_objAccountService.ServiceField1Value = l_dblServiceFieldValue;
 
                                 //Sets second field to Value specified on the Screen
                                 if ( l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey > 1 )
                                 {
-                                    l_dblServiceField1Val = l_objAccountService.ServiceField2Value;
-                                    l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey, ref l_dblServiceField1Val );
-                                    l_objAccountService.ServiceField2Value = l_dblServiceField1Val;
+                                    l_dblServiceFieldValue = l_objAccountService.ServiceField2Value;
+                                    l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField2.ServiceFieldKey, ref l_dblServiceFieldValue );
+                                    l_objAccountService.ServiceField2Value = l_dblServiceFieldValue;
                                 }
 
                                 //Sets third field to Value specified on the Screen
                                 if ( l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey > 1 )
                                 {
-                                    l_dblServiceField1Val = l_objAccountService.ServiceField3Value;
-                                    l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey, ref l_dblServiceField1Val );
-                                    l_objAccountService.ServiceField3Value = l_dblServiceField1Val;
+                                    l_dblServiceFieldValue = l_objAccountService.ServiceField3Value;
+                                    l_enmResult += SetAccountBasedServiceFieldsValue( l_clnServiceFieldRBOption, l_objAccountService.ServiceOptions.ServiceField3.ServiceFieldKey, ref l_dblServiceFieldValue );
+                                    l_objAccountService.ServiceField3Value = l_dblServiceFieldValue;
                                 }
                             }
                             if ( l_enmResult.IsSuccess )
@@ -432,7 +432,7 @@ namespace Welririx.Billing
                         {
                             if ( p_bContinue )
                             {
-                                p_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] = 1;
+                                p_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] = m_YesLinkClicked;
                                 this.SaveStateValue( m_SVSELECTEDVALUESSTATUSArray, p_arrSelectedValuesStatus );
 
                                 if ( !l_bCreateAccountStatus )
@@ -472,7 +472,7 @@ namespace Welririx.Billing
                 if ( l_arrSelectedValuesStatus != null )
                 {
                     IAccount l_objAccountForCopy = CompList.GetByID( m_MOVETOACCOUNT ) as IAccount;
-                    if ( (l_objAccountForCopy != null) && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CopyContacts )] == 1 )
+                    if ( (l_objAccountForCopy != null) && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CopyContacts )] == m_YesLinkClicked )
                     {
                         IAccountContact l_objAccountContact = CompList.GetByID( m_ACCOUNTCONTACT ) as IAccountContact;
                         if ( l_objAccountContact != null )
@@ -521,7 +521,7 @@ namespace Welririx.Billing
                         DataTable l_dtblQuantityCountValue = this.GetStateValue( m_SVQuantityTable ) as DataTable;
 
                         bool l_bAllowWaiveServices = NullDefault.BoolDefault;
-                        bool l_bCopyPropertyVanacyInfo = NullDefault.BoolDefault;
+                        bool l_bCopyPropertyVacancyInfo = NullDefault.BoolDefault;
 
                         object l_objSelectedValuesStatusArray = this.GetStateValue( m_SVSELECTEDVALUESSTATUSArray );
                         if ( l_objSelectedValuesStatusArray != null )
@@ -530,14 +530,14 @@ namespace Welririx.Billing
 
                             if ( l_arrSelectedValuesStatus != null )
                             {
-                                if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == 1 )
+                                if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == m_YesLinkClicked )
                                 {
                                     l_bAllowWaiveServices = true;
                                 }
 
-                                if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == 1 && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CopyContacts )] == 1 )
+                                if ( l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CreateAccount )] == m_YesLinkClicked && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.CopyContacts )] == m_YesLinkClicked )
                                 {
-                                    l_bCopyPropertyVanacyInfo = true;
+                                    l_bCopyPropertyVacancyInfo = true;
                                 }
                             }
                         }
@@ -560,7 +560,7 @@ namespace Welririx.Billing
                         if ( l_enmResult.IsSuccess )
                         {
                             l_objAccount.MovedOutAccount.AccountKey = 1;
-                            l_enmResult += l_objAccount.ManageMoveOutAccount( l_dtblQuantityCountValue, l_objAccountContact.Contact, l_objAccForwardingContact, l_objAccountContact.Account.MoveOutDate, l_bAllowWaiveServices, l_objAccDirectDebit, l_bCopyPropertyVanacyInfo );
+                            l_enmResult += l_objAccount.ManageMoveOutAccount( l_dtblQuantityCountValue, l_objAccountContact.Contact, l_objAccForwardingContact, l_objAccountContact.Account.MoveOutDate, l_bAllowWaiveServices, l_objAccDirectDebit, l_bCopyPropertyVacancyInfo );
                         }
                     }
 
@@ -599,7 +599,7 @@ namespace Welririx.Billing
             {
                 int[] l_arrSelectedValuesStatus = l_objSelectedValuesStatusArray as int[];
 
-                if ( l_arrSelectedValuesStatus != null && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == 0 )
+                if ( l_arrSelectedValuesStatus != null && l_arrSelectedValuesStatus[Converter.CastToInt( LinksClicked.StayingInArea )] == m_NoLinkClicked )
                 {
                     p_objAccountContact.Contact.AddressLine1 = NullDefault.StringDefault;
                     p_objAccountContact.Contact.AddressLine2 = NullDefault.StringDefault;

@@ -22,7 +22,7 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
                 double previousValue = 0.0;
                 string previousUom = Welririx.Core.Business.NullDefault.StringDefault;
                 decimal previousSubtotal = Convert.ToDecimal(0.0);
-                Welririx.Resources.RateTable.ICalculationDetailCollection calculationDetails = this.NewComponent(_CALCDETAILSMoniker, this.CurrentUser) as Welririx.Resources.RateTable.ICalculationDetailCollection;
+                Welririx.Resources.RateTable.ICalculationDetailCollection calculationDetails = this.NewComponent(m_CALCDETAILSMoniker, this.CurrentUser) as Welririx.Resources.RateTable.ICalculationDetailCollection;
                 if (calculationDetails != null) {
                   Welririx.Billing.IDepositCharge objCharge = this.NewComponent("Welririx.Billing.DepositCharge", this.CurrentUser) as Welririx.Billing.IDepositCharge;
                   if (objCharge != null) {
@@ -127,16 +127,16 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
       return objResult;
     }
 
-    private Welririx.Core.Result CreateColorGroupArea(string p_sID, string p_sTitle, Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor p_eTitalBarColor, out Welririx.UI.Web.Controls.ColorGroupArea p_cgaServices) {
+    private Welririx.Core.Result CreateColorGroupArea(string p_sID, string p_sTitle, Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor p_eTitleBarColor, out Welririx.UI.Web.Controls.ColorGroupArea p_cgaServices) {
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
       p_cgaServices = new Welririx.UI.Web.Controls.ColorGroupArea();
       p_cgaServices.ID = p_sID;
       p_cgaServices.Title = p_sTitle;
-      if (p_eTitalBarColor == new Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor()) {
+      if (p_eTitleBarColor == new Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor()) {
         // defaulting to Lemon.
-        p_eTitalBarColor = Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor.Lemon;
+        p_eTitleBarColor = Welririx.UI.Web.Controls.ColorGroupArea.TitleBarColor.Lemon;
       }
-      p_cgaServices.TitleColor = p_eTitalBarColor;
+      p_cgaServices.TitleColor = p_eTitleBarColor;
       p_cgaServices.BorderStyle = System.Web.UI.WebControls.BorderStyle.Groove;
       p_cgaServices.Width = System.Web.UI.WebControls.Unit.Pixel(790);
       p_cgaServices.BorderWidth = System.Web.UI.WebControls.Unit.Pixel(0);
@@ -224,7 +224,7 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
         if (objMoveOutSetup != null) {
           objResult += this.SwapBlankToForwardingContactInformationSection(objMoveOutSetup);
           if (objResult.IsSuccess) {
-            objResult += this.KeepSelectedValuesStatus(LinksClicked.StayingInArea, 1);
+            objResult += this.KeepSelectedValuesStatus(LinksClicked.StayingInArea, m_YesLinkClicked);
           }
           if (objResult.IsSuccess) {
             objResult += this.RenderYesStayingInAreaConfiguration(true, objMoveOutSetup);
@@ -327,10 +327,10 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
       objResult += this.CancelChildApplets();
       if (objResult.IsSuccess) {
-        objResult += this.KeepSelectedValuesStatus(LinksClicked.StayingInArea, 0);
+        objResult += this.KeepSelectedValuesStatus(LinksClicked.StayingInArea, m_NoLinkClicked);
       }
       if (objResult.IsSuccess) {
-        objResult += this.KeepSelectedValuesStatus(LinksClicked.OccupantType, 0);
+        objResult += this.KeepSelectedValuesStatus(LinksClicked.OccupantType, m_NoOwnerOrTenantSelected);
       }
       if (objResult.IsSuccess) {
         objResult += this.LoadAccountContact(Welririx.Core.Business.NullDefault.IntDefault);
@@ -353,18 +353,18 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
       string sourceId = base.VContext.SourceID;
       string[] strSplit = sourceId.Split('_');
-      int iKnowlegeBaseKey = Welririx.Core.Converter.CastToInt(strSplit[strSplit.Length - 1]);
-      if (iKnowlegeBaseKey != 1 && iKnowlegeBaseKey != 0) {
-        objResult += this.DisplayKnowledgebaseDetails(iKnowlegeBaseKey);
+      int iKnowledgeBaseKey = Welririx.Core.Converter.CastToInt(strSplit[strSplit.Length - 1]);
+      if (iKnowledgeBaseKey != 1 && iKnowledgeBaseKey != 0) {
+        objResult += this.DisplayKnowledgebaseDetails(iKnowledgeBaseKey);
       }
       return objResult;
     }
 
     public Welririx.Core.Result OnClickHelpLink(string p_sKnowledgeBaseKey) {
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
-      int iKnowlegeBaseKey = Welririx.Core.Converter.CastToInt(p_sKnowledgeBaseKey);
-      if (iKnowlegeBaseKey != 1) {
-        objResult += this.DisplayKnowledgebaseDetails(iKnowlegeBaseKey);
+      int iKnowledgeBaseKey = Welririx.Core.Converter.CastToInt(p_sKnowledgeBaseKey);
+      if (iKnowledgeBaseKey != 1) {
+        objResult += this.DisplayKnowledgebaseDetails(iKnowledgeBaseKey);
       }
       return objResult;
     }
@@ -382,10 +382,10 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
             objResult += this.RenderBottomSections(objMoveOutSetup, true, false);
           }
           if (objResult.IsSuccess) {
-            objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, 1);
+            objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_YesLinkClicked);
           }
         }else if(objResult.IsSuccess) {
-          objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+          objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
         }
         if (objResult.IsSuccess) {
           objResult += this.ChangeYesNoCreateAccountLinkTitle(false);
@@ -416,10 +416,10 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
           objResult += this.ChangeYesNoCreateAccountLinkTitle(true);
         }
         if (objResult.IsSuccess) {
-          objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+          objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
         }
         if (objResult.IsSuccess) {
-          objResult += this.KeepSelectedValuesStatus(LinksClicked.OccupantType, 0);
+          objResult += this.KeepSelectedValuesStatus(LinksClicked.OccupantType, m_NoOwnerOrTenantSelected);
         }
       }else{
         objResult += new Welririx.Core.Result(this, ResultCodesApplet.NULLComponent, Welririx.Core.ResultSeverity.Severe, "Null MoveOutSetup component in OnClickNoCreateAccount().");
@@ -471,7 +471,7 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
           } else {
             objResult += this.RenderBottomSections(objMoveOutSetup, false, false);
             if (objResult.IsSuccess) {
-              objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+              objResult += this.KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
             }
           }
         }
@@ -488,7 +488,7 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
       objResult += this.ChangeYesNoBringForwardContacts(true);
       if (objResult.IsSuccess) {
-        objResult += this.KeepSelectedValuesStatus(LinksClicked.CopyContacts, 0);
+        objResult += this.KeepSelectedValuesStatus(LinksClicked.CopyContacts, m_NoLinkClicked);
       }
       return objResult;
     }
@@ -497,18 +497,18 @@ public partial class ManageMoveOutAccountApplet : Welririx.UI.Web.ChildVisualApp
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
       objResult += this.ChangeYesNoBringForwardContacts(false);
       if (objResult.IsSuccess) {
-        objResult += this.KeepSelectedValuesStatus(LinksClicked.CopyContacts, 1);
+        objResult += this.KeepSelectedValuesStatus(LinksClicked.CopyContacts, m_YesLinkClicked);
       }
       return objResult;
     }
 
     public Welririx.Core.Result OnClickAccountNumberLink() {
       Welririx.Core.Result objResult = Welririx.Core.Result.Success;
-      object[] aobjAtgs = new object[1];
+      object[] aobjArgs = new object[1];
       string sLinkId = base.VContext.SourceID;
       string sAccountKey = sLinkId.Substring(sLinkId.LastIndexOf("Account") + 7);
-      aobjAtgs[0] = sAccountKey;
-      objResult += this.CallChildApplet("Welririx.Billing.AccountInformationViewerApplet", null, aobjAtgs);
+      aobjArgs[0] = sAccountKey;
+      objResult += this.CallChildApplet("Welririx.Billing.AccountInformationViewerApplet", null, aobjArgs);
       return objResult;
     }
 

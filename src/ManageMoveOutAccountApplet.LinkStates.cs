@@ -24,25 +24,25 @@ namespace Welririx.Billing
 			if (l_gaControl != null)
 			{
 				l_gaControl.Controls.Clear();
-				DynamicGUI l_dgSearchParameter = new DynamicGUI(l_gaControl);
-				if (l_dgSearchParameter != null)
+				DynamicGUI l_dgDynamicGUI = new DynamicGUI(l_gaControl);
+				if (l_dgDynamicGUI != null)
 				{
-					l_resResult += l_dgSearchParameter.AddTextTemplate(m_BRINGFORWARDCONTACTSTextTemplate, "{0} {1} {2}", 760);
+					l_resResult += l_dgDynamicGUI.AddTextTemplate(m_BRINGFORWARDCONTACTSTextTemplate, "{0} {1} {2}", 760);
 					if (l_resResult.IsSuccess)
 					{
 						TextTemplate l_ControlSetParent = (TextTemplate)FindControl(m_BRINGFORWARDCONTACTSTextTemplate);
 						if (l_ControlSetParent != null)
-							l_dgSearchParameter.SetParent(m_BRINGFORWARDCONTACTSTextTemplate);
+							l_dgDynamicGUI.SetParent(m_BRINGFORWARDCONTACTSTextTemplate);
 						else
 							l_resResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Critical, "Could not find control in RenderBringForwardContactsPrompt()."); 
 					}
 					Label l_lYesLabel = null;
 					Label l_lNoLabel = null;
-					l_resResult += l_dgSearchParameter.AddLabel(m_BRINGFORWARDCONTACTSPROMPTLabel, p_objMoveOutSetup.CopyContactsPrompt, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, "Bring FOrward Contacts Prompt", true);
+					l_resResult += l_dgDynamicGUI.AddLabel(m_BRINGFORWARDCONTACTSPROMPTLabel, p_objMoveOutSetup.CopyContactsPrompt, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, "Bring FOrward Contacts Prompt", true);
 					if (p_objMoveOutSetup.CopyContactsDefault == true)
 					{
 						if (l_resResult.IsSuccess)
-							l_resResult += l_dgSearchParameter.AddLabel(m_YESBRINGFORWARDCONTACTSLabel, "Yes", "OnClickYesBringForwardContacts");
+							l_resResult += l_dgDynamicGUI.AddLabel(m_YESBRINGFORWARDCONTACTSLabel, "Yes", "OnClickYesBringForwardContacts");
 						if (l_resResult.IsSuccess)
 						{
 							l_lYesLabel = (Label)FindControl(m_YESBRINGFORWARDCONTACTSLabel);	
@@ -55,7 +55,7 @@ namespace Welririx.Billing
 						{
 							l_lYesLabel.InfoViewerEnabled = false;
 							l_lYesLabel.CssClass = "BoldBlueText";
-							l_resResult += l_dgSearchParameter.AddLabel(m_NOBRINGFORWARDCONTACTSLabel, "No", "OnClickNoBringForwardContacts");	
+							l_resResult += l_dgDynamicGUI.AddLabel(m_NOBRINGFORWARDCONTACTSLabel, "No", "OnClickNoBringForwardContacts");	
 							if (l_resResult.IsSuccess)
 							{
 								l_lNoLabel = (Label)FindControl(m_NOBRINGFORWARDCONTACTSLabel);	
@@ -72,7 +72,7 @@ namespace Welririx.Billing
 					else
 					{
 						if (l_resResult.IsSuccess)
-							l_resResult += l_dgSearchParameter.AddLabel(m_YESBRINGFORWARDCONTACTSLabel, "Yes", "OnClickYesBringForwardContacts");
+							l_resResult += l_dgDynamicGUI.AddLabel(m_YESBRINGFORWARDCONTACTSLabel, "Yes", "OnClickYesBringForwardContacts");
 						if (l_resResult.IsSuccess)
 						{
 							l_lYesLabel = (Label)FindControl(m_YESBRINGFORWARDCONTACTSLabel);	
@@ -85,7 +85,7 @@ namespace Welririx.Billing
 								l_resResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Critical, "Could not find control in RenderBringForwardContactsPrompt()."); 
 						}
 						if (l_resResult.IsSuccess)
-							l_resResult += l_dgSearchParameter.AddLabel(m_NOBRINGFORWARDCONTACTSLabel, "No", "OnClickNoBringForwardContacts");	
+							l_resResult += l_dgDynamicGUI.AddLabel(m_NOBRINGFORWARDCONTACTSLabel, "No", "OnClickNoBringForwardContacts");	
 						if (l_resResult.IsSuccess)
 						{
 							l_lNoLabel = (Label)FindControl(m_NOBRINGFORWARDCONTACTSLabel);	
@@ -100,7 +100,7 @@ namespace Welririx.Billing
 						}
 					}
 					if (l_resResult.IsSuccess)
-						l_resResult += LoadHelpLinks(l_dgSearchParameter, MoveOutHelpLines.AccountPreferences, 3, m_BRINGFORWARDCONTACTSTextTemplate);		
+						l_resResult += LoadHelpLinks(l_dgDynamicGUI, MoveOutHelpLines.AccountPreferences, 3, m_BRINGFORWARDCONTACTSTextTemplate);		
 				}
 				else
 					l_resResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Critical, "Unable to create DynamicGUI object in RenderBringForwardContactsPrompt()."); 
@@ -116,11 +116,11 @@ namespace Welririx.Billing
 
 			const int NUMBER_OF_STATUSARRAYELEMENTS = 7;
 			int[] l_arrStatus = new int[NUMBER_OF_STATUSARRAYELEMENTS];		
-			l_arrStatus[Converter.CastToInt(LinksClicked.StayingInArea)] = ((p_objMoveOutSetup.StayInAreaDefault == true) ? 1 : 0);
-			l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = ((p_objMoveOutSetup.CreateAccountDefault == true) ? 1 : 0);
-			l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((p_objMoveOutSetup.CopyContactsDefault == true) ? 1 : 0);			
+			l_arrStatus[Converter.CastToInt(LinksClicked.StayingInArea)] = ((p_objMoveOutSetup.StayInAreaDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);
+			l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = ((p_objMoveOutSetup.CreateAccountDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);
+			l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((p_objMoveOutSetup.CopyContactsDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);			
 			l_resResult += SetAccountPreferencesStatus(ref l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)]);
-			l_arrStatus[Converter.CastToInt(LinksClicked.OccupantType)] = 0;					
+			l_arrStatus[Converter.CastToInt(LinksClicked.OccupantType)] = m_NoOwnerOrTenantSelected;					
 			l_arrStatus[Converter.CastToInt(LinksClicked.ForwardingAddress)] = 0;		
 			SaveStateValue(m_SVSELECTEDVALUESSTATUSArray, l_arrStatus);
 			return l_resResult;
@@ -134,11 +134,11 @@ namespace Welririx.Billing
 				
 			l_resResult += ShowAccountPreferenceSection(ref l_bDirectDebitFromAccountConfigEnabled);			
 			if (l_resResult.IsSuccess)
-				p_iAccountPreferenceStatus	= Converter.CastToInt(((l_bDirectDebitFromAccountConfigEnabled == true) ? 1 : 0));		
+				p_iAccountPreferenceStatus	= ((l_bDirectDebitFromAccountConfigEnabled == true) ? m_YesLinkClicked : m_NoLinkClicked);		
 			return l_resResult;
 		}
 
-		private Result KeepSelectedValuesStatus(LinksClicked p_LinkClicked, int p_sLinkStatus)
+		private Result KeepSelectedValuesStatus(LinksClicked p_LinkClicked, int p_iLinkStatus)
 		{
 
 			Result l_resResult = Result.Success;
@@ -153,33 +153,33 @@ namespace Welririx.Billing
 				{
 					int[] l_arrStatus = l_objState as int[];
 					if (l_arrStatus != null)
-						l_arrStatus[l_iLinkClicked] = p_sLinkStatus;
+						l_arrStatus[l_iLinkClicked] = p_iLinkStatus;
 					if (l_iLinkClicked == Converter.CastToInt(LinksClicked.StayingInArea))                 //configure based on whether yes or no was clicked on staying in area
 					{
-						if (p_sLinkStatus == 0)
+						if (p_iLinkStatus == m_NoLinkClicked)
 						{
-							l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = 0;
-							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = 0;
-							l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)] = 0;
+							l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = m_NoLinkClicked;
+							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = m_NoLinkClicked;
+							l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)] = m_NoLinkClicked;
 							l_arrStatus[Converter.CastToInt(LinksClicked.ForwardingAddress)] = 0;
 						}
 						else
 						{
-							l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = ((l_objMoveOutSetup.CreateAccountDefault == true) ? 1 : 0);
-							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((l_objMoveOutSetup.CopyContactsDefault == true) ? 1 : 0);
+							l_arrStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = ((l_objMoveOutSetup.CreateAccountDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);
+							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((l_objMoveOutSetup.CopyContactsDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);
 							l_resResult += SetAccountPreferencesStatus(ref l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)]);
 						}
 					}
 					if (l_iLinkClicked == Converter.CastToInt(LinksClicked.CreateAccount))      //configure based on whether yes or no was clicked on create account
 					{
-						if (p_sLinkStatus == 0)
+						if (p_iLinkStatus == m_NoLinkClicked)
 						{
-							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = 0;
-							l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)] = 0;
+							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = m_NoLinkClicked;
+							l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)] = m_NoLinkClicked;
 						}
 						else
 						{
-							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((l_objMoveOutSetup.CopyContactsDefault == true) ? 1 : 0);
+							l_arrStatus[Converter.CastToInt(LinksClicked.CopyContacts)] = ((l_objMoveOutSetup.CopyContactsDefault == true) ? m_YesLinkClicked : m_NoLinkClicked);
 							l_resResult += SetAccountPreferencesStatus(ref l_arrStatus[Converter.CastToInt(LinksClicked.AccountPreferences)]);
 						}
 					}
@@ -191,14 +191,14 @@ namespace Welririx.Billing
 			return l_resResult;
 		}		
 
-		private Result RenderStayingInAreaDefaultNoConfogurationSetting()
+		private Result RenderStayingInAreaDefaultNoConfigurationSetting()
 		{
 			Result l_resResult = Result.Success;
 			l_resResult += RenderNoStayingInAreaConfiguration(false);		
 			return l_resResult;
 		}
 
-		private Result RenderStayingInAreaDefaultYesConfogurationSetting()
+		private Result RenderStayingInAreaDefaultYesConfigurationSetting()
 		{
 			Result l_resResult = Result.Success;
 			IMoveOutSetup l_objMoveOutSetup = CompList.GetByID(m_MOVEOUTSETUP) as IMoveOutSetup;	
@@ -317,8 +317,8 @@ namespace Welririx.Billing
 			if (l_gaControl != null)
 			{
 				l_gaControl.Controls.Clear();
-				DynamicGUI l_dgSearchParameter = new DynamicGUI(l_gaControl);
-				if (l_dgSearchParameter != null)
+				DynamicGUI l_dgDynamicGUI = new DynamicGUI(l_gaControl);
+				if (l_dgDynamicGUI != null)
 				{
 					UserControlContainer l_UCC1 = CreateUserControl(m_MoveOutAccountUCC1, 600, 0, true, true, "0px");		 
 					if (l_UCC1 != null)
@@ -398,17 +398,16 @@ namespace Welririx.Billing
 		
 		private UserControlContainer CreateUserControl(string p_ID, int p_Width, int p_Height, bool p_ResizeToContent, bool p_FollowsRightEdge, string p_left)
 		{
-			UserControlContainer l_UCC = new UserControlContainer
+			return new UserControlContainer
 			{
 				ID = p_ID,
 				Width = p_Width,
 				Height = p_Height,
 				ResizesToContent = p_ResizeToContent
 			};
-			return l_UCC;
 		}
 
-		private Result LoadHelpLinks(DynamicGUI p_dgSearchParameter, MoveOutHelpLines p_iMoveOutLine, int p_iLabelStartFrom, string p_sTextTemplateID)
+		private Result LoadHelpLinks(DynamicGUI p_dgDynamicGUI, MoveOutHelpLines p_iMoveOutLine, int p_iLabelStartFrom, string p_sTextTemplateID)
 		{
 			Result l_resResult = Result.Success;	
 			IMoveOutHelpCollection l_icMoveOutHelpCollection = NewComponent(m_MOVEOUTHELPSMoniker, CurrentUser) as IMoveOutHelpCollection;
@@ -420,7 +419,7 @@ namespace Welririx.Billing
 					foreach (IMoveOutHelp l_imMoveOutHelp in l_icMoveOutHelpCollection)
 					{	                    
 						p_iLabelStartFrom += 1;
-						l_resResult += p_dgSearchParameter.AddLabel(m_MOVEOUTHELPLabel + l_imMoveOutHelp.MoveOutHelpKey + "_" + l_imMoveOutHelp.KnowledgeBase.KnowledgeBaseKey, "<font color=Green>"+l_imMoveOutHelp.HelpLinkText+"</font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, "Help Link", true);
+						l_resResult += p_dgDynamicGUI.AddLabel(m_MOVEOUTHELPLabel + l_imMoveOutHelp.MoveOutHelpKey + "_" + l_imMoveOutHelp.KnowledgeBase.KnowledgeBaseKey, "<font color=Green>"+l_imMoveOutHelp.HelpLinkText+"</font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, "Help Link", true);
 					}					
 				}				
 				if (l_resResult.IsSuccess)
@@ -430,14 +429,14 @@ namespace Welririx.Billing
 					{
 						l_sbTemplateString.Append("{" + iTempCount + "} ");
 					}
-					l_resResult += p_dgSearchParameter.SetTextTemplateText(p_sTextTemplateID, l_sbTemplateString.ToString());
+					l_resResult += p_dgDynamicGUI.SetTextTemplateText(p_sTextTemplateID, l_sbTemplateString.ToString());
 				}		
 			}
 			else
 				l_resResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Critical, "Null MoveOutHelpCollection object in LoadHelpLinks()."); 
 			return l_resResult;
 		}
-		private Result LoadHelpLinksForOccupant(DynamicGUI p_dgSearchParameter, MoveInHelpLines p_iMoveInLine, int p_iLabelStartFrom, string p_sTextTemplateID)
+		private Result LoadHelpLinksForOccupant(DynamicGUI p_dgDynamicGUI, MoveInHelpLines p_iMoveInLine, int p_iLabelStartFrom, string p_sTextTemplateID)
 		{
 			Result l_resResult = Result.Success;	
 			IMoveInHelpCollection l_icMoveInHelpCollection = NewComponent(m_MOVEINHELPSMoniker, CurrentUser) as IMoveInHelpCollection;
@@ -449,7 +448,7 @@ namespace Welririx.Billing
 					foreach (IMoveInHelp l_imMoveInHelp in l_icMoveInHelpCollection)
 					{	                    
 						p_iLabelStartFrom += 1;
-						l_resResult += p_dgSearchParameter.AddLabel(m_MOVEINHELPLabel + l_imMoveInHelp.MoveInHelpKey + "_" + l_imMoveInHelp.KnowledgeBase.KnowledgeBaseKey, "<font color=Green>"+l_imMoveInHelp.HelpLinkText+"</font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, "Help Link", true);
+						l_resResult += p_dgDynamicGUI.AddLabel(m_MOVEINHELPLabel + l_imMoveInHelp.MoveInHelpKey + "_" + l_imMoveInHelp.KnowledgeBase.KnowledgeBaseKey, "<font color=Green>"+l_imMoveInHelp.HelpLinkText+"</font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, "Help Link", true);
 					}					
 				}				
 				if (l_resResult.IsSuccess)
@@ -459,7 +458,7 @@ namespace Welririx.Billing
 					{
 						l_sbTemplateString.Append("{" + iTempCount + "} ");
 					}
-					l_resResult += p_dgSearchParameter.SetTextTemplateText(p_sTextTemplateID, l_sbTemplateString.ToString());
+					l_resResult += p_dgDynamicGUI.SetTextTemplateText(p_sTextTemplateID, l_sbTemplateString.ToString());
 				}		
 			}
 			else
@@ -473,16 +472,16 @@ namespace Welririx.Billing
 			IAccountContact l_iAccountContact = CompList.GetByID(m_ACCOUNTCONTACT) as IAccountContact;	
 			if (l_iAccountContact != null)
 			{
-				object l_objControlValue = GetControlValueContaining(m_SAEFFECTIVEFROMEditBox);    
-				if (l_objControlValue != null)
+				object l_objEffectiveFromValue = GetControlValueContaining(m_SAEFFECTIVEFROMEditBox);    
+				if (l_objEffectiveFromValue != null)
 				{
-					if (Converter.CastToString(l_objControlValue) != NullDefault.StringDefault)
+					if (Converter.CastToString(l_objEffectiveFromValue) != NullDefault.StringDefault)
 					{
 						DateTime l_dtParsedEffectiveFrom;
 
 						try
 						{
-							l_dtParsedEffectiveFrom = DateTime.Parse(Converter.CastToString(l_objControlValue) + "/" + DateTime.Today.Year);
+							l_dtParsedEffectiveFrom = DateTime.Parse(Converter.CastToString(l_objEffectiveFromValue) + "/" + DateTime.Today.Year);
 							l_iAccountContact.Contact.SeasonalEffectiveFrom = l_dtParsedEffectiveFrom;
 						}
 						catch
@@ -496,16 +495,16 @@ namespace Welririx.Billing
 				}
 				if (l_resResult.IsSuccess)
 				{
-					object l_objControlValue1 = GetControlValueContaining(m_SAEFFECTIVETOEditBox);    
-					if (l_objControlValue1 != null)
+					object l_objEffectiveToValue = GetControlValueContaining(m_SAEFFECTIVETOEditBox);    
+					if (l_objEffectiveToValue != null)
 					{
-						if (Converter.CastToString(l_objControlValue1) != NullDefault.StringDefault)
+						if (Converter.CastToString(l_objEffectiveToValue) != NullDefault.StringDefault)
 						{
 							DateTime l_dtParsedEffectiveTo;
 
 							try
 							{
-								l_dtParsedEffectiveTo = DateTime.Parse(Converter.CastToString(l_objControlValue1) + "/" + DateTime.Today.Year);
+								l_dtParsedEffectiveTo = DateTime.Parse(Converter.CastToString(l_objEffectiveToValue) + "/" + DateTime.Today.Year);
 								l_iAccountContact.Contact.SeasonalEffectiveTo = l_dtParsedEffectiveTo;
 							}
 							catch

@@ -45,7 +45,7 @@ namespace Welririx.Billing
 					{
 						//Address is clicked and user cannot move to this address, so this is a create account. This should 
 						//be kept in the state of create account.
-						resReturn += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+						resReturn += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 					}
 
 					//Clear the Move To Account which will be used by the user moving to
@@ -113,7 +113,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null AddressServicesCollection component in LoadServicesOnAddress().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null AddressServicesCollection component in LoadServicesOnAddress().");
 			}
 
 			return resReturn;
@@ -162,17 +162,17 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null AccountContact component in RenderMoveOutAddress().");
+						resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null AccountContact component in RenderMoveOutAddress().");
 					}
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderMoveOutAddress().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderMoveOutAddress().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderMoveOutAddress().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderMoveOutAddress().");
 			}
 
 			return resReturn;
@@ -247,12 +247,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderMoveOutDateSection().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderMoveOutDateSection().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderMoveOutDateSection().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderMoveOutDateSection().");
 			}
 			
 			return resReturn;
@@ -292,7 +292,7 @@ namespace Welririx.Billing
 						}
 						else
 						{
-							resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveInSetup component in LoadMoveInSetup().");
+							resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveInSetup component in LoadMoveInSetup().");
 						}
 					}
 					else
@@ -307,7 +307,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create MoveInSetup component in LoadMoveInSetup().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create MoveInSetup component in LoadMoveInSetup().");
 			}
 
 			return resReturn;
@@ -352,12 +352,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Move Out Setup Collection in LoadMoveOutSetup().");
+					resReturn += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Move Out Setup Collection in LoadMoveOutSetup().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Move Out Setup Collection component is null in LoadMoveOutSetup().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Move Out Setup Collection component is null in LoadMoveOutSetup().");
 			}
 			
 			return resReturn;
@@ -404,11 +404,11 @@ namespace Welririx.Billing
 				}
 				else if (p_objMoveOutSetup.StayInAreaDefault)
 				{
-					resReturn += RenderStayingInAreaDefaultYesConfogurationSetting();
+					resReturn += RenderStayingInAreaDefaultYesConfigurationSetting();
 				}
 				else
 				{
-					resReturn += RenderStayingInAreaDefaultNoConfogurationSetting();
+					resReturn += RenderStayingInAreaDefaultNoConfigurationSetting();
 				}
 			}
 		
@@ -499,7 +499,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveOutSetup component in RenderNoStayingInAreaConfiguration().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveOutSetup component in RenderNoStayingInAreaConfiguration().");
 			}
 
 			return resReturn;
@@ -569,7 +569,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveOutSetup component in RenderWithoutStayingInAreaConfiguration().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null MoveOutSetup component in RenderWithoutStayingInAreaConfiguration().");
 			}
 
 			return resReturn;
@@ -663,17 +663,17 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						resReturn += new Result(this, (int)ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No data found for knowledgebase in DisplayKnowledgebaseDetails().");
+						resReturn += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "No data found for knowledgebase in DisplayKnowledgebaseDetails().");
 					}
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load failed for knowledgebase in DisplayKnowledgebaseDetails().");
+					resReturn += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load failed for knowledgebase in DisplayKnowledgebaseDetails().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null component for KnowledgeBase in DisplayKnowledgebaseDetails().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null component for KnowledgeBase in DisplayKnowledgebaseDetails().");
 			}
 
 			return resReturn;
@@ -770,12 +770,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderForwardingContactInformationHeading().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderForwardingContactInformationHeading().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderForwardingContactInformationHeading().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderForwardingContactInformationHeading().");
 			}
 
 			return resReturn;
@@ -817,12 +817,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderConfirmContactInformationHeading().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderConfirmContactInformationHeading().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderConfirmContactInformationHeading().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderConfirmContactInformationHeading().");
 			}
 
 			return resReturn;
@@ -862,12 +862,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderAccountPreferencesHeading().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderAccountPreferencesHeading().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderAccountPreferencesHeading().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderAccountPreferencesHeading().");
 			}
 
 			return resReturn;
@@ -910,12 +910,12 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderForwardingInformationHeading().");
+					resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create DynamicGUI object in RenderForwardingInformationHeading().");
 				}
 			}
 			else
 			{
-				resReturn += new Result(this, (int)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderForwardingInformationHeading().");
+				resReturn += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Could not find control in RenderForwardingInformationHeading().");
 			}
 
 			return resReturn;

@@ -289,8 +289,8 @@ namespace Welririx.Billing
             sb.AppendFormat("You will receive <B>");
             foreach (var groupedService in services)
             {
-                IAccountService booksvc = accSer.FirstOrDefault(svc => svc.ServiceOptions.ServiceOptionsKey == groupedService.svrOptionskey);
-                sb.Append((booksvc.ServiceOptions.ServiceDefinition.Service));
+                IAccountService accountService = accSer.FirstOrDefault(svc => svc.ServiceOptions.ServiceOptionsKey == groupedService.svrOptionskey);
+                sb.Append((accountService.ServiceOptions.ServiceDefinition.Service));
                 sb.Append(groupedService.Count > 1 ? string.Format("(x{0})", groupedService.Count) : string.Empty);
                 sb.Append(", ");
             }
@@ -312,8 +312,8 @@ namespace Welririx.Billing
 
             foreach (var groupedService in services)
             {
-                IAddressService booksvc = addSerAvl.FirstOrDefault(svc => svc.ServiceOptions.ServiceOptionsKey == groupedService.svrOptionskey);
-                sb.Append((booksvc.ServiceOptions.ServiceDefinition.Service));
+                IAddressService addressService = addSerAvl.FirstOrDefault(svc => svc.ServiceOptions.ServiceOptionsKey == groupedService.svrOptionskey);
+                sb.Append((addressService.ServiceOptions.ServiceDefinition.Service));
                 sb.Append(groupedService.Count > 1 ? string.Format("(x{0})", groupedService.Count) : string.Empty);
                 sb.Append(", ");
             }
@@ -443,14 +443,14 @@ namespace Welririx.Billing
                                     if (l_sbOwnerProvidedServices.Length > 20)
                                     {
                                         l_sbOwnerProvidedServices.Remove(l_sbOwnerProvidedServices.ToString().Length - 2, 2);
-                                        int x = l_sbOwnerProvidedServices.ToString().LastIndexOf(",");
+                                        int l_iLastCommaIndex = l_sbOwnerProvidedServices.ToString().LastIndexOf(",");
                                         // to check the index of the last character ',' in the string the provided services
 
-                                        int y = l_sbOwnerProvidedServices.ToString().IndexOf(',');
+                                        int l_iFirstCommaIndex = l_sbOwnerProvidedServices.ToString().IndexOf(',');
                                         // to check the occurance of ',' (more than two provided services) in the string of the provided services
-                                        if (y > 0)
+                                        if (l_iFirstCommaIndex > 0)
                                         {
-                                            l_sbOwnerProvidedServices.Replace(",", "</B> and <B>", x, 1);
+                                            l_sbOwnerProvidedServices.Replace(",", "</B> and <B>", l_iLastCommaIndex, 1);
                                         }
                                         GroupArea l_gaTenantMessage =
                                             base.FindControl("gaTenantMessage") as GroupArea;
@@ -569,14 +569,14 @@ namespace Welririx.Billing
                                     if (l_sbOwnerProvidedServices.Length > 3)
                                     {
                                         l_sbOwnerProvidedServices.Remove(l_sbOwnerProvidedServices.ToString().Length - 2, 2);
-                                        int x = l_sbOwnerProvidedServices.ToString().LastIndexOf(",");
+                                        int l_iLastCommaIndex = l_sbOwnerProvidedServices.ToString().LastIndexOf(",");
                                         // to check the index of the last character ',' in the string the provided services
 
-                                        int y = l_sbOwnerProvidedServices.ToString().IndexOf(',');
+                                        int l_iFirstCommaIndex = l_sbOwnerProvidedServices.ToString().IndexOf(',');
                                         // to check the occurance of ',' (more than two provided services) in the string of the provided services
-                                        if (y > 0)
+                                        if (l_iFirstCommaIndex > 0)
                                         {
-                                            l_sbOwnerProvidedServices.Replace(",", "</B> and <B>", x, 1);
+                                            l_sbOwnerProvidedServices.Replace(",", "</B> and <B>", l_iLastCommaIndex, 1);
                                         }
                                         l_sbOwnerProvidedServices.AppendFormat("</B >");
                                         p_sbOwnerServices.Append(l_sbOwnerProvidedServices);

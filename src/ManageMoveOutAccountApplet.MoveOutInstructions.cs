@@ -295,10 +295,10 @@ namespace Welririx.Billing
 							if(iMoveOutSetup.MoveOutServiceInstructionFlag == MoveServiceCategory.Provided)
 							{
 								//needed to clear up when refreshing the arrow.
-								GroupArea gaMoveInfoOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
-								if (gaMoveInfoOutInstructions != null)
+								GroupArea gaMoveOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
+								if (gaMoveOutInstructions != null)
 								{
-									gaMoveInfoOutInstructions.Controls.Clear();
+									gaMoveOutInstructions.Controls.Clear();
 								}
 					
 								result += RenderProvidedInstructions(iAccountServices, ref bTitleInstructionsFlag);									
@@ -311,10 +311,10 @@ namespace Welririx.Billing
 							else
 							{
 								//needed to clear up when refreshing the arrow.
-								GroupArea gaMoveInfoOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
-								if (gaMoveInfoOutInstructions != null)
+								GroupArea gaMoveOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
+								if (gaMoveOutInstructions != null)
 								{
-									gaMoveInfoOutInstructions.Controls.Clear();
+									gaMoveOutInstructions.Controls.Clear();
 								}
 								
 								result += RenderOptionalInstructions(iAccountServices, ref bTitleInstructionsFlag);
@@ -327,7 +327,7 @@ namespace Welririx.Billing
 
 							if(!bTitleInstructionsFlag)
 							{
-								if (arrSelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.StayingInArea)] == 1)
+								if (arrSelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.StayingInArea)] == m_YesLinkClicked)
 								{
 									result += this.SwapView("UCC" + Convert.ToInt32(iMoveOutSetup.MoveOutInstructionsSectionOrder + 5), PagePath + "/MoveOutAccountBlank.ascx");												
 								}
@@ -343,7 +343,7 @@ namespace Welririx.Billing
 						}
 						else   //Data not found
 						{
-							if (arrSelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.StayingInArea)] == 1)
+							if (arrSelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.StayingInArea)] == m_YesLinkClicked)
 							{
 								result += this.SwapView("UCC" + Convert.ToInt32(iMoveOutSetup.MoveOutInstructionsSectionOrder + 5), PagePath + "/MoveOutAccountBlank.ascx");												
 							}
@@ -366,19 +366,19 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			IList<int> AccountServiceKeyList = new List<int>();
+			IList<int> ServiceOptionsKeyList = new List<int>();
 
-			GroupArea gaMoveInfoOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
-			if (gaMoveInfoOutInstructions != null)
+			GroupArea gaMoveOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
+			if (gaMoveOutInstructions != null)
 			{
-				DynamicGUI gui = new DynamicGUI(gaMoveInfoOutInstructions);
+				DynamicGUI gui = new DynamicGUI(gaMoveOutInstructions);
 				if (gui != null)
 				{
 					gui.SetToDefaultParent();
 
 					foreach(IAccountService iAccountService in p_objAccountServices)
 					{
-						if(!AccountServiceKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
+						if(!ServiceOptionsKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
 						{
 							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Provided &&
 								iAccountService.StartDateTime <= Welririx.Core.ServerApplication.GetDateNow())
@@ -409,7 +409,7 @@ namespace Welririx.Billing
 									}
 								}
 							}
-							AccountServiceKeyList.Add(iAccountService.ServiceOptions.ServiceOptionsKey);
+							ServiceOptionsKeyList.Add(iAccountService.ServiceOptions.ServiceOptionsKey);
 						}
 					}
 				}	
@@ -426,19 +426,19 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			IList<int> AccountServiceKeyList = new List<int>();
+			IList<int> ServiceOptionsKeyList = new List<int>();
 
-			GroupArea gaMoveInfoOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
-			if(gaMoveInfoOutInstructions != null)
+			GroupArea gaMoveOutInstructions = FindControl(m_MOVEOUTINSTRUCTIONSGroupArea) as GroupArea;
+			if(gaMoveOutInstructions != null)
 			{
-				DynamicGUI gui = new DynamicGUI(gaMoveInfoOutInstructions);
+				DynamicGUI gui = new DynamicGUI(gaMoveOutInstructions);
 				if(gui != null)
 				{
 					gui.SetToDefaultParent();
 						
 					foreach(IAccountService iAccountService in p_objAccountServices)
 					{
-						if(!AccountServiceKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
+						if(!ServiceOptionsKeyList.Contains(iAccountService.ServiceOptions.ServiceOptionsKey))
 						{
 							if(iAccountService.ServiceOptions.Availability == ServiceAvailability.Optional &&
 								iAccountService.StartDateTime <= Welririx.Core.ServerApplication.GetDateNow())
@@ -467,7 +467,7 @@ namespace Welririx.Billing
 										result += RenderGarbageFieldMoveOutNotes(iAccountService, gui, ref p_bTitleInstructionsFlag, 
 											ref bColorGroupAreaFlag);
 									}
-									AccountServiceKeyList.Add(iAccountService.ServiceOptions.ServiceOptionsKey);
+									ServiceOptionsKeyList.Add(iAccountService.ServiceOptions.ServiceOptionsKey);
 								}
 							}
 						}
@@ -486,11 +486,11 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			GroupArea gaMoveInfoOutInstructionsTitle = FindControl(m_MOVEOUTINSTRUCTIONSTITLEGroupArea) as GroupArea;
-			if (gaMoveInfoOutInstructionsTitle != null)
+			GroupArea gaMoveOutInstructionsTitle = FindControl(m_MOVEOUTINSTRUCTIONSTITLEGroupArea) as GroupArea;
+			if (gaMoveOutInstructionsTitle != null)
 			{
-				gaMoveInfoOutInstructionsTitle.Controls.Clear();
-				DynamicGUI gui = new DynamicGUI(gaMoveInfoOutInstructionsTitle);
+				gaMoveOutInstructionsTitle.Controls.Clear();
+				DynamicGUI gui = new DynamicGUI(gaMoveOutInstructionsTitle);
 				if (gui != null)
 				{
 					result += gui.AddTextTemplate(m_MOVEOUTINSTRUCTIONSTextTemplate, @"{0} ", 760, 
@@ -515,15 +515,15 @@ namespace Welririx.Billing
 						result += iMoveOutHelpCollection.LoadMoveOutHelp(MoveOutHelpLines.Instructions);
 						if (result.IsSuccess)
 						{
-							string olTextTemplateText = @"{0} ";
+							string sTextTemplateText = @"{0} ";
 											
 							int iCounter = 1;	
 							foreach (IMoveOutHelp iMoveOutHelp in iMoveOutHelpCollection)
 							{
-								olTextTemplateText = olTextTemplateText + @"{" + iCounter + @"} ";
+								sTextTemplateText = sTextTemplateText + @"{" + iCounter + @"} ";
 								iCounter += 1;
 								
-								result += gui.SetTextTemplateText(m_MOVEOUTINSTRUCTIONSTextTemplate, olTextTemplateText);
+								result += gui.SetTextTemplateText(m_MOVEOUTINSTRUCTIONSTextTemplate, sTextTemplateText);
 								result += gui.AddLabel(m_MOVEOUTINSTRUCTIONSHELPLabel + iMoveOutHelp.MoveOutHelpKey + @"_" + 
 									iMoveOutHelp.KnowledgeBase.KnowledgeBaseKey, @"<Font Color = Green>" + iMoveOutHelp.HelpLinkText  
 									+ @"</Font>", "OnClickHelpLink", true, Welririx.UI.Web.DynamicGUI.ControlAlignment.Center, false, 0, 
@@ -593,7 +593,7 @@ namespace Welririx.Billing
 		}
 			
 		private Result RenderServiceOptionsMoveOutNotes(IAccountService p_objAccountService, DynamicGUI p_dgMoveOutInstructions, 
-			ref bool p_bTitleInstructionsFlag, ref bool bColorGroupAreaFlag)
+			ref bool p_bTitleInstructionsFlag, ref bool p_bColorGroupAreaFlag)
 		{
 			Result result = Result.Success;
 			if (p_objAccountService.ServiceOptions.MoveOutNotes != Welririx.Core.Business.NullDefault.StringDefault)
@@ -607,7 +607,7 @@ namespace Welririx.Billing
 				if (result.IsSuccess)
 				{
 					result += CreateInstructionsColorGroupArea(p_dgMoveOutInstructions, p_objAccountService);
-					bColorGroupAreaFlag = true;
+					p_bColorGroupAreaFlag = true;
 					if (result.IsSuccess)
 					{
 						p_dgMoveOutInstructions.SetParent(m_MOVEOUTINSTRUCTIONSColorGroupArea+p_objAccountService.AccountServiceKey.ToString());

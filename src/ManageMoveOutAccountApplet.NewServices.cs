@@ -201,7 +201,7 @@ namespace Welririx.Billing
               {
                 if (addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                 {
-                  Welririx.UI.Web.Controls.Button bButton = null;
+                  Welririx.UI.Web.Controls.Button btLearnMore = null;
                   resReturn += CreateButton("btProvidedServiceLearnMore" + addrService.AddressServiceKey,
                     NullDefault.StringDefault,
                     "OnClickHelpLink",
@@ -211,11 +211,11 @@ namespace Welririx.Billing
                     @"Billing\Account\Move Out Account\LearnMore_mouseover.gif",
                     @"Billing\Account\Move Out Account\LearnMore.gif",
                     "Learn More Help Link on this Service",
-                    out bButton);
+                    out btLearnMore);
                   if(resReturn.IsSuccess)
                   {
-                    bButton.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                    cgaProvidedServices.PositionedControls.Add(bButton);
+                    btLearnMore.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                    cgaProvidedServices.PositionedControls.Add(btLearnMore);
                     cgaProvidedServices.HeaderButtons.Add("btProvidedServiceLearnMore" + addrService.AddressServiceKey);
 
                   }
@@ -229,7 +229,7 @@ namespace Welririx.Billing
                   string sProvidedServices = "cgaProvidedServices" + addrService.AddressServiceKey;
 
                   int iLabelcount = NullDefault.IntDefault;
-                  string sSepratorLine = NullDefault.StringDefault;
+                  string sSeparatorLine = NullDefault.StringDefault;
 
                   if (addrService.ServiceOptions.MoveInNotes != NullDefault.StringDefault)
                   {
@@ -240,13 +240,13 @@ namespace Welririx.Billing
                   {
                     if (iLabelcount > 0)
                     {
-                      sSepratorLine = "<BR>";
+                      sSeparatorLine = "<BR>";
                     }
                     else
                     {
-                      sSepratorLine = "";
+                      sSeparatorLine = "";
                     }
-                    resReturn += dgMoveInServices.AddLabel("lblProvidedMoveInNote" + addrService.AddressServiceKey + "_" + iLabelcount, sSepratorLine + sMoveIn, true, "Move In Note for Service Option", NullDefault.StringDefault, true, 760, 0, iLabelcount);
+                    resReturn += dgMoveInServices.AddLabel("lblProvidedMoveInNote" + addrService.AddressServiceKey + "_" + iLabelcount, sSeparatorLine + sMoveIn, true, "Move In Note for Service Option", NullDefault.StringDefault, true, 760, 0, iLabelcount);
                     iLabelcount = iLabelcount + 1;
                   }
 
@@ -302,18 +302,18 @@ namespace Welririx.Billing
               {
                   string Service = addrService.ServiceOptions.ServiceDefinition.Service;
 
-                  ColorGroupArea cgaProvidedServices = null;
+                  ColorGroupArea cgaOptionalServices = null;
 
                   resReturn += CreateColorGroupArea("cgaOptionalServices" + addrService.AddressServiceKey,
                                                     Service,
                                                     (ColorGroupArea.TitleBarColor)addrService.ServiceOptions.TitleBarColor,
-                                                    out cgaProvidedServices);
+                                                    out cgaOptionalServices);
 
                   if (resReturn.IsSuccess)
                   {
                     if (addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                     {
-                      Welririx.UI.Web.Controls.Button bButton = null;
+                      Welririx.UI.Web.Controls.Button btLearnMore = null;
                       resReturn += CreateButton("btOptionalServiceLearnMore" + addrService.AddressServiceKey,
                         NullDefault.StringDefault,
                         "OnClickHelpLink",
@@ -323,22 +323,22 @@ namespace Welririx.Billing
                         @"Billing\Account\Move Out Account\LearnMore_mouseover.gif",
                         @"Billing\Account\Move Out Account\LearnMore.gif",
                         "Learn More Help Link on this Service",
-                        out bButton);
+                        out btLearnMore);
                       if(resReturn.IsSuccess)
                       {
-                        bButton.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                        cgaProvidedServices.PositionedControls.Add(bButton);
-                        cgaProvidedServices.HeaderButtons.Add("btOptionalServiceLearnMore" + addrService.AddressServiceKey);
+                        btLearnMore.ServerRuleParameter = Converter.CastToString(addrService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                        cgaOptionalServices.PositionedControls.Add(btLearnMore);
+                        cgaOptionalServices.HeaderButtons.Add("btOptionalServiceLearnMore" + addrService.AddressServiceKey);
                       }
                     }
                     // Initialize the laster variables
                     int iLabelcount = NullDefault.IntDefault;
-                    string sSepratorLine = NullDefault.StringDefault;
+                    string sSeparatorLine = NullDefault.StringDefault;
 
                     if (resReturn.IsSuccess)
                     {
                       dgMoveInServices.SetToDefaultParent();
-                      resReturn += dgMoveInServices.AddColorGroupArea(cgaProvidedServices);
+                      resReturn += dgMoveInServices.AddColorGroupArea(cgaOptionalServices);
 
                       dgMoveInServices.SetParent("cgaOptionalServices" + addrService.AddressServiceKey);
                       string sOptionalServices = "cgaOptionalServices" + addrService.AddressServiceKey;
@@ -352,13 +352,13 @@ namespace Welririx.Billing
                       {
                         if (iLabelcount > 0)
                         {
-                          sSepratorLine = "<BR>";
+                          sSeparatorLine = "<BR>";
                         }
                         else
                         {
-                          sSepratorLine = "";
+                          sSeparatorLine = "";
                         }
-                        resReturn += dgMoveInServices.AddLabel("lblOptionalMoveInInst" + addrService.AddressServiceKey, sSepratorLine + addrService.MoveInInstructions, true, "Move In Note for Service Option", NullDefault.StringDefault, true, 760, 0, iLabelcount);
+                        resReturn += dgMoveInServices.AddLabel("lblOptionalMoveInInst" + addrService.AddressServiceKey, sSeparatorLine + addrService.MoveInInstructions, true, "Move In Note for Service Option", NullDefault.StringDefault, true, 760, 0, iLabelcount);
                         iLabelcount = iLabelcount + 1;
                       }
 

@@ -213,7 +213,7 @@ namespace Welririx.Billing
             if (objResult.IsSuccess)
             {
 
-                IServiceFieldMoveOutHelpCollection serviceFieldMOHs = this.NewComponent(m_SERVICEFIELDMOVEOUTHELSMoniker, CurrentUser)
+                IServiceFieldMoveOutHelpCollection serviceFieldMOHs = this.NewComponent(m_SERVICEFIELDMOVEOUTHELPSMoniker, CurrentUser)
                     as IServiceFieldMoveOutHelpCollection;
 
                 if (serviceFieldMOHs != null)
@@ -272,7 +272,7 @@ namespace Welririx.Billing
             if (objResult.IsSuccess)
             {
 
-                IQuantityFieldMoveOutHelpCollection quantityFieldMOHs = this.NewComponent(m_QUANTITYFIELDMOVEOUTHELSMoniker, CurrentUser)
+                IQuantityFieldMoveOutHelpCollection quantityFieldMOHs = this.NewComponent(m_QUANTITYFIELDMOVEOUTHELPSMoniker, CurrentUser)
                     as IQuantityFieldMoveOutHelpCollection;
 
                 if (quantityFieldMOHs != null)
@@ -335,7 +335,7 @@ namespace Welririx.Billing
             if (objResult.IsSuccess)
             {
 
-                IGarbageFieldMoveOutHelpCollection garbageFieldMOHs = this.NewComponent(m_GARBAGEFIELDMOVEOUTHELSMoniker, CurrentUser)
+                IGarbageFieldMoveOutHelpCollection garbageFieldMOHs = this.NewComponent(m_GARBAGEFIELDMOVEOUTHELPSMoniker, CurrentUser)
                     as IGarbageFieldMoveOutHelpCollection;
 
                 if (garbageFieldMOHs != null)
@@ -387,17 +387,17 @@ namespace Welririx.Billing
             IAccount objMoveToAccount = CompList.GetByID(m_MOVETOACCOUNT) as IAccount;
             if (objMoveToAccount != null)
             {
-                IAddressServiceCollection p_objAddressServices = CompList.GetByID(m_ADDRESSSERVICES) as IAddressServiceCollection;
-                if (p_objAddressServices != null)
+                IAddressServiceCollection objAddressServices = CompList.GetByID(m_ADDRESSSERVICES) as IAddressServiceCollection;
+                if (objAddressServices != null)
                 {
-                    objResult += p_objAddressServices.Clear();
+                    objResult += objAddressServices.Clear();
                     if (objResult.IsSuccess)
                     {
-                        p_objAddressServices.Address = objMoveToAccount.Address.AddressKey;
-                        objResult += p_objAddressServices.Load();
+                        objAddressServices.Address = objMoveToAccount.Address.AddressKey;
+                        objResult += objAddressServices.Load();
                     }
                     if (objResult.IsSuccess)
-                        objResult += RenderMoveInOwnerServices(p_objAddressServices);
+                        objResult += RenderMoveInOwnerServices(objAddressServices);
                 }
                 else
                 {
@@ -456,15 +456,15 @@ namespace Welririx.Billing
                 {
                     string occupantType = NullDefault.StringDefault;
                     string businessType = Converter.CastToString(eValue);
-                    object arrObj = GetStateValue(m_SVSELECTEDVALUESSTATUSArray);
-                    if (arrObj != null)
+                    object objSelectedValues = GetStateValue(m_SVSELECTEDVALUESSTATUSArray);
+                    if (objSelectedValues != null)
                     {
-                        int[] arrNumbers = arrObj as int[];
-                        if (arrNumbers != null)
+                        int[] arrSelectedValuesStatus = objSelectedValues as int[];
+                        if (arrSelectedValuesStatus != null)
                         {
-                            if (arrNumbers[Converter.CastToInt(LinksClicked.OccupantType)] == 1)
+                            if (arrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == m_OwnerSelected)
                                 occupantType = "OWNER";
-                            else if (arrNumbers[Converter.CastToInt(LinksClicked.OccupantType)] == 2)
+                            else if (arrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == m_TenantSelected)
                                 occupantType = "TENANT";
                             if (occupantType.Equals("TENANT") == true || occupantType.Equals("OWNER") == true)
                             {
@@ -501,12 +501,12 @@ namespace Welririx.Billing
         private Result RenderBusinessTypeServices(IAccountServiceCollection p_objAccountServices, int p_iGroupAreaCount)
         {
             Result objResult = Result.Success;
-            Welririx.UI.Web.Controls.GroupArea gaOptionalServicesDefaultArea = this.FindControl(m_BUSINESSTYPEGroupArea) as Welririx.UI.Web.Controls.GroupArea;
-            if (gaOptionalServicesDefaultArea != null)
+            Welririx.UI.Web.Controls.GroupArea gaBusinessType = this.FindControl(m_BUSINESSTYPEGroupArea) as Welririx.UI.Web.Controls.GroupArea;
+            if (gaBusinessType != null)
             {
-                gaOptionalServicesDefaultArea.Controls.Clear();
-                Welririx.UI.Web.DynamicGUI m_dgDynaGUI = new Welririx.UI.Web.DynamicGUI(gaOptionalServicesDefaultArea);
-                m_dgDynaGUI.SetToDefaultParent();
+                gaBusinessType.Controls.Clear();
+                Welririx.UI.Web.DynamicGUI dgBusinessTypeServices = new Welririx.UI.Web.DynamicGUI(gaBusinessType);
+                dgBusinessTypeServices.SetToDefaultParent();
                 if (objResult.IsSuccess == true)
                     objResult += CreateBusinessTypeServicesTitle(p_iGroupAreaCount);
                 if (objResult.IsSuccess == true)
@@ -524,7 +524,7 @@ namespace Welririx.Billing
                         {
                             if (objAccountService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey > 1)
                             {
-                                Welririx.UI.Web.Controls.Button btnArea = null;
+                                Welririx.UI.Web.Controls.Button btnLearnMore = null;
                                 objResult += CreateButton(
                                     "btBusinessTypeServicesLearnMore" + objAccountService.AccountServiceKey,
                                     NullDefault.StringDefault,
@@ -535,25 +535,25 @@ namespace Welririx.Billing
                                     "Billing\\Account\\Move In Account\\" + "LearnMore_mouseover.gif",
                                     "Billing\\Account\\Move In Account\\" + "LearnMore.gif",
                                     "Learn More Help Link on this Service",
-                                    out btnArea
+                                    out btnLearnMore
                                 );
                                 if (objResult.IsSuccess)
                                 {
-                                    btnArea.ServerRuleParameter = Converter.CastToString(objAccountService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
-                                    cgaArea.PositionedControls.Add(btnArea);
+                                    btnLearnMore.ServerRuleParameter = Converter.CastToString(objAccountService.ServiceOptions.MoveInKnowledgeBase.KnowledgeBaseKey);
+                                    cgaArea.PositionedControls.Add(btnLearnMore);
                                     cgaArea.HeaderButtons.Add("btBusinessTypeServicesLearnMore" + objAccountService.AccountServiceKey);
                                 }
                             }
                             if (objResult.IsSuccess)
                             {
-                                m_dgDynaGUI.SetToDefaultParent();
-                                objResult += m_dgDynaGUI.AddColorGroupArea(cgaArea);
-                                m_dgDynaGUI.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
+                                dgBusinessTypeServices.SetToDefaultParent();
+                                objResult += dgBusinessTypeServices.AddColorGroupArea(cgaArea);
+                                dgBusinessTypeServices.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
                                 string parentName = "cgaBusinessTypeServices" + objAccountService.AccountServiceKey;
 
                                 if (objAccountService.ServiceOptions.MoveInNotes != NullDefault.StringDefault)
                                 {
-                                    objResult += m_dgDynaGUI.AddLabel("lblBusinessTypeMoveInNote" + objAccountService.AccountServiceKey,
+                                    objResult += dgBusinessTypeServices.AddLabel("lblBusinessTypeMoveInNote" + objAccountService.AccountServiceKey,
                                         objAccountService.ServiceOptions.MoveInNotes + "<BR><BR>",
                                         true, "Move In Note for Service Option", NullDefault.StringDefault,
                                         true, 760,
@@ -564,12 +564,12 @@ namespace Welririx.Billing
                                 if (objAccountService.ServiceOptions.Availability.Equals(ServiceAvailability.Optional))
                                 {
                                     if (objResult.IsSuccess)
-                                        objResult += m_dgDynaGUI.AddRadioButton("rbBTServiceDecline" + objAccountService.AccountServiceKey,
+                                        objResult += dgBusinessTypeServices.AddRadioButton("rbBTServiceDecline" + objAccountService.AccountServiceKey,
                                         "Decline", 100, true, NullDefault.StringDefault, "ServiceFiled" + objAccountService.AccountServiceKey,
                                         Welririx.UI.Web.DynamicGUI.ControlAlignment.Left,
                                         true);
                                     if (objResult.IsSuccess)
-                                        objResult += m_dgDynaGUI.AddRadioButton("rbBTServiceSignup" + objAccountService.AccountServiceKey,
+                                        objResult += dgBusinessTypeServices.AddRadioButton("rbBTServiceSignup" + objAccountService.AccountServiceKey,
                                         "Sign up", 100, false, NullDefault.StringDefault, "ServiceFiled" + objAccountService.AccountServiceKey,
                                         Welririx.UI.Web.DynamicGUI.ControlAlignment.Left,
                                         true);
@@ -577,18 +577,18 @@ namespace Welririx.Billing
 
                                 if (objResult.IsSuccess)
                                 {
-                                    objResult += LoadAccountServiceFields(objAccountService, m_dgDynaGUI, parentName);
-                                    m_dgDynaGUI.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
+                                    objResult += LoadAccountServiceFields(objAccountService, dgBusinessTypeServices, parentName);
+                                    dgBusinessTypeServices.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
                                 }
                                 if (objResult.IsSuccess)
                                 {
-                                    m_dgDynaGUI.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
-                                    objResult += LoadAccountQuantityService(objAccountService, m_dgDynaGUI);
+                                    dgBusinessTypeServices.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
+                                    objResult += LoadAccountQuantityService(objAccountService, dgBusinessTypeServices);
                                 }
                                 if (objResult.IsSuccess)
                                 {
-                                    m_dgDynaGUI.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
-                                    objResult += LoadAccountGarbageService(objAccountService, m_dgDynaGUI);
+                                    dgBusinessTypeServices.SetParent("cgaBusinessTypeServices" + objAccountService.AccountServiceKey);
+                                    objResult += LoadAccountGarbageService(objAccountService, dgBusinessTypeServices);
                                 }
                             }
                         }

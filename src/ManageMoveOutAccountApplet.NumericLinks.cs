@@ -76,16 +76,16 @@ namespace Welririx.Billing
 											true, EditBox.TextFormats.NonNegative, Converter.CastToString(qitem.MinumumQuantity), Converter.CastToString(qitem.MaximumQuantity) == "0" ? "999" : Converter.CastToString(qitem.MaximumQuantity), "OnNumericValueChange", true, DynamicGUI.ControlAlignment.Center, false);
 									}
 
-									//UpT01710000074_E_Maps individual value to range value.
+									//Maps individual value to range value.
 									if (ret.IsSuccess)
 									{
-										DataTable theSVColorTable = this.GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
-										if (theSVColorTable != null)
+										DataTable quantityTable = this.GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
+										if (quantityTable != null)
 										{
-											DataRow[] rows = theSVColorTable.Select("EditBoxId = 'ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText + "' ");
+											DataRow[] rows = quantityTable.Select("EditBoxId = 'ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText + "' ");
 											if (rows.Length == 0)
 											{
-												theSVColorTable.Rows.Add(new object[] { qitem.QuantityField.QuantityFieldKey, qitem.QuantityItemKey, "Q", "A", "A", -1, qitem.MinumumQuantity, "ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText });
+												quantityTable.Rows.Add(new object[] { qitem.QuantityField.QuantityFieldKey, qitem.QuantityItemKey, "Q", "A", "A", -1, qitem.MinumumQuantity, "ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText });
 											}
 										}
 
@@ -265,16 +265,16 @@ namespace Welririx.Billing
 									}
 								}
 
-								//UpT01710000074_E_Maps individual value to range value.
+								//Maps individual value to range value.
 								if (ret.IsSuccess)
 								{
-									DataTable theSVColorTable = this.GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
-									if (theSVColorTable != null)
+									DataTable quantityTable = this.GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
+									if (quantityTable != null)
 									{
-										DataRow[] rows = theSVColorTable.Select("EditBoxId = 'ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText + "' ");
+										DataRow[] rows = quantityTable.Select("EditBoxId = 'ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText + "' ");
 										if (rows.Length == 0)
 										{
-											theSVColorTable.Rows.Add(new object[] { gitem.GarbageField.GarbageFieldKey, gitem.GarbageItemKey, "G", "A", "A", -1, gitem.MinimumQuantity, "ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText });
+											quantityTable.Rows.Add(new object[] { gitem.GarbageField.GarbageFieldKey, gitem.GarbageItemKey, "G", "A", "A", -1, gitem.MinimumQuantity, "ebRange" + rangeCount + "_" + p_iServiceOptionKey + "_" + itemsCount + "_" + iHasTotalText });
 										}
 									}
 								}

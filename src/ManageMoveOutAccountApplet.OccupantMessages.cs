@@ -227,7 +227,7 @@ namespace Welririx.Billing
 					p_iOccupantCount++;
 					if(l_result.IsSuccess)
 					{
-						//Making it required irrespective of whether param 707 is on only --DTS ENH00117403.
+						//Making it required irrespective of whether param 707 is on only.
 						EditBox l_ebBusinessType = FindControl(m_BUSINESSTYPEEditBox) as EditBox;
 						if(l_ebBusinessType != null)
 						{
@@ -483,28 +483,27 @@ namespace Welririx.Billing
 									{
 										if (l_result.IsSuccess) 
 										{
-											int m_iMoveTextCount = NullDefault.IntDefault;
+											int l_iMoveTextCount = NullDefault.IntDefault;
 											foreach (IAddressAlert alertCollectionItem in l_iAddressAlertCollection) 
 											{
-												DateTime effectivedate=alertCollectionItem.EffectiveDate;
-												if (effectivedate.Date <= ServerApplication.GetDateToday().Date && alertCollectionItem.EffectiveDate != NullDefault.DateTimeDefault) 
+												if (alertCollectionItem.EffectiveDate.Date <= ServerApplication.GetDateToday().Date && alertCollectionItem.EffectiveDate != NullDefault.DateTimeDefault) 
 												{
                                                     bool alertExpired = alertCollectionItem.ExpireDate != NullDefault.DateTimeDefault
                                                         && alertCollectionItem.ExpireDate.Date < ServerApplication.GetDateToday().Date;
                                                     if (!alertExpired)
                                                     {
-                                                        m_iMoveTextCount++;
+                                                        l_iMoveTextCount++;
                                                         l_dgMovetoAddressAlerts.SetToDefaultParent();
-                                                        l_result += l_dgMovetoAddressAlerts.AddTextTemplate(m_MOVETOADDRESSTextTemplate + m_iMoveTextCount, "{0} {img:BulletImage.gif}{1}", 700, false, 0, m_iMoveTextCount - 1);
+                                                        l_result += l_dgMovetoAddressAlerts.AddTextTemplate(m_MOVETOADDRESSTextTemplate + l_iMoveTextCount, "{0} {img:BulletImage.gif}{1}", 700, false, 0, l_iMoveTextCount - 1);
                                                         //sets it as parent for the views that follow to have the parent as the text template.
                                                         if (l_result.IsSuccess)
                                                         {
-                                                            l_dgMovetoAddressAlerts.SetParent(m_MOVETOADDRESSTextTemplate + m_iMoveTextCount);
+                                                            l_dgMovetoAddressAlerts.SetParent(m_MOVETOADDRESSTextTemplate + l_iMoveTextCount);
                                                             l_result += l_dgMovetoAddressAlerts.AddLabel(m_SPACERLabel + alertCollectionItem.AddressAlertKey, "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, true, 0, NullDefault.StringDefault, true);
                                                         }
                                                         if (l_result.IsSuccess)
                                                         {
-                                                            if (m_iMoveTextCount == 1)
+                                                            if (l_iMoveTextCount == 1)
                                                             {
                                                                 l_result += l_dgMovetoAddressAlerts.AddLabel(m_OCCUPANTPROMPTTEXTLabel + alertCollectionItem.AddressAlertKey, alertCollectionItem.AlertDefinition.Text, NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
                                                             }

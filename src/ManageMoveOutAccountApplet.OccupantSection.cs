@@ -37,7 +37,7 @@ namespace Welririx.Billing
 				{
 					if(lbAllFieldsExist == false)
 					{
-						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 						p_bProceedFurther = false;
 					}
 					else
@@ -58,12 +58,12 @@ namespace Welririx.Billing
 								lobjResult += RenderMoveInDateSection(p_objMoveOutSetup, true);
 								if(lobjResult.IsSuccess)
 								{
-									lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 1);
+									lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_YesLinkClicked);
 								}
 							}
 							else
 							{
-								lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+								lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 							}
 						}
 					}
@@ -133,8 +133,8 @@ namespace Welririx.Billing
 						if(galTenantOrOwner != null)
 						{
 							galTenantOrOwner.Controls.Clear();
-							DynamicGUI ldoooccupants = new DynamicGUI(galTenantOrOwner);
-							if(ldoooccupants != null)
+							DynamicGUI ldgOccupants = new DynamicGUI(galTenantOrOwner);
+							if(ldgOccupants != null)
 							{
 								if(lobjResult.IsSuccess)
 								{
@@ -144,15 +144,15 @@ namespace Welririx.Billing
 									{
 										foreach(IAccount lobjCurAccount in lobjAccounts)
 										{
-											ldoooccupants.SetToDefaultParent();
+											ldgOccupants.SetToDefaultParent();
 											//counter 
-											lobjResult += ldoooccupants.AddTextTemplate(
+											lobjResult += ldgOccupants.AddTextTemplate(
 												m_OCCUPANTDETAILSTextTemplate + liNumber.ToString(), 
 												"{0} {img:BulletImage.gif}{1} {2}", 700, false, 0, liNumber -1);
 											if(lobjResult.IsSuccess)
 											{
-												ldoooccupants.SetParent(m_OCCUPANTDETAILSTextTemplate + liNumber.ToString());
-												lobjResult += ldoooccupants.AddLabel(m_SPACERLabel + lobjCurAccount.AccountKey, "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;", 
+												ldgOccupants.SetParent(m_OCCUPANTDETAILSTextTemplate + liNumber.ToString());
+												lobjResult += ldgOccupants.AddLabel(m_SPACERLabel + lobjCurAccount.AccountKey, "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;", 
 													NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, true, 0, 
 													NullDefault.StringDefault, true);
 											}
@@ -165,7 +165,7 @@ namespace Welririx.Billing
 												}
 												if(lobjCurAccount.Status == AccountStatus.Pending)
 												{												
-													lobjResult += ldoooccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
+													lobjResult += ldgOccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
 														System.Web.HttpUtility.HtmlEncode(lsResponsibleParty) + " is moving in as the next &nbsp;<B>" 
 														+ lobjCurAccount.Occupant.ToLower() + "</B> on " + lobjCurAccount.MoveInDate.ToLongDateString() 
 														+ " - Account # ", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, 
@@ -173,7 +173,7 @@ namespace Welririx.Billing
 												}
 												else
 												{
-													lobjResult += ldoooccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
+													lobjResult += ldgOccupants.AddLabel(m_OCCUPANTPROMPTTEXTLabel + lobjCurAccount.AccountKey, 
 														System.Web.HttpUtility.HtmlEncode(lsResponsibleParty) + " is the current &nbsp;<B>" + lobjCurAccount.Occupant.ToLower() 
 														+ "</B> - Account # ", NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Left, 
 														false, 0, NullDefault.StringDefault, true);
@@ -181,14 +181,14 @@ namespace Welririx.Billing
 											}
 											if (lobjResult.IsSuccess)
 											{
-												lobjResult += ldoooccupants.AddLabel("lblOccupantPromptTextAccount" + lobjCurAccount.AccountKey, Converter.CastToString(lobjCurAccount.Number), "OnClickAccountNumberLink", true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
+												lobjResult += ldgOccupants.AddLabel("lblOccupantPromptTextAccount" + lobjCurAccount.AccountKey, Converter.CastToString(lobjCurAccount.Number), "OnClickAccountNumberLink", true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
 											}
 											if(lobjResult.IsSuccess)
 											{
-												Label lblBluefier = this.FindControl("lblOccupantPromptTextAccount" + lobjCurAccount.AccountKey) as Label;
-												if(lblBluefier != null)
+												Label lblAccountNumber = this.FindControl("lblOccupantPromptTextAccount" + lobjCurAccount.AccountKey) as Label;
+												if(lblAccountNumber != null)
 												{
-													lblBluefier.ForeColor = System.Drawing.Color.Blue;
+													lblAccountNumber.ForeColor = System.Drawing.Color.Blue;
 												}
 											}
 											liNumber ++;
@@ -200,7 +200,7 @@ namespace Welririx.Billing
 										if(lobjResult.IsSuccess)
 										{						
 											lsPromptWho = NullDefault.StringDefault;
-											lobjResult += RenderOccupantPrompt(ldoooccupants, lobjMoveToAccount.Address.AddressKey, liNumber - 1, out lsPromptWho);
+											lobjResult += RenderOccupantPrompt(ldgOccupants, lobjMoveToAccount.Address.AddressKey, liNumber - 1, out lsPromptWho);
 											if(lobjResult.IsSuccess)
 											{
 												if(lsPromptWho == "TENANT")
@@ -208,7 +208,7 @@ namespace Welririx.Billing
 													lobjResult += RenderTenantMovingIn(lobjMoveToAccount.Address.AddressKey, ref p_bCanProceedFurther);
 													if(lobjResult.IsSuccess)
 													{
-														lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, 2);
+														lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, m_TenantSelected);
 													}
 												}
 												else
@@ -216,7 +216,7 @@ namespace Welririx.Billing
 													lobjResult += RenderOwnerMovingIn(lobjMoveToAccount.Address.AddressKey, ref p_bCanProceedFurther);
 													if(lobjResult.IsSuccess)
 													{
-														lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, 1);
+														lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, m_OwnerSelected);
 													}
 												}
 											}
@@ -267,21 +267,21 @@ namespace Welririx.Billing
 					int[] larrSelectedValuesStatus = lobjSelectedValues as int[];
 					if(larrSelectedValuesStatus != null)
 					{
-						if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == 1 &&
-							larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == 1)
+						if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == m_YesLinkClicked &&
+							larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] == m_YesLinkClicked)
 						{
-							if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == 1)
+							if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == m_OwnerSelected)
 							{
 								lobjAccount.Occupant = "OWNER";
 							}
-							else if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == 2)
+							else if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == m_TenantSelected)
 							{
 								lobjAccount.Occupant = "TENANT";
 							}
-							else if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == 0)
+							else if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.OccupantType)] == m_NoOwnerOrTenantSelected)
 							{
 								lobjAccount.Occupant = NullDefault.StringDefault;
-								larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = 0;
+								larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.CreateAccount)] = m_NoLinkClicked;
 							}
 						}
 					}
@@ -325,7 +325,7 @@ namespace Welririx.Billing
 					int[] larrSelectedValuesStatus = lobjSelectedValues as int[];
 					if(larrSelectedValuesStatus != null)
 					{
-						if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == 0)
+						if(larrSelectedValuesStatus[Converter.CastToInt(LinksClicked.StayingInArea)] == m_NoLinkClicked)
 						{
 							p_objForwardingAddress.Contact.Identity.IdentityKey = lobjAccountContact.Account.ResponsibleParty.IdentityKey;
 							p_objForwardingAddress.Contact.ContactType.Code = lobjAccountContact.Contact.ContactType.Code;
@@ -427,7 +427,7 @@ namespace Welririx.Billing
 			IMoveOutSetup lobjMoveOutSetup = CompList.GetByID(m_MOVEOUTSETUP) as IMoveOutSetup;
 			if(lobjMoveOutSetup != null)
 			{
-				lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, 2);
+				lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, m_TenantSelected);
 				bool lbProceedFurther = NullDefault.BoolDefault;
 				IAccount lobjAccount = CompList.GetByID(m_MOVETOACCOUNT) as IAccount;
 				if(lobjAccount != null)
@@ -455,7 +455,7 @@ namespace Welririx.Billing
 						
 						if(lobjResult.IsSuccess)
 						{
-							lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 1);
+							lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_YesLinkClicked);
 						}
 						
 					}
@@ -464,7 +464,7 @@ namespace Welririx.Billing
 						lobjResult += RenderMoveInDateSection(lobjMoveOutSetup, false);
 						if(lobjResult.IsSuccess)
 						{
-							lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+							lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 						}
 					}
 				}
@@ -473,7 +473,7 @@ namespace Welririx.Billing
 					lobjResult += RenderBottomSectionsWhenUserNotMovingIn(lobjMoveOutSetup, false);
 					if(lobjResult.IsSuccess)
 					{
-						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 					}
 				}
 					
@@ -519,7 +519,7 @@ namespace Welririx.Billing
 			IMoveOutSetup lobjMoveOutSetup = CompList.GetByID(m_MOVEOUTSETUP) as IMoveOutSetup;
 			if(lobjMoveOutSetup != null)
 			{
-				lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, 1);
+				lobjResult += KeepSelectedValuesStatus(LinksClicked.OccupantType, m_OwnerSelected);
 				bool lbProceedFurther = NullDefault.BoolDefault;
 				IAccount lobjAccount = CompList.GetByID(m_MOVETOACCOUNT) as IAccount;
 				if(lobjAccount != null)
@@ -538,12 +538,11 @@ namespace Welririx.Billing
 					}
 					if(lobjResult.IsSuccess)
 					{
-						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 1);
+						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_YesLinkClicked);
 					}
 					if(lobjResult.IsSuccess)
 					{
-						int startSequence = Converter.CastToInt(lobjMoveOutSetup.NewAccountServicesSectionOrder) + 5;
-						lobjResult += RenderNewServicesSection(startSequence);
+						lobjResult += RenderNewServicesSection(lobjMoveOutSetup.NewAccountServicesSectionOrder + 5);
 					}
 				}
 				else
@@ -551,7 +550,7 @@ namespace Welririx.Billing
 					lobjResult += RenderBottomSectionsWhenUserNotMovingIn(lobjMoveOutSetup, false);
 					if(lobjResult.IsSuccess)
 					{
-						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, 0);
+						lobjResult += KeepSelectedValuesStatus(LinksClicked.CreateAccount, m_NoLinkClicked);
 					}
 				}
 				

@@ -36,8 +36,8 @@ namespace Welririx.Billing
                 if (objDynamicGUI != null)
                 {
                     objDynamicGUI.SetToDefaultParent();
-                    bool bValue = NullDefault.BoolDefault;
-                    ret += CheckExistingDirectDebit (ref bValue);
+                    bool bAlreadyOnDirectDebit = NullDefault.BoolDefault;
+                    ret += CheckExistingDirectDebit (ref bAlreadyOnDirectDebit);
 
                     if (ret.IsSuccess)
                     {
@@ -47,7 +47,7 @@ namespace Welririx.Billing
                         if (ret.IsSuccess)
                         {
                             objDynamicGUI.SetParent (m_ACCOUNTPREFERENCESPROMPTTextTemplate);
-                            if (bValue) {
+                            if (bAlreadyOnDirectDebit) {
                                 ret += objDynamicGUI.AddLabel(m_ACCOUNTPREFERENCESPROMPTTITLELabel,
                                                               p_objMoveOutSetup.DirectDebitPrompt, NullDefault.StringDefault, true,
                                                               DynamicGUI.ControlAlignment.Right, false, 0, NullDefault.StringDefault, true);
@@ -98,7 +98,7 @@ namespace Welririx.Billing
                                 }
                             }
 
-                            if (ret.IsSuccess && bValue)
+                            if (ret.IsSuccess && bAlreadyOnDirectDebit)
                             {
                                 ret += objDynamicGUI.AddLabel (m_DirectDebitPrevious, "Yes, use direct debit info from your previous account",
                                                                "OnClickPreviouslDirectDebit", true, DynamicGUI.ControlAlignment.Right,
@@ -119,24 +119,23 @@ namespace Welririx.Billing
                             //Load help
                             if (ret.IsSuccess)
                             {
-                                if (bValue)
+                                if (bAlreadyOnDirectDebit)
                                 {
                                     ret += this.LoadHelpLinks(objDynamicGUI, MoveOutHelpLines.AccountPreferencesNonHotLink, 4, m_ACCOUNTPREFERENCESPROMPTTextTemplate);
                                 }
                                 else ret += this.LoadHelpLinks(objDynamicGUI, MoveOutHelpLines.AccountPreferencesNonHotLink, 3, m_ACCOUNTPREFERENCESPROMPTTextTemplate);
                             }
 
-                            string strqf;
+                            string strDecoratorID;
 
-                            ret += GetDecoratorID("gaAccountPreferencesHeadingSpace", out strqf);
+                            ret += GetDecoratorID("gaAccountPreferencesHeadingSpace", out strDecoratorID);
 
                             if (ret.IsSuccess)
                             {
-                                ret += SwapView (strqf + "UCCDirectDebitDetails", PagePath + @"/MoveOutAccountBlank.ascx");
+                                ret += SwapView (strDecoratorID + "UCCDirectDebitDetails", PagePath + @"/MoveOutAccountBlank.ascx");
                             }
 
-                            object objDirectDebitApplet = CompList.GetByID(m_ACCOUNTDIRECTDEBIT);
-                            IAccountDirectDebit objAccountDirectDebit = objDirectDebitApplet as IAccountDirectDebit;
+                            IAccountDirectDebit objAccountDirectDebit = CompList.GetByID(m_ACCOUNTDIRECTDEBIT) as IAccountDirectDebit;
 
                             if (objAccountDirectDebit != null)
                             {
@@ -144,8 +143,7 @@ namespace Welririx.Billing
                             }
                             if (ret.IsSuccess)
                             {
-                                object objIdentityBankingApplet = CompList.GetByID(m_IDENTITYBANKING);
-                                IIdentityBanking objIdentityBanking = objIdentityBankingApplet as IIdentityBanking;
+                                IIdentityBanking objIdentityBanking = CompList.GetByID(m_IDENTITYBANKING) as IIdentityBanking;
 
                                 if (objIdentityBanking != null)
                                 {
@@ -183,7 +181,7 @@ namespace Welririx.Billing
 			if ( objForwardingInformationPrompt != null )
 			{
 				objForwardingInformationPrompt.Controls.Clear();
-			    DynamicGUI objDynamicGUI = new DynamicGUI((System.Web.UI.Control)objForwardingInformationPrompt);
+			    DynamicGUI objDynamicGUI = new DynamicGUI(objForwardingInformationPrompt);
 				
 				if ( objDynamicGUI != null )
 				{
@@ -224,7 +222,7 @@ namespace Welririx.Billing
 			if( objForwardingInformationOptions != null )
 			{
 				objForwardingInformationOptions.Controls.Clear();
-			    DynamicGUI objDynamicGUI = new DynamicGUI((System.Web.UI.Control)objForwardingInformationOptions);
+			    DynamicGUI objDynamicGUI = new DynamicGUI(objForwardingInformationOptions);
 
 				if ( objDynamicGUI != null )
 				{
@@ -276,7 +274,7 @@ namespace Welririx.Billing
 			if ( objMoveToAddressPromptHeading != null )
 			{
 				objMoveToAddressPromptHeading.Controls.Clear();
-			    DynamicGUI objDynamicGUI = new DynamicGUI((System.Web.UI.Control)objMoveToAddressPromptHeading);
+			    DynamicGUI objDynamicGUI = new DynamicGUI(objMoveToAddressPromptHeading);
 				
 				if ( objDynamicGUI != null )
 				{
@@ -385,7 +383,7 @@ namespace Welririx.Billing
 			if ( objCreateAccountPrompt != null )
 			{
 				objCreateAccountPrompt.Controls.Clear();
-			    DynamicGUI objDynamicGUI = new DynamicGUI((System.Web.UI.Control)objCreateAccountPrompt);
+			    DynamicGUI objDynamicGUI = new DynamicGUI(objCreateAccountPrompt);
 				
 				if ( objDynamicGUI != null )
 				{
@@ -403,17 +401,17 @@ namespace Welririx.Billing
 					Label objNoCreateAccount = null;
 					
 					IAccount objMoveToAccount = CompList.GetByID(m_MOVETOACCOUNT) as IAccount;
-					string s = NullDefault.StringDefault;
+					string sAddress = NullDefault.StringDefault;
 					if ( objMoveToAccount != null )
 					{
 						if ( ret.IsSuccess )
 						{
-							ret += objMoveToAccount.Address.AsString(ref s);
+							ret += objMoveToAccount.Address.AsString(ref sAddress);
 						}
 						
 						if ( ret.IsSuccess )
 						{
-						    ret += objDynamicGUI.AddLabel(m_CREATEACCOUNTPROMPTLabel, p_objMoveOutSetup.CreateAccountPrompt.Replace("[ADDRESS]", " <B>" + System.Web.HttpUtility.HtmlEncode(s) + "</B> "), NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Right, false, 0, "Move To Address Prompt", true);
+						    ret += objDynamicGUI.AddLabel(m_CREATEACCOUNTPROMPTLabel, p_objMoveOutSetup.CreateAccountPrompt.Replace("[ADDRESS]", " <B>" + System.Web.HttpUtility.HtmlEncode(sAddress) + "</B> "), NullDefault.StringDefault, true, DynamicGUI.ControlAlignment.Right, false, 0, "Move To Address Prompt", true);
 						}
 						
 						if (p_objMoveOutSetup.CreateAccountDefault)
@@ -529,7 +527,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-                        ret += SwapView ("UCC" + @iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
+                        ret += SwapView ("UCC" + iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
                     }
 				}
 				else if (i == p_objMoveOutSetup.ForwardingInformationSectionOrder)
@@ -550,7 +548,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						ret += SwapView ("UCC" + @iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
+						ret += SwapView ("UCC" + iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
 					}
 				}
 				else if (i == p_objMoveOutSetup.FowardingContactSectionOrder)
@@ -589,7 +587,7 @@ namespace Welririx.Billing
 				if (i == p_objMoveOutSetup.AccountPreferencesSectionOrder)
 				{
 					iGroupAreaCount++;
-					ret += SwapView ("UCC" + @iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
+					ret += SwapView ("UCC" + iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
 				}
 				else if (i == p_objMoveOutSetup.ForwardingInformationSectionOrder)
 				{
@@ -600,11 +598,11 @@ namespace Welririx.Billing
 					iGroupAreaCount++;
 					if(p_bMakeServicesSectionBlank)
 					{
-						ret += SwapView ("UCC" + @iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
+						ret += SwapView ("UCC" + iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
 					}
 					else
 					{
-						ret += SwapView ("UCC" + @iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
+						ret += SwapView ("UCC" + iGroupAreaCount, PagePath + @"/MoveOutAccountBlank.ascx");
 					}
 				}
 				else if (i == p_objMoveOutSetup.MoveOutInstructionsSectionOrder)
@@ -629,7 +627,7 @@ namespace Welririx.Billing
 		private Result RenderMoveOutInstructionSection(IMoveOutSetup p_objMoveOutSetup, int p_iGroupAreaCount)
 		{
 			Result ret = Result.Success;
-            ret += SwapView ("UCC" + @p_iGroupAreaCount, PagePath + @"/MoveOutAccountMoveOutInstructions.ascx");
+            ret += SwapView ("UCC" + p_iGroupAreaCount, PagePath + @"/MoveOutAccountMoveOutInstructions.ascx");
 
 			if (ret.IsSuccess)
 			{
@@ -656,19 +654,19 @@ namespace Welririx.Billing
 
 				if (linksClicked != null) 
 				{
-					if (linksClicked[(Int32) LinksClicked.OccupantType] == 1) 
+					if (linksClicked[(Int32) LinksClicked.OccupantType] == m_OwnerSelected) 
 					{
-                        ret += SwapView ("UCC" + @p_iGroupAreaCount, PagePath + @"/MoveOutAccountNewServices.ascx");
+                        ret += SwapView ("UCC" + p_iGroupAreaCount, PagePath + @"/MoveOutAccountNewServices.ascx");
 						if (ret.IsSuccess)
 						{
 							ret += LoadMoveInOwnerServices();
 						}
 															
 					}
-					else if (linksClicked[(Int32) LinksClicked.OccupantType] == 2)
+					else if (linksClicked[(Int32) LinksClicked.OccupantType] == m_TenantSelected)
 					{
-						bool bAllowUC91ServicesToBeAdded = true;
-						ret += LoadMoveInTenantServices(ref bAllowUC91ServicesToBeAdded);
+						bool bCanProceedFurther = true;
+						ret += LoadMoveInTenantServices(ref bCanProceedFurther);
 					}
 				}
 			}
@@ -692,7 +690,7 @@ namespace Welririx.Billing
 		    {
 		        if (bShowAccountPreferenceSection)
 		        {
-                    ret += SwapView ("UCC" + @p_iGroupAreaCount, PagePath + @"/MoveOutAccountAccountPreferences.ascx");
+                    ret += SwapView ("UCC" + p_iGroupAreaCount, PagePath + @"/MoveOutAccountAccountPreferences.ascx");
 		            if (ret.IsSuccess)
 		            {
 		                ret += RenderAccountPreferencesHeading();

@@ -14,24 +14,24 @@ namespace Welririx.Billing
 
     public partial class ManageMoveOutAccountApplet : ChildVisualApplet
     {
-        private Result OwnerOrTenantHasNoServices(int OccupantType)
+        private Result OwnerOrTenantHasNoServices(int p_iOccupantType)
         {
-            Result obj2 = Result.Success;
+            Result result = Result.Success;
             StringBuilder builder = new StringBuilder();
-            if (OccupantType == 1)
+            if (p_iOccupantType == m_OwnerSelected)
             {
                 builder.Append("There are no billable services for an owner at this move in address.");
                 builder.AppendFormat("<BR><BR><B>&nbsp;The owner account will still be created on this move in address.</B><BR>", new object[0]);
                 this.SaveStateValue("AddedServices", builder);
-                return obj2;
+                return result;
             }
-            if (OccupantType == 2)
+            if (p_iOccupantType == m_TenantSelected)
             {
                 builder.Append("There are no billable services for a tenant at this move in address.");
                 builder.AppendFormat("<BR><BR><B>&nbsp;The tenant account will still be created on this move in address.</B><BR>", new object[0]);
                 this.SaveStateValue("AddedServices", builder);
             }
-            return obj2;
+            return result;
         }
 
         private Result CreateQuantityDataTable()
@@ -39,16 +39,16 @@ namespace Welririx.Billing
             Result result = Result.Success;
             try
             {
-                DataTable p_objValue = new DataTable();
-                p_objValue.Columns.Add(new DataColumn("FieldKey", typeof(int)));
-                p_objValue.Columns.Add(new DataColumn("ItemKey", typeof(int)));
-                p_objValue.Columns.Add(new DataColumn("FieldType", typeof(char)));
-                p_objValue.Columns.Add(new DataColumn("Increment", typeof(char)));
-                p_objValue.Columns.Add(new DataColumn("Selected", typeof(char)));
-                p_objValue.Columns.Add(new DataColumn("Key", typeof(int)));
-                p_objValue.Columns.Add(new DataColumn("NumericTotal", typeof(int)));
-                p_objValue.Columns.Add(new DataColumn("EditBoxId", typeof(string)));
-                this.SaveStateValue("QuantityCountDataTable", p_objValue);
+                DataTable dtQuantity = new DataTable();
+                dtQuantity.Columns.Add(new DataColumn("FieldKey", typeof(int)));
+                dtQuantity.Columns.Add(new DataColumn("ItemKey", typeof(int)));
+                dtQuantity.Columns.Add(new DataColumn("FieldType", typeof(char)));
+                dtQuantity.Columns.Add(new DataColumn("Increment", typeof(char)));
+                dtQuantity.Columns.Add(new DataColumn("Selected", typeof(char)));
+                dtQuantity.Columns.Add(new DataColumn("Key", typeof(int)));
+                dtQuantity.Columns.Add(new DataColumn("NumericTotal", typeof(int)));
+                dtQuantity.Columns.Add(new DataColumn("EditBoxId", typeof(string)));
+                this.SaveStateValue("QuantityCountDataTable", dtQuantity);
                 return result;
             }
             catch
@@ -78,7 +78,7 @@ namespace Welririx.Billing
                         {
                             if (item.IsDefault)
                             {
-                                stateValue.Rows.Add(new object[] { Converter.CastToInt(p_strField), item.GarbageItemKey, "G", "Y", "N", Converter.CastToInt(Converter.CastToInt(p_strNum)) });
+                                stateValue.Rows.Add(new object[] { Converter.CastToInt(p_strField), item.GarbageItemKey, "G", "Y", "N", Converter.CastToInt(p_strNum) });
                                 break;
                             }
                         }
@@ -175,7 +175,7 @@ namespace Welririx.Billing
                         {
                             if (item.IsDefault)
                             {
-                                stateValue.Rows.Add(new object[] { Converter.CastToInt(p_strField), item.QuantityItemKey, "Q", "Y", "N", Converter.CastToInt(Converter.CastToInt(p_strNum)) });
+                                stateValue.Rows.Add(new object[] { Converter.CastToInt(p_strField), item.QuantityItemKey, "Q", "Y", "N", Converter.CastToInt(p_strNum) });
                                 break;
                             }
                         }
@@ -284,55 +284,55 @@ namespace Welririx.Billing
             int p_intFieldKey = NullDefault.IntDefault;
             int p_intQuantityItems = NullDefault.IntDefault;
             int p_intPage = NullDefault.IntDefault;
-            int num4 = NullDefault.IntDefault;
-            bool flag = true;
+            int iTotal = NullDefault.IntDefault;
+            bool bValid = true;
             if (strArray.Length > 0)
             {
                 p_intFieldKey = Converter.CastToInt(strArray[strArray.Length - 3]);
                 p_intQuantityItems = Converter.CastToInt(strArray[strArray.Length - 2]);
                 p_intPage = Converter.CastToInt(strArray[strArray.Length - 1]);
             }
-            object[] objArray = new object[p_intQuantityItems];
-            object[] objArray2 = new object[p_intQuantityItems];
+            object[] objValues = new object[p_intQuantityItems];
+            object[] objMinMaxRanges = new object[p_intQuantityItems];
             for (int i = 1; i <= p_intQuantityItems; i++)
             {
-                objArray[i - 1] = base.GetControlValueContaining("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage);
-                if (objArray[i - 1] != null)
+                objValues[i - 1] = base.GetControlValueContaining("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage);
+                if (objValues[i - 1] != null)
                 {
-                    objArray2[i - 1] = base.GetControlValueContaining("lblMinMaxRange" + i + "_" + p_intFieldKey);
-                    string[] strArray2 = Converter.CastToString(objArray2[i - 1]).Split(new char[] { '_' });
-                    if (Converter.CastToInt(objArray[i - 1]) < Converter.CastToInt(strArray2[0]))
+                    objMinMaxRanges[i - 1] = base.GetControlValueContaining("lblMinMaxRange" + i + "_" + p_intFieldKey);
+                    string[] strMinMax = Converter.CastToString(objMinMaxRanges[i - 1]).Split(new char[] { '_' });
+                    if (Converter.CastToInt(objValues[i - 1]) < Converter.CastToInt(strMinMax[0]))
                     {
                         result += this.DisplayMessage("MinValidate", base.GetDecoratedName("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage));
                         result += base.Page.AddCommand(new CmdSetFocus(base.GetDecoratedName("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage)));
-                        flag = false;
+                        bValid = false;
                         break;
                     }
-                    if ((Converter.CastToInt(objArray[i - 1]) > Converter.CastToInt(strArray2[1])) && (Converter.CastToInt(strArray2[1]) != 0))
+                    if ((Converter.CastToInt(objValues[i - 1]) > Converter.CastToInt(strMinMax[1])) && (Converter.CastToInt(strMinMax[1]) != 0))
                     {
                         result += this.DisplayMessage("MaxValidate", base.GetDecoratedName("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage));
                         result += base.Page.AddCommand(new CmdSetFocus(base.GetDecoratedName("ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage)));
-                        flag = false;
+                        bValid = false;
                         break;
                     }
-                    if (result.IsSuccess && flag)
+                    if (result.IsSuccess && bValid)
                     {
-                        num4 += Converter.CastToInt(objArray[i - 1]);
+                        iTotal += Converter.CastToInt(objValues[i - 1]);
                         DataTable stateValue = base.GetStateValue("QuantityCountDataTable") as DataTable;
                         if (stateValue != null)
                         {
                             DataRow[] rowArray = stateValue.Select("EditBoxId = 'ebRange" + i + "_" + p_intFieldKey + "_" + p_intQuantityItems + "_" + p_intPage + "' ");
                             if (rowArray.Length > 0)
                             {
-                                rowArray[0]["NumericTotal"] = Converter.CastToInt(objArray[i - 1]);
+                                rowArray[0]["NumericTotal"] = Converter.CastToInt(objValues[i - 1]);
                             }
                         }
                     }
                 }
             }
-            if (result.IsSuccess && (flag && (p_intPage == 1)))
+            if (result.IsSuccess && (bValid && (p_intPage == 1)))
             {
-                result += base.SetControlValueContaining("ebTotal_" + p_intFieldKey, Converter.CastToString(num4));
+                result += base.SetControlValueContaining("ebTotal_" + p_intFieldKey, Converter.CastToString(iTotal));
             }
             return result;
         }
@@ -369,36 +369,36 @@ namespace Welririx.Billing
             IGarbageFieldCollection component = base.NewComponent("Welririx.Billing.GarbageFieldCollection", base.CurrentUser) as IGarbageFieldCollection;
             if (component != null)
             {
-                component.ServiceOptions = ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey;
+                component.ServiceOptions = p_objAddressService.ServiceOptions.ServiceOptionsKey;
                 component.SetOrderBy(new object[] { "DisplayOrder", OrderByDirection.Ascending });
                 result += component.Load();
                 if (result.IsSuccess && !result.IsNoDataFound)
                 {
                     GroupArea area = null;
-                    bool flag = NullDefault.BoolDefault;
+                    bool bFirstLoop = NullDefault.BoolDefault;
                     foreach (IGarbageField field in component)
                     {
                         if (field.MoveInPrompt != NullDefault.StringDefault)
                         {
-                            if (flag == NullDefault.BoolDefault)
+                            if (bFirstLoop == NullDefault.BoolDefault)
                             {
                                 UserControlContainer control = null;
-                                control = CreateUserControl("uccGarbageField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
+                                control = CreateUserControl("uccGarbageField" + p_objAddressService.ServiceOptions.ServiceOptionsKey, 0, 0, true, false, "0px");
                                 result += p_dgServices.AddUserContrlContainer(control);
                                 result += base.SwapView(base.GetDecoratedName(control.ClientID), base.PagePath + "/MoveOutAccountDynamicServices.ascx");
                                 if (result.IsSuccess)
                                 {
                                     area = base.FindControl("gaServices") as GroupArea;
-                                    area.ID = "gaServices" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey;
+                                    area.ID = "gaServices" + p_objAddressService.ServiceOptions.ServiceOptionsKey;
                                     area.Controls.Clear();
                                 }
-                                flag = true;
+                                bFirstLoop = true;
                             }
                             if (result.IsSuccess)
                             {
-                                DynamicGUI p_dgParent = new DynamicGUI(area);
-                                p_dgParent.SetToDefaultParent();
-                                result += this.LoadGarbageField(field, p_dgParent, ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey);
+                                DynamicGUI dgService = new DynamicGUI(area);
+                                dgService.SetToDefaultParent();
+                                result += this.LoadGarbageField(field, dgService, p_objAddressService.ServiceOptions.ServiceOptionsKey);
                             }
                         }
                     }
@@ -417,36 +417,36 @@ namespace Welririx.Billing
             IQuantityFieldCollection component = base.NewComponent("Welririx.Billing.QuantityFieldCollection", base.CurrentUser) as IQuantityFieldCollection;
             if (component != null)
             {
-                component.ServiceOptions = ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey;
+                component.ServiceOptions = p_objAddressService.ServiceOptions.ServiceOptionsKey;
                 component.SetOrderBy(new object[] { "DisplayOrder", OrderByDirection.Ascending });
                 result += component.Load();
                 if (result.IsSuccess && !result.IsNoDataFound)
                 {
                     GroupArea area = null;
-                    bool flag = NullDefault.BoolDefault;
+                    bool bFirstLoop = NullDefault.BoolDefault;
                     foreach (IQuantityField field in component)
                     {
                         if (field.MoveInPrompt != NullDefault.StringDefault)
                         {
-                            if (flag == NullDefault.BoolDefault)
+                            if (bFirstLoop == NullDefault.BoolDefault)
                             {
                                 UserControlContainer control = null;
-                                control = CreateUserControl("uccQuantityField" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey, 0, 0, true, false, "0px");
+                                control = CreateUserControl("uccQuantityField" + p_objAddressService.ServiceOptions.ServiceOptionsKey, 0, 0, true, false, "0px");
                                 result += p_dgServices.AddUserContrlContainer(control);
                                 result += base.SwapView(base.GetDecoratedName(control.ClientID), base.PagePath + "/MoveOutAccountDynamicServices.ascx");
                                 if (result.IsSuccess)
                                 {
                                     area = base.FindControl("gaServices") as GroupArea;
-                                    area.ID = "gaServices" + ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey;
+                                    area.ID = "gaServices" + p_objAddressService.ServiceOptions.ServiceOptionsKey;
                                     area.Controls.Clear();
                                 }
-                                flag = true;
+                                bFirstLoop = true;
                             }
                             if (result.IsSuccess)
                             {
-                                DynamicGUI p_dgParent = new DynamicGUI(area);
-                                p_dgParent.SetToDefaultParent();
-                                result += this.LoadQuantityField(field, p_dgParent, ((IServiceOptionsBase)((IAddressServiceBase)p_objAddressService).ServiceOptions).ServiceOptionsKey);
+                                DynamicGUI dgService = new DynamicGUI(area);
+                                dgService.SetToDefaultParent();
+                                result += this.LoadQuantityField(field, dgService, p_objAddressService.ServiceOptions.ServiceOptionsKey);
                             }
                         }
                     }

@@ -53,8 +53,7 @@ namespace Welririx.Billing
                     foreach (IQuantityFieldHelp objQuantityFieldHelp in colQuantityFieldHelp)
                     {
                         iHelpIncrement ++;
-                        object saveValue = strGUIIndexString;
-                        strGUIIndexString = (string)saveValue + " " + "{" + iHelpIncrement + "}"; 
+                        strGUIIndexString = strGUIIndexString + " " + "{" + iHelpIncrement + "}"; 
                         objResult += p_dgQuantityService.SetTextTemplateText("ttQuantityField" + p_objQuantityField.QuantityFieldKey,strGUIIndexString);
 
                         objResult += p_dgQuantityService.AddLabel("lblQuantityFieldHelp" + Welririx.Core.Converter.CastToString(objQuantityFieldHelp.QuantityFieldHelpKey) + "_" +  objQuantityFieldHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green>" + objQuantityFieldHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Top, false, 0, "QuantityField Service Help Link", true);
@@ -109,7 +108,7 @@ namespace Welririx.Billing
                                     DataTable tblMetaData = GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
                                     if (tblMetaData != null)
                                     {
-                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + Welririx.Core.Converter.CastToInt(p_objQuantityField.QuantityFieldKey) + "' AND Key = '" + 0 + "' AND FieldType = 'Q'");
+                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND Key = '" + 0 + "' AND FieldType = 'Q'");
                                         if (drQuantity.Length == 0)
                                         {
                                             IQuantityItemCollection colQuantityItems = base.NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
@@ -124,7 +123,7 @@ namespace Welririx.Billing
                                                     {
                                                         if (objQuantityItem.IsDefault == true)
                                                         {
-                                                            dtbQuantityCount.Rows.Add(new object[] { Welririx.Core.Converter.CastToInt(p_objQuantityField.QuantityFieldKey), objQuantityItem.QuantityItemKey, "Q", "X", "X", 0 });
+                                                            dtbQuantityCount.Rows.Add(new object[] { p_objQuantityField.QuantityFieldKey, objQuantityItem.QuantityItemKey, "Q", "X", "X", 0 });
                                                             break;
                                                         }
                                                     }
@@ -190,7 +189,7 @@ namespace Welririx.Billing
                                     DataTable tblMetaData = GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
                                     if (tblMetaData != null)
                                     {
-                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + Welririx.Core.Converter.CastToInt(p_objQuantityField.QuantityFieldKey) + "' AND Key = '" + 0 + "' AND FieldType = 'Q'");
+                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND Key = '" + 0 + "' AND FieldType = 'Q'");
                                         if (drQuantity.Length == 0)
                                         {
                                             IQuantityItemCollection colQuantityItems = base.NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
@@ -205,7 +204,7 @@ namespace Welririx.Billing
                                                     {
                                                         if (objQuantityItem.IsDefault == true)
                                                         {
-                                                            dtbQtyCount.Rows.Add(new object[] { Welririx.Core.Converter.CastToInt(p_objQuantityField.QuantityFieldKey), objQuantityItem.QuantityItemKey, "Q", "X", "X", 0 });
+                                                            dtbQtyCount.Rows.Add(new object[] { p_objQuantityField.QuantityFieldKey, objQuantityItem.QuantityItemKey, "Q", "X", "X", 0 });
                                                             break;
                                                         }
                                                     }
@@ -273,8 +272,7 @@ namespace Welririx.Billing
                     foreach (IGarbageFieldHelp objGarbageFieldHelp in colGarbageFieldHelp)
                     {
                         iHelpIncrement ++;
-                        object saveValue = strGUIIndexString;
-                        strGUIIndexString = (string)saveValue + " " + "{" + iHelpIncrement + "}"; 
+                        strGUIIndexString = strGUIIndexString + " " + "{" + iHelpIncrement + "}"; 
                         objResult += p_dgGarbageService.SetTextTemplateText("ttGarbageField" + p_objGarbageField.GarbageFieldKey, strGUIIndexString);
 
                         objResult += p_dgGarbageService.AddLabel("lblGarbgeFieldHelp" + Welririx.Core.Converter.CastToString(objGarbageFieldHelp.GarbageFieldHelpKey) + "_" + objGarbageFieldHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green>" + objGarbageFieldHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Top, false, 0, "GarbageField Service Help Link", true);
@@ -330,7 +328,7 @@ namespace Welririx.Billing
                                     DataTable tblMetaData = GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
                                     if (tblMetaData != null)
                                     {
-                                        DataRow[] drQuantity = dtbQuantityCount.Select("FieldKey = '" + Welririx.Core.Converter.CastToInt(p_objGarbageField.GarbageFieldKey) + "' AND Key = '" + 0 + "' AND FieldType = 'G'");
+                                        DataRow[] drQuantity = dtbQuantityCount.Select("FieldKey = '" + p_objGarbageField.GarbageFieldKey + "' AND Key = '" + 0 + "' AND FieldType = 'G'");
                                         if (drQuantity.Length == 0)
                                         {
                                             IGarbageItemCollection colGarbageItems = base.NewComponent(m_GARBAGEITEMSMoniker, CurrentUser) as IGarbageItemCollection;
@@ -345,7 +343,7 @@ namespace Welririx.Billing
                                                     {
                                                         if (objGarbageItem.IsDefault == true)
                                                         {
-                                                            dtbQuantityCount.Rows.Add(new object[] { Welririx.Core.Converter.CastToInt(p_objGarbageField.GarbageFieldKey), objGarbageItem.GarbageItemKey, "G", "X", "X", 0 });
+                                                            dtbQuantityCount.Rows.Add(new object[] { p_objGarbageField.GarbageFieldKey, objGarbageItem.GarbageItemKey, "G", "X", "X", 0 });
                                                             break;
                                                         }
                                                     }
@@ -414,7 +412,7 @@ namespace Welririx.Billing
                                     DataTable tblMetaData = GetStateValue(ManageMoveOutAccountApplet.m_SVQuantityTable) as DataTable;
                                     if (tblMetaData != null)
                                     {
-                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + Welririx.Core.Converter.CastToInt(p_objGarbageField.GarbageFieldKey) + "' AND Key = '" + 0 + "' AND FieldType = 'G'");
+                                        DataRow[] drQuantity = tblMetaData.Select("FieldKey = '" + p_objGarbageField.GarbageFieldKey + "' AND Key = '" + 0 + "' AND FieldType = 'G'");
                                         if (drQuantity.Length == 0)
                                         {
                                             IGarbageItemCollection colGarbageItems = base.NewComponent(m_GARBAGEITEMSMoniker, CurrentUser) as IGarbageItemCollection;
@@ -429,7 +427,7 @@ namespace Welririx.Billing
                                                     {
                                                         if (objGarbageItem.IsDefault == true)
                                                         {
-                                                            dtbQtyCount.Rows.Add(new object[] { Welririx.Core.Converter.CastToInt(p_objGarbageField.GarbageFieldKey), objGarbageItem.GarbageItemKey, "G", "X", "X", 0 });
+                                                            dtbQtyCount.Rows.Add(new object[] { p_objGarbageField.GarbageFieldKey, objGarbageItem.GarbageItemKey, "G", "X", "X", 0 });
                                                             break;
                                                         }
                                                     }
@@ -509,7 +507,7 @@ namespace Welririx.Billing
                 objResult += colQuantityField.Load();
                 if (objResult.IsSuccess == true)
                 {
-                    string strParmName = NullDefault.StringDefault;
+                    string strDecoratorID = NullDefault.StringDefault;
                     string strGroupControl = "ProvidedServicesTitle";
                     string strServicesGroupTitleName
                                            = NullDefault.StringDefault;
@@ -519,12 +517,12 @@ namespace Welririx.Billing
                        strGroupControl = "OptionalServicesTitle";
 
                     objResult += GetDecoratorID( strGroupControl 
-                                           ,out strParmName);
+                                           ,out strDecoratorID);
 
-                    if( strParmName == strGroupControl)
+                    if( strDecoratorID == strGroupControl)
                        objResult += SwapView("uccQuantityField" + p_iServiceOptionKey, PagePath + "/MoveOutAccountDynamicServices.ascx");
                     else          
-                       objResult += SwapView(strParmName + "uccQuantityField" + p_iServiceOptionKey, PagePath + "/MoveOutAccountDynamicServices.ascx");
+                       objResult += SwapView(strDecoratorID + "uccQuantityField" + p_iServiceOptionKey, PagePath + "/MoveOutAccountDynamicServices.ascx");
                     if (objResult.IsSuccess == true)
                     {
                         Welririx.UI.Web.Controls.GroupArea garQuantityFieldItems =

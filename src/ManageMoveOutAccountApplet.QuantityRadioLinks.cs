@@ -18,21 +18,21 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
         Result result = Result.Success;
 
         //get the garbage items
-        IGarbageItemCollection objGarbageItemKeys = NewComponent(m_GARBAGEITEMSMoniker, CurrentUser) as IGarbageItemCollection;
-        if (objGarbageItemKeys != null)
+        IGarbageItemCollection objGarbageItemCollection = NewComponent(m_GARBAGEITEMSMoniker, CurrentUser) as IGarbageItemCollection;
+        if (objGarbageItemCollection != null)
         {
-            objGarbageItemKeys.GarbageField = p_objGarbageField.GarbageFieldKey;
-            objGarbageItemKeys.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
-            result += objGarbageItemKeys.Load();
+            objGarbageItemCollection.GarbageField = p_objGarbageField.GarbageFieldKey;
+            objGarbageItemCollection.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
+            result += objGarbageItemCollection.Load();
 
             if (result.IsSuccess && !result.IsNoDataFound)
             {
                 //create the a new group area for each instance of loading garbage text links
                 p_dgGarbageService.SetToDefaultParent();
-                result += p_dgGarbageService.AddGroupArea("gaGarbageItems" + p_objGarbageField.GarbageFieldKey, default(DynamicGUI.ControlAlignment), true);
+                result += p_dgGarbageService.AddGroupArea("gaGarbageItems" + p_objGarbageField.GarbageFieldKey, DynamicGUI.ControlAlignment.ControlNotSet, true);
                 if (result.IsSuccess)
                 {
-                    foreach (IGarbageItem objGarbageItem in objGarbageItemKeys)
+                    foreach (IGarbageItem objGarbageItem in objGarbageItemCollection)
                     {
                         //text template
                         p_dgGarbageService.SetParent("gaGarbageItems" + p_objGarbageField.GarbageFieldKey);
@@ -43,10 +43,10 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
 
                             //for the text template
                             int i = NullDefault.IntDefault;
-                            string j = "{" + i + "}";
+                            string templateText = "{" + i + "}";
 
                             //Text template
-                            result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItem" + p_iControlIdCount + objGarbageItem.GarbageItemKey, j);
+                            result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItem" + p_iControlIdCount + objGarbageItem.GarbageItemKey, templateText);
 
                             if (result.IsSuccess)
                             {
@@ -95,9 +95,9 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
                                         foreach (IGarbageItemHelp objGarbageItemHelp in objGarbageItemHelpCollection)
                                         {
                                             i = i + 1;
-                                            j = j + " {" + i + "}";
+                                            templateText = templateText + " {" + i + "}";
 
-                                            result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItem" + p_iControlIdCount + objGarbageItem.GarbageItemKey, j);
+                                            result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItem" + p_iControlIdCount + objGarbageItem.GarbageItemKey, templateText);
 
                                             if (result.IsSuccess)
                                             {
@@ -133,21 +133,21 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
         Result result = Result.Success;
 
         //get the quantity items
-        IQuantityItemCollection objQuantityItemKeys = NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
-        if (objQuantityItemKeys != null)
+        IQuantityItemCollection objQuantityItemCollection = NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
+        if (objQuantityItemCollection != null)
         {
-            objQuantityItemKeys.QuantityField = p_objQuantityField.QuantityFieldKey;
-            objQuantityItemKeys.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
-            result += objQuantityItemKeys.Load();
+            objQuantityItemCollection.QuantityField = p_objQuantityField.QuantityFieldKey;
+            objQuantityItemCollection.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
+            result += objQuantityItemCollection.Load();
 
             if (result.IsSuccess && !result.IsNoDataFound)
             {
                 p_dgQuantityService.SetToDefaultParent();
-                result += p_dgQuantityService.AddGroupArea("gaQuantityItems" + p_objQuantityField.QuantityFieldKey, default(DynamicGUI.ControlAlignment), true);
+                result += p_dgQuantityService.AddGroupArea("gaQuantityItems" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.ControlNotSet, true);
                 if (result.IsSuccess)
                 {
                     p_dgQuantityService.SetParent("gaQuantityItems" + p_objQuantityField.QuantityFieldKey);                                          
-                    foreach (IQuantityItem objQuantityItemKey in objQuantityItemKeys)
+                    foreach (IQuantityItem objQuantityItem in objQuantityItemCollection)
                     {
                         p_dgQuantityService.SetParent("gaQuantityItems" + p_objQuantityField.QuantityFieldKey);
 
@@ -157,28 +157,28 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
                             DataRow[] drCurrentFieldSelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
                             if (drCurrentFieldSelected.Length > 0)
                             {
-                                DataRow[] drCurrentControlAndKeySelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND ItemKey = '" + objQuantityItemKey.QuantityItemKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
+                                DataRow[] drCurrentControlAndKeySelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND ItemKey = '" + objQuantityItem.QuantityItemKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
                                 if (drCurrentControlAndKeySelected.Length > 0)
                                 {
                                     //add a radio button
-                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 35, true, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 35, true, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                                 }
                                 else
                                 {
                                     //add a radio button
-                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 35, false, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 35, false, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                                 }
                             }
                                 //check if the quantity item is default
-                            else if (objQuantityItemKey.IsDefault)
+                            else if (objQuantityItem.IsDefault)
                             {
                                 //add a radio button
-                                result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 35, true, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 35, true, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                             }
                             else
                             {
                                 //add a radio button
-                                result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 35, false, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                result += p_dgQuantityService.AddRadioButton("rbQuantityItem," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 35, false, "OnQuantityRadioSelectRule", "QuantityItem" + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                             }
                         }
 
@@ -186,27 +186,27 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
                         IQuantityItemHelpCollection objQuantityItemHelpCollection = NewComponent(m_QUANTITYITEMHELPSMoniker, CurrentUser) as IQuantityItemHelpCollection;
                         if (objQuantityItemHelpCollection != null)
                         {
-                            objQuantityItemHelpCollection.QuantityItem = objQuantityItemKey.QuantityItemKey;
+                            objQuantityItemHelpCollection.QuantityItem = objQuantityItem.QuantityItemKey;
                             objQuantityItemHelpCollection.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
                             result += objQuantityItemHelpCollection.Load();
 
                             if (result.IsSuccess)
                             {
                                 //text template
-                                result += p_dgQuantityService.AddTextTemplate("ttQuantityFieldItem" + objQuantityItemKey.QuantityItemKey, NullDefault.StringDefault, 380, DynamicGUI.ControlAlignment.Right, false);
-                                p_dgQuantityService.SetParent("ttQuantityFieldItem" + objQuantityItemKey.QuantityItemKey);
+                                result += p_dgQuantityService.AddTextTemplate("ttQuantityFieldItem" + objQuantityItem.QuantityItemKey, NullDefault.StringDefault, 380, DynamicGUI.ControlAlignment.Right, false);
+                                p_dgQuantityService.SetParent("ttQuantityFieldItem" + objQuantityItem.QuantityItemKey);
 
                                 //for the text template
                                 int i = NullDefault.IntDefault;
-                                string j = "{" + i + "}";
+                                string templateText = "{" + i + "}";
 
                                 foreach (IQuantityItemHelp objQuantityItemHelp in objQuantityItemHelpCollection)
                                 {
                                     //Text template
-                                    p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItem" + objQuantityItemKey.QuantityItemKey, j);
+                                    p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItem" + objQuantityItem.QuantityItemKey, templateText);
                                     result += p_dgQuantityService.AddLabel("lblQuantityItemHelp" + objQuantityItemHelp.QuantityItemHelpKey + "_" + objQuantityItemHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green>" + objQuantityItemHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
                                     i = i + 1;
-                                    j = j + " {" + i + "}";
+                                    templateText = templateText + " {" + i + "}";
                                 }
                             }
                         }
@@ -231,21 +231,21 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
         Result result = Result.Success;
 
         //get the quantity items
-        IQuantityItemCollection objQuantityItemKeys = NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
-        if (objQuantityItemKeys != null)
+        IQuantityItemCollection objQuantityItemCollection = NewComponent(m_QUANTITYITEMSMoniker, CurrentUser) as IQuantityItemCollection;
+        if (objQuantityItemCollection != null)
         {
-            objQuantityItemKeys.QuantityField = p_objQuantityField.QuantityFieldKey;
-            objQuantityItemKeys.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
-            result += objQuantityItemKeys.Load();
+            objQuantityItemCollection.QuantityField = p_objQuantityField.QuantityFieldKey;
+            objQuantityItemCollection.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
+            result += objQuantityItemCollection.Load();
 
             if (result.IsSuccess)
             {
                 p_dgQuantityService.SetToDefaultParent();
-                result += p_dgQuantityService.AddGroupArea("gaQuantityItemsAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, default(DynamicGUI.ControlAlignment), true);
+                result += p_dgQuantityService.AddGroupArea("gaQuantityItemsAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.ControlNotSet, true);
                 if (result.IsSuccess)
                 {
                     p_dgQuantityService.SetParent("gaQuantityItemsAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey);
-                    foreach (IQuantityItem objQuantityItemKey in objQuantityItemKeys)
+                    foreach (IQuantityItem objQuantityItem in objQuantityItemCollection)
                     {
                         p_dgQuantityService.SetParent("gaQuantityItemsAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey);
 
@@ -255,28 +255,28 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
                             DataRow[] drCurrentFieldSelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
                             if (drCurrentFieldSelected.Length > 0)
                             {
-                                DataRow[] drCurrentControlAndKeySelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND ItemKey = '" + objQuantityItemKey.QuantityItemKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
+                                DataRow[] drCurrentControlAndKeySelected = dt.Select("FieldKey = '" + p_objQuantityField.QuantityFieldKey + "' AND ItemKey = '" + objQuantityItem.QuantityItemKey + "' AND Key = '" + p_iControlIdCount + "' AND Selected = 'Y' AND FieldType = 'Q'");
                                 if (drCurrentControlAndKeySelected.Length > 0)
                                 {
                                     //add a radio button
-                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 15, true, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 15, true, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                                 }
                                 else
                                 {
                                     //add a radio button
-                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 15, false, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                    result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 15, false, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                                 }
                             }
                                 //check if the quantity item is default
-                            else if (objQuantityItemKey.IsDefault)
+                            else if (objQuantityItem.IsDefault)
                             {
                                 //add a radio button
-                                result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 15, true, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 15, true, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                             }
                             else
                             {
                                 //add a radio button
-                                result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItemKey.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItemKey.RadioButtonText, (objQuantityItemKey.RadioButtonText.Length * 8) + 15, false, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
+                                result += p_dgQuantityService.AddRadioButton("rbQuantityItemAdditional," + p_iControlIdCount + "," + objQuantityItem.QuantityItemKey + "," + p_objQuantityField.QuantityFieldKey, objQuantityItem.RadioButtonText, (objQuantityItem.RadioButtonText.Length * 8) + 15, false, "OnQuantityRadioSelectRule", "QuantityItemAdditional" + p_iControlIdCount + p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);
                             }
                         }
 
@@ -284,29 +284,29 @@ public partial class ManageMoveOutAccountApplet: ChildVisualApplet
                         IQuantityItemHelpCollection objQuantityItemHelpCollection = NewComponent(m_QUANTITYITEMHELPSMoniker, CurrentUser) as IQuantityItemHelpCollection;
                         if (objQuantityItemHelpCollection != null)
                         {
-                            objQuantityItemHelpCollection.QuantityItem = objQuantityItemKey.QuantityItemKey;
+                            objQuantityItemHelpCollection.QuantityItem = objQuantityItem.QuantityItemKey;
                             objQuantityItemHelpCollection.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
                             result += objQuantityItemHelpCollection.Load();
 
                             if (result.IsSuccess)
                             {
                                 //text template
-                                result += p_dgQuantityService.AddTextTemplate("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItemKey.QuantityItemKey, NullDefault.StringDefault, 380, DynamicGUI.ControlAlignment.Right, false);
+                                result += p_dgQuantityService.AddTextTemplate("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItem.QuantityItemKey, NullDefault.StringDefault, 380, DynamicGUI.ControlAlignment.Right, false);
                                 if (result.IsSuccess)
                                 {
-                                    p_dgQuantityService.SetParent("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItemKey.QuantityItemKey);
+                                    p_dgQuantityService.SetParent("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItem.QuantityItemKey);
 
                                     //for the text template
                                     int i = NullDefault.IntDefault;
-                                    string j = "{" + i + "}";
+                                    string templateText = "{" + i + "}";
 
                                     foreach (IQuantityItemHelp objQuantityItemHelp in objQuantityItemHelpCollection)
                                     {
                                         //Text template
-                                        result += p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItemKey.QuantityItemKey, j);
+                                        result += p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItemAdditional" + p_iControlIdCount + objQuantityItem.QuantityItemKey, templateText);
                                         result += p_dgQuantityService.AddLabel("lblQuantityItemHelpAdditional" + p_iControlIdCount + objQuantityItemHelp.QuantityItemHelpKey + "_" + objQuantityItemHelp.KnowledgeBase.KnowledgeBaseKey, "<Font Color = Green>" + objQuantityItemHelp.HelpLinkText + "</Font>", "OnClickHelpLink", true, DynamicGUI.ControlAlignment.Left, false, 0, NullDefault.StringDefault, true);
                                         i = i + 1;
-                                        j = j + " {" + i + "}";
+                                        templateText = templateText + " {" + i + "}";
                                     }
                                 }
                             }

@@ -40,7 +40,7 @@ namespace Welririx.Billing
         {
             Result res = Result.Success;
             int iCount = NullDefault.IntDefault;
-            string sTextOrdere = "{" + iCount + "}";
+            string sTextTemplate = "{" + iCount + "}";
             res += p_dgQuantityService.AddGroupArea(
                 "gaQuantityAdditionalLink" + p_iControlIdCount +
                 p_objQuantityField.QuantityFieldKey, DynamicGUI.ControlAlignment.Left, true);            
@@ -57,7 +57,7 @@ namespace Welririx.Billing
                     if (p_bLinkStatus)
                     {
                         res += p_dgQuantityService.SetTextTemplateText("ttAddRemoveQuantityTextLinks" +
-                        p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextOrdere);
+                        p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextTemplate);
                         if (res.IsSuccess)
                         {
                             res += p_dgQuantityService.AddLabel(
@@ -69,9 +69,9 @@ namespace Welririx.Billing
                             if (res.IsSuccess)
                             {
                                 iCount++;
-                                sTextOrdere = sTextOrdere + " {" + iCount + "}";
+                                sTextTemplate = sTextTemplate + " {" + iCount + "}";
                                 res += p_dgQuantityService.SetTextTemplateText("ttAddRemoveQuantityTextLinks" +
-                                p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextOrdere);
+                                p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextTemplate);
 
                                 res += p_dgQuantityService.AddLabel(
                                     "lblDecrementTextLinks," + p_iControlIdCount + "," +
@@ -86,7 +86,7 @@ namespace Welririx.Billing
                     else
                     {
                         res += p_dgQuantityService.SetTextTemplateText("ttAddRemoveQuantityTextLinks" +
-                        p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextOrdere);
+                        p_iControlIdCount + p_objQuantityField.QuantityFieldKey, sTextTemplate);
                         if (res.IsSuccess)
                         {
                             res += p_dgQuantityService.AddLabel(
@@ -121,7 +121,7 @@ namespace Welririx.Billing
         {
             Result res = Result.Success;
             int iCount = NullDefault.IntDefault;
-            string sTextOrdere = "{" + iCount + "}";
+            string sTextTemplate = "{" + iCount + "}";
             res += p_dgGarbageService.AddGroupArea(
             "gaGarbageAdditionalLink" + p_iControlIdCount +
             p_objGarbageField.GarbageFieldKey, DynamicGUI.ControlAlignment.Left, true);
@@ -139,7 +139,7 @@ namespace Welririx.Billing
                     if (p_bLinkStatus)
                     {
                         res += p_dgGarbageService.SetTextTemplateText("ttAddRemoveTextLinks" +
-                        p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextOrdere);
+                        p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextTemplate);
                         if (res.IsSuccess)
                         {
                             res += p_dgGarbageService.AddLabel(
@@ -151,9 +151,9 @@ namespace Welririx.Billing
                             if (res.IsSuccess)
                             {
                                 iCount++;
-                                sTextOrdere = sTextOrdere + " {" + iCount + "}";
+                                sTextTemplate = sTextTemplate + " {" + iCount + "}";
                                 res += p_dgGarbageService.SetTextTemplateText("ttAddRemoveTextLinks" +
-                                p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextOrdere);
+                                p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextTemplate);
 
                                 res += p_dgGarbageService.AddLabel(
                                     "lblDecrementTextLinks," + p_iControlIdCount + "," +
@@ -168,7 +168,7 @@ namespace Welririx.Billing
                     else
                     {
                         res += p_dgGarbageService.SetTextTemplateText("ttAddRemoveTextLinks" +
-                        p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextOrdere);
+                        p_iControlIdCount + p_objGarbageField.GarbageFieldKey, sTextTemplate);
                         if (res.IsSuccess)
                         {
                             res += p_dgGarbageService.AddLabel(
@@ -464,7 +464,7 @@ namespace Welririx.Billing
                         {
                             DataRow[] dr =
                                 p_dtAddedQuantity.Select("FieldKey = '" +
-                                Converter.CastToInt(objQuantityField.QuantityFieldKey) + "' AND ItemKey = '"
+                                objQuantityField.QuantityFieldKey + "' AND ItemKey = '"
                                 + objQuantityItem.QuantityItemKey
                                 + "' AND FieldType = 'Q'");
                             if ( objQuantityField.PromptType == MoveInItemPromptType.Text )
@@ -585,7 +585,7 @@ namespace Welririx.Billing
                         {
                             DataRow[] drs =
                                 p_dtAddedQuantity.Select("FieldKey = '" +
-                                Converter.CastToInt(objQuantityField.QuantityFieldKey)
+                                objQuantityField.QuantityFieldKey
                                 + "' AND FieldType = 'Q'");
                             if ( drs.Length > 0 )
                             {

@@ -487,7 +487,7 @@ namespace Welririx.Billing{
 					//This section handles the Non-Owner scenario, Owner scenario is above section.
 					if (sbServices.Length > 0)
 					{
-						if (iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.CreateAccount)] == 1)
+						if (iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.CreateAccount)] == m_YesLinkClicked)
 						{
 							if(iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.NewAccountNoServices)] == 1)
 							{
@@ -501,7 +501,7 @@ namespace Welririx.Billing{
 					}
 					else
 					{
-						if (iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.CreateAccount)] == 1)
+						if (iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.CreateAccount)] == m_YesLinkClicked)
 						{
 							if(iArrySelectedValuesStatus[Welririx.Core.Converter.CastToInt(LinksClicked.NewAccountNoServices)] == 1)
 							{

@@ -29,21 +29,21 @@ namespace Welririx.Billing
                 CurrentUser) as IGarbageFieldCollection;
             if (colGF != null)
             {
-                colGF.ServiceOptions = Welririx.Core.Converter.CastToInt(p_iServiceOptionKey);
+                colGF.ServiceOptions = p_iServiceOptionKey;
                 colGF.SetOrderBy("DisplayOrder", OrderByDirection.Ascending);
                 Result += colGF.Load();
                 if (Result.IsSuccess)
                 {
-                    string decParent = NullDefault.StringDefault;
+                    string sDecoratorID = NullDefault.StringDefault;
                     string sTitle = "ProvidedServicesTitle";
-                    string sgDecoratedName = NullDefault.StringDefault;
-                    sgDecoratedName = this.GetDecoratedName(sTitle);
-                    if (sgDecoratedName == null)
+                    string sDecoratedName = NullDefault.StringDefault;
+                    sDecoratedName = this.GetDecoratedName(sTitle);
+                    if (sDecoratedName == null)
                     {
                         sTitle = "OptionalServicesTitle";
                     }
-                    Result += this.GetDecoratorID(sTitle, out decParent);
-                    if (decParent == sTitle)
+                    Result += this.GetDecoratorID(sTitle, out sDecoratorID);
+                    if (sDecoratorID == sTitle)
                     {
                         // Make this into a new View and set navigation for the View.
                         Result += this.SwapView("uccGarbageField" + p_iServiceOptionKey,
@@ -51,7 +51,7 @@ namespace Welririx.Billing
                     }
                     else
                     {
-                        Result += this.SwapView(decParent + "uccGarbageField" + p_iServiceOptionKey,
+                        Result += this.SwapView(sDecoratorID + "uccGarbageField" + p_iServiceOptionKey,
                             PagePath + "/MoveOutAccountDynamicServices.ascx");
                     }
                     if (Result.IsSuccess)
@@ -69,7 +69,7 @@ namespace Welririx.Billing
                                 if (gf.MoveInPrompt != NullDefault.StringDefault)
                                 {
                                     Result += LoadGarbageField(gf, dgServices,
-                                        Welririx.Core.Converter.CastToInt(p_iServiceOptionKey));
+                                        p_iServiceOptionKey);
                                 }
                             }
                         }
@@ -139,10 +139,10 @@ namespace Welririx.Billing
 								p_dgGarbageService.SetParent("ttGarbageFieldItemAdditional" + p_iControlIdCount + 
 									garbageItem.GarbageItemKey);
 								int iHelpCount = NullDefault.IntDefault;
-								string p_sTextTemplate = "{" + iHelpCount + "}";
+								string sTextTemplate = "{" + iHelpCount + "}";
 								Result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItemAdditional" +
 									p_iControlIdCount + garbageItem.GarbageItemKey,
-									p_sTextTemplate);
+									sTextTemplate);
 								if (Result.IsSuccess)
 								{
                                     DataTable dtQuantity = GetStateValue(m_SVQuantityTable) as DataTable;
@@ -233,10 +233,10 @@ namespace Welririx.Billing
 											foreach (IGarbageItemHelp help in colHelps)
 											{
 												iHelpCount = iHelpCount + 1;
-												p_sTextTemplate = p_sTextTemplate + " {" + iHelpCount + "}";
+												sTextTemplate = sTextTemplate + " {" + iHelpCount + "}";
 												Result += p_dgGarbageService.SetTextTemplateText("ttGarbageFieldItemAdditional"
 													+ p_iControlIdCount + garbageItem.GarbageItemKey,
-													p_sTextTemplate);
+													sTextTemplate);
 												if (Result.IsSuccess)
 												{
 													Result += p_dgGarbageService.AddLabel("lblGarbageItemHelpAdditional"
@@ -312,9 +312,9 @@ namespace Welririx.Billing
 								p_dgQuantityService.SetParent("ttQuantityFieldItem" + p_iControlIdCount +
 								qtyItem.QuantityItemKey);
 								int iHelpCount = NullDefault.IntDefault;
-								string p_sTextTemplate = "{" + iHelpCount + "}";
+								string sTextTemplate = "{" + iHelpCount + "}";
 								p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItem" + p_iControlIdCount +
-								qtyItem.QuantityItemKey, p_sTextTemplate);
+								qtyItem.QuantityItemKey, sTextTemplate);
                                 DataTable dtQuantity = GetStateValue(m_SVQuantityTable) as DataTable;
 
                                 if (dtQuantity != null)
@@ -399,10 +399,10 @@ namespace Welririx.Billing
 										foreach (IQuantityItemHelp help in colHelps)
 										{
 											iHelpCount = iHelpCount + 1;
-											p_sTextTemplate = p_sTextTemplate + " {" + iHelpCount + "}";
+											sTextTemplate = sTextTemplate + " {" + iHelpCount + "}";
 											Result += p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItem"
 												+ p_iControlIdCount + qtyItem.QuantityItemKey,
-												p_sTextTemplate);
+												sTextTemplate);
 											if (Result.IsSuccess)
 											{
 												Result += p_dgQuantityService.AddLabel("lblQuantityItemHelp"
@@ -480,9 +480,9 @@ namespace Welririx.Billing
 								p_dgQuantityService.SetParent("ttQuantityFieldItemAdditional" + p_iControlIdCount +
 								qtyItem.QuantityItemKey);
 								int iHelpCount = NullDefault.IntDefault;
-								string p_sTextTemplate = "{" + iHelpCount + "}";
+								string sTextTemplate = "{" + iHelpCount + "}";
 								Result += p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItemAdditional" + p_iControlIdCount +
-									qtyItem.QuantityItemKey, p_sTextTemplate);
+									qtyItem.QuantityItemKey, sTextTemplate);
 								if (Result.IsSuccess)
 								{
                                     DataTable dtQuantity = GetStateValue(m_SVQuantityTable) as DataTable;
@@ -573,10 +573,10 @@ namespace Welririx.Billing
                                                 foreach (IQuantityItemHelp help in colHelps)
                                                 {
                                                     iHelpCount = iHelpCount + 1;
-                                                    p_sTextTemplate = p_sTextTemplate + " {" + iHelpCount + "}";
+                                                    sTextTemplate = sTextTemplate + " {" + iHelpCount + "}";
                                                     Result += p_dgQuantityService.SetTextTemplateText("ttQuantityFieldItemAdditional"
                                                         + p_iControlIdCount + qtyItem.QuantityItemKey,
-                                                        p_sTextTemplate);
+                                                        sTextTemplate);
                                                     if (Result.IsSuccess)
                                                     {
                                                         Result += p_dgQuantityService.AddLabel("lblQuantityItemHelpAdditional"

@@ -75,11 +75,11 @@ namespace Welririx.Billing
 		private const string m_MOVEOUTSETUPSMoniker = "Welririx.Billing.MoveOutSetupCollection";
 		private const string m_MOVEOUTHELPSMoniker = "Welririx.Billing.MoveOutHelpCollection";
 		private const string m_ACCOUNTSERVICESMoniker = "Welririx.Billing.AccountServiceCollection";
-		private const string m_SERVICEFIELDMOVEOUTHELSMoniker = "Welririx.Billing.ServiceFieldMoveOutHelpCollection";
+		private const string m_SERVICEFIELDMOVEOUTHELPSMoniker = "Welririx.Billing.ServiceFieldMoveOutHelpCollection";
 		private const string m_ACCOUNTQUANTITYFIELDSMoniker = "Welririx.Billing.AccountQuantityFieldCollection";
 		private const string m_ACCOUNTGARBAGEFIELDSMoniker = "Welririx.Billing.AccountGarbageFieldCollection";
-		private const string m_QUANTITYFIELDMOVEOUTHELSMoniker = "Welririx.Billing.QuantityFieldMoveOutHelpCollection";
-		private const string m_GARBAGEFIELDMOVEOUTHELSMoniker = "Welririx.Billing.GarbageFieldMoveOutHelpCollection";
+		private const string m_QUANTITYFIELDMOVEOUTHELPSMoniker = "Welririx.Billing.QuantityFieldMoveOutHelpCollection";
+		private const string m_GARBAGEFIELDMOVEOUTHELPSMoniker = "Welririx.Billing.GarbageFieldMoveOutHelpCollection";
 		private const string m_SERVICEFIELDHELPSMoniker = "Welririx.Billing.ServiceFieldHelpCollection";
 		private const string m_SERVICEFIELDRBOPTIONSMoniker = "Welririx.Billing.ServiceFieldRBOptionCollection";
         private const string m_SERVICEFIELDRBOPTIONHELPSMoniker = "Welririx.Billing.ServiceFieldRBOptionHelpCollection";
@@ -103,7 +103,7 @@ namespace Welririx.Billing
 		private const string m_ADDRESSMoniker = "Welririx.Property.Address";
 		private const string m_MOVEINHELPSMoniker = "Welririx.Billing.MoveInHelpCollection";
 		private const string m_KNOWLEDGEBASEMoniker = "Welririx.CRM.KnowledgeBase";
-		private const string _CALCDETAILSMoniker = "Welririx.Resources.RateTable.CalculationDetailCollection";
+		private const string m_CALCDETAILSMoniker = "Welririx.Resources.RateTable.CalculationDetailCollection";
 
 
 		//text line group area label IDs
@@ -333,19 +333,19 @@ namespace Welririx.Billing
 				{
 					result += new Result(this, ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create MoveOutSetup component in SetDefaultValues().");
 				}
-				IMoveInSetup miv = this.NewComponent(m_MOVEINSETUPMoniker, this.CurrentUser) as IMoveInSetup;
-				if (miv != null)
+				IMoveInSetup moveInSetup = this.NewComponent(m_MOVEINSETUPMoniker, this.CurrentUser) as IMoveInSetup;
+				if (moveInSetup != null)
 				{
-					this.CompList.Add(miv, m_MOVEINSETUP);
+					this.CompList.Add(moveInSetup, m_MOVEINSETUP);
 				}
 				else
 				{
 					result += new Result(this, ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create MoveInSetup component in SetDefaultValues().");
 				}
-				IMoveOutHelpCollection mohc = this.NewComponent(m_MOVEOUTHELPSMoniker, this.CurrentUser) as IMoveOutHelpCollection;
-				if (mohc != null)
+				IMoveOutHelpCollection moveOutHelps = this.NewComponent(m_MOVEOUTHELPSMoniker, this.CurrentUser) as IMoveOutHelpCollection;
+				if (moveOutHelps != null)
 				{
-					this.CompList.Add(mohc, m_MOVEOUTHELPS);
+					this.CompList.Add(moveOutHelps, m_MOVEOUTHELPS);
 				}
 
 				IAccountContact acontact = this.NewComponent(m_ACCOUNTCONTACTMoniker, this.CurrentUser) as IAccountContact;
@@ -368,16 +368,16 @@ namespace Welririx.Billing
 					result += new Result(this, ManageMoveOutAccountApplet.ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create MoveOutSetup component in SetDefaultValues().");
 				}
 
-				IAccountServiceCollection asc = this.NewComponent(m_ACCOUNTSERVICESMoniker, this.CurrentUser) as IAccountServiceCollection;
-				if (asc != null)
+				IAccountServiceCollection accountServices = this.NewComponent(m_ACCOUNTSERVICESMoniker, this.CurrentUser) as IAccountServiceCollection;
+				if (accountServices != null)
 				{
-					this.CompList.Add(asc, m_ACCOUNTSERVICES);
+					this.CompList.Add(accountServices, m_ACCOUNTSERVICES);
 				}
 
-				IAddressServiceCollection letsc = this.NewComponent(m_ADDRESSSERVICESMoniker, this.CurrentUser) as IAddressServiceCollection;
-				if (letsc != null)
+				IAddressServiceCollection addressServices = this.NewComponent(m_ADDRESSSERVICESMoniker, this.CurrentUser) as IAddressServiceCollection;
+				if (addressServices != null)
 				{
-					this.CompList.Add(letsc, m_ADDRESSSERVICES);
+					this.CompList.Add(addressServices, m_ADDRESSSERVICES);
 				}
 
 				IAccountDirectDebit directDebit = this.NewComponent(m_ACCOUNTDIRECTDEBITMoniker, this.CurrentUser) as IAccountDirectDebit;
@@ -556,10 +556,10 @@ namespace Welririx.Billing
             if (dateTime != null)
             {
                 p_bMoveOutDate = System.Convert.ToDateTime(dateTime) == NullDefault.DateTimeDefault ? false : true;
-                var moveOutSetup = this.CompList.GetByID(m_ACCOUNTCONTACT) as IAccountContact;
-                if (moveOutSetup != null)
+                var accountContact = this.CompList.GetByID(m_ACCOUNTCONTACT) as IAccountContact;
+                if (accountContact != null)
                 {
-                    moveOutSetup.Account.MoveOutDate = ((DateTime)dateTime);
+                    accountContact.Account.MoveOutDate = ((DateTime)dateTime);
                 }
             }
 
