@@ -2,8 +2,6 @@
 
 using System;
 
-using H = Welririx;
-
 using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.Core.Data.Paging;
